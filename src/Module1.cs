@@ -1111,7 +1111,7 @@ internal unsafe partial class Module1
 			uint num = cdb(ar);
 			bkb(b, (int)num, -1);
 		}
-		bkp(ar, b->m_pMap, b->m_nNumMaps);
+		AEConfigurationToolFR.Module1.SerializeTamperEnabledMapElements(ar, b->m_pMap, b->m_nNumMaps);
 	}
 
 	internal static void bkg(sbyte* _Left, sbyte* _Right)

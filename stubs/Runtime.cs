@@ -1,0 +1,406 @@
+// Stand-in: the C/C++ runtime, ATL's CString, the std containers' out-of-line parts, MFC's
+// exceptions and CArchive, COM and GDI+ flat calls. Native objects come from one region mapped
+// below 2 GB, so that their addresses fit the program's 4-byte slots (DESIGN.md rule 1).
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using ATL;
+using std;
+
+internal class CException : Exception { public CException(string m) : base(m) { } }
+internal class CInvalidArgException : CException { public CInvalidArgException() : base("invalid argument") { } }
+internal class CMemoryException : CException { public CMemoryException() : base("out of memory") { } }
+internal class CNotSupportedException : CException { public CNotSupportedException() : base("not supported") { } }
+internal class CArchiveException : CException
+{
+	public int m_cause;
+	public CArchiveException(int cause) : base("archive exception " + cause) { m_cause = cause; }
+}
+internal class _com_error : Exception { public int m_hresult; public _com_error(int hr) : base("COM error " + hr) { m_hresult = hr; } }
+
+internal unsafe partial class Module1
+{
+	[DllImport("libc")]
+	private static extern IntPtr mmap(IntPtr addr, UIntPtr length, int prot, int flags, int fd, IntPtr offset);
+
+	private const uint ArenaSize = 256u << 20;
+	private static byte* s_arena, s_arenaEnd;
+
+	/// <summary>operator new: a bump allocator over the low region, 8-byte aligned, zeroed.</summary>
+	internal static void* @new(uint size)
+	{
+		if (s_arena == null)
+		{
+			// PROT_READ|PROT_WRITE, MAP_PRIVATE|MAP_ANONYMOUS|MAP_FIXED_NOREPLACE.
+			for (long hint = 0x10000000; s_arena == null && hint < 0x70000000; hint += 0x10000000)
+			{
+				IntPtr p = mmap(new IntPtr(hint), new UIntPtr(ArenaSize), 3, 0x22 | 0x100000, -1, IntPtr.Zero);
+				if ((long)p == hint)
+				{
+					s_arena = (byte*)p;
+					s_arenaEnd = s_arena + ArenaSize;
+				}
+			}
+			if (s_arena == null)
+			{
+				throw new OutOfMemoryException("no memory below 2 GB");
+			}
+		}
+		byte* result = s_arena;
+		s_arena += (size + 7u) & ~7u;
+		if (s_arena > s_arenaEnd)
+		{
+			AfxThrowMemoryException();
+		}
+		return result;
+	}
+
+	/// <summary>operator delete: the bump allocator does not reuse memory.</summary>
+	internal static void delete(void* p)
+	{
+	}
+
+	internal static void ___CxxCallUnwindDelDtor(delegate*<void*, void> dtor, void* p)
+	{
+		dtor(p);
+	}
+
+	internal static void _invalid_parameter_noinfo()
+	{
+		throw new ArgumentException("invalid parameter");
+	}
+
+	internal static int InterlockedIncrement(int* value)
+	{
+		return Interlocked.Increment(ref *value);
+	}
+
+	/// <summary>0 on success, 22 (EINVAL) for a null pointer, 34 (ERANGE) when the copy does not fit.</summary>
+	internal static int memcpy_s(void* destination, uint destinationSize, void* source, uint count)
+	{
+		if (count == 0)
+		{
+			return 0;
+		}
+		if (destination == null)
+		{
+			return 22;
+		}
+		if (source == null || destinationSize < count)
+		{
+			Clear(destination, destinationSize);
+			return source == null ? 22 : 34;
+		}
+		Buffer.MemoryCopy(source, destination, destinationSize, count);
+		return 0;
+	}
+
+	/// <summary>strstr: the first occurrence of subStr in str, or null; an empty subStr matches at str.</summary>
+	internal static sbyte* chm(sbyte* str, sbyte* subStr)
+	{
+		for (sbyte* s = str; ; s++)
+		{
+			int i = 0;
+			while (subStr[i] != 0 && s[i] == subStr[i])
+			{
+				i++;
+			}
+			if (subStr[i] == 0)
+			{
+				return s;
+			}
+			if (*s == 0)
+			{
+				return null;
+			}
+		}
+	}
+
+	internal static void AfxThrowInvalidArgException() => throw new CInvalidArgException();
+	internal static void AfxThrowMemoryException() => throw new CMemoryException();
+	internal static void AfxThrowNotSupportedException() => throw new CNotSupportedException();
+	internal static void AfxThrowArchiveException(int cause, int lpszArchiveName) => throw new CArchiveException(cause);
+
+	private static void Clear(void* p, uint count)
+	{
+		for (uint i = 0; i < count; i++)
+		{
+			((byte*)p)[i] = 0;
+		}
+	}
+
+	/// <summary>A NUL-terminated copy of s in the low region.</summary>
+	internal static sbyte* NativeString(string s)
+	{
+		byte[] bytes = Encoding.UTF8.GetBytes(s ?? "");
+		sbyte* p = (sbyte*)@new((uint)bytes.Length + 1u);
+		Marshal.Copy(bytes, 0, (IntPtr)p, bytes.Length);
+		return p;
+	}
+
+	internal static string ManagedString(sbyte* p)
+	{
+		return p == null ? "" : new string(p, 0, Strlen(p), Encoding.UTF8);
+	}
+
+	private static int Strlen(sbyte* p)
+	{
+		int n = 0;
+		while (p[n] != 0)
+		{
+			n++;
+		}
+		return n;
+	}
+
+	// ATL CString
+	internal static bp* ccm(bp* b)
+	{
+		b->m_pszData = 0;
+		return b;
+	}
+
+	internal static bp* ccm(bp* b, sbyte* psz)
+	{
+		b->m_pszData = psz == null ? 0 : (int)NativeString(ManagedString(psz));
+		return b;
+	}
+
+	internal static bp* ccm(bp* b, bp* src)
+	{
+		return ccm(b, (sbyte*)src->m_pszData);
+	}
+
+	internal static void ccq(bp* b)
+	{
+		delete((void*)b->m_pszData);
+		b->m_pszData = 0;
+	}
+
+	internal static sbyte* ccn(bp* b)
+	{
+		return b->m_pszData == 0 ? NativeString("") : (sbyte*)b->m_pszData;
+	}
+
+	internal static sbyte* ccn(int b) => ccn((bp*)b);
+
+	internal static bp* cco(bp* b, bp* src)
+	{
+		return ccm(b, src);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool bzx(CSimpleString* b)
+	{
+		return b->m_pszData == 0 || *(sbyte*)b->m_pszData == 0;
+	}
+
+	internal static int bzy(bp* b, sbyte* psz)
+	{
+		return string.CompareOrdinal(ManagedString((sbyte*)b->m_pszData), ManagedString(psz));
+	}
+
+	// std::list<CString>, std::string, std::map
+	/// <summary>Allocates the list's head node, linked to itself.</summary>
+	internal static int axr(bl* b)
+	{
+		cn._Node* head = (cn._Node*)@new((uint)sizeof(cn._Node));
+		head->_Next = head->_Prev = (int)head;
+		return (int)head;
+	}
+
+	/// <summary>Destroys and frees every node but the head.</summary>
+	internal static void axz(bl* b)
+	{
+		cn._Node* head = (cn._Node*)b->_Myhead;
+		if (head == null)
+		{
+			return;
+		}
+		for (cn._Node* node = (cn._Node*)head->_Next; node != head; )
+		{
+			cn._Node* next = (cn._Node*)node->_Next;
+			NodeDeletingDestructor(node, 1u);
+			node = next;
+		}
+		head->_Next = head->_Prev = (int)head;
+		b->_Mysize = 0;
+	}
+
+	internal static sbyte* cac(fl* b)
+	{
+		return b->_Ptr == 0 ? NativeString("") : (sbyte*)b->_Ptr;
+	}
+
+	/// <summary>map::clear: frees the tree from the root and relinks the head to itself.</summary>
+	internal static void bil(BCMap* b)
+	{
+		TreeVal._Node* head = b->_Myhead;
+		if (head == null)
+		{
+			return;
+		}
+		if (head->_Parent != head)
+		{
+			bit(b, head->_Parent);
+		}
+		head->_Parent = head->_Left = head->_Right = head;
+		b->_Mysize = 0;
+	}
+
+	/// <summary>++ on a map iterator: the leftmost node of the right subtree, or the first ancestor
+	/// reached from the left.</summary>
+	internal static void bjy(BCMap.const_iterator* b)
+	{
+		TreeVal._Node* node = b->_Ptr;
+		if (node->_Isnil != 0)
+		{
+			_invalid_parameter_noinfo();
+		}
+		if (node->_Right->_Isnil == 0)
+		{
+			node = node->_Right;
+			while (node->_Left->_Isnil == 0)
+			{
+				node = node->_Left;
+			}
+		}
+		else
+		{
+			TreeVal._Node* parent;
+			while ((parent = node->_Parent)->_Isnil == 0 && node == parent->_Right)
+			{
+				node = parent;
+			}
+			node = parent;
+		}
+		b->_Ptr = node;
+	}
+
+	/// <summary>CArray::SetSize: grows the storage when needed (by nGrowBy, or an eighth when -1).</summary>
+	internal static void bkb(CTamperEnabledMaps* b, int nNewSize, int nGrowBy)
+	{
+		if (nNewSize < 0)
+		{
+			AfxThrowInvalidArgException();
+		}
+		if (nGrowBy >= 0)
+		{
+			b->m_nGrowBy = nGrowBy;
+		}
+		if (nNewSize > b->m_nMaxSize)
+		{
+			int grow = b->m_nGrowBy > 0 ? b->m_nGrowBy : Math.Min(1024, Math.Max(4, b->m_nNumMaps / 8));
+			int max = Math.Max(nNewSize, b->m_nMaxSize + grow);
+			CTamperEnabledMap* data = (CTamperEnabledMap*)@new((uint)(max * sizeof(CTamperEnabledMap)));
+			if (b->m_pMap != null)
+			{
+				Buffer.MemoryCopy(b->m_pMap, data, max * 8L, b->m_nNumMaps * 8L);
+			}
+			b->m_pMap = data;
+			b->m_nMaxSize = max;
+		}
+		else if (nNewSize > b->m_nNumMaps)
+		{
+			Clear(b->m_pMap + b->m_nNumMaps, (uint)(nNewSize - b->m_nNumMaps) * 8u);
+		}
+		b->m_nNumMaps = nNewSize;
+	}
+
+	// CArchive over the stream held by the GCHandle at 28
+	private static Stream ArchiveStream(CArchive* ar) => (Stream)GCHandle.FromIntPtr(new IntPtr(ar->m_hStream)).Target;
+
+	/// <summary>ReadCount: a WORD, or 0xFFFF then a DWORD.</summary>
+	internal static uint cdb(CArchive* ar)
+	{
+		ushort w;
+		AEConfigurationToolFR.Module1.ArchiveEnsureRead(ar, &w, 2u);
+		if (w != 0xFFFF)
+		{
+			return w;
+		}
+		uint dw;
+		AEConfigurationToolFR.Module1.ArchiveEnsureRead(ar, &dw, 4u);
+		return dw;
+	}
+
+	internal static void cdc(CArchive* ar, uint count)
+	{
+		if (count < 0xFFFFu)
+		{
+			ushort w = (ushort)count;
+			cde(ar, &w, 2u);
+		}
+		else
+		{
+			ushort w = 0xFFFF;
+			cde(ar, &w, 2u);
+			cde(ar, &count, 4u);
+		}
+	}
+
+	/// <summary>Read: the number of bytes read, short at the end of the stream.</summary>
+	internal static uint cdd(CArchive* ar, void* buffer, uint count)
+	{
+		byte[] bytes = new byte[count];
+		int read = 0, n;
+		while (read < count && (n = ArchiveStream(ar).Read(bytes, read, (int)count - read)) > 0)
+		{
+			read += n;
+		}
+		Marshal.Copy(bytes, 0, (IntPtr)buffer, read);
+		return (uint)read;
+	}
+
+	internal static void cde(CArchive* ar, void* buffer, uint count)
+	{
+		byte[] bytes = new byte[count];
+		Marshal.Copy((IntPtr)buffer, bytes, 0, (int)count);
+		ArchiveStream(ar).Write(bytes, 0, (int)count);
+	}
+
+	// COM and GDI+
+	internal static void _com_issue_error(int hr) => throw new _com_error(hr);
+
+	internal static void VariantInit(tagVARIANT* v)
+	{
+		*v = default;
+	}
+
+	internal static int VariantCopy(tagVARIANT* destination, tagVARIANT* source)
+	{
+		if (destination == null || source == null)
+		{
+			return unchecked((int)0x80070057);
+		}
+		*destination = *source;
+		return 0;
+	}
+
+	private static uint s_gdiplusTokens;
+
+	internal static Gdiplus.Status GdiplusStartup(uint* token)
+	{
+		*token = ++s_gdiplusTokens;
+		return Gdiplus.Status.Ok;
+	}
+
+	internal static void GdiplusShutdown(uint token)
+	{
+	}
+
+	/// <summary>Clones a native string format: a 4-byte block with the same flags.</summary>
+	internal static Gdiplus.Status GdipCloneStringFormat(int format, Gdiplus.GpStringFormat** clone)
+	{
+		if (format == 0)
+		{
+			return Gdiplus.Status.InvalidParameter;
+		}
+		int* copy = (int*)@new(4u);
+		*copy = *(int*)format;
+		*(int*)clone = (int)copy;
+		return Gdiplus.Status.Ok;
+	}
+}
