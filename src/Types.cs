@@ -98,23 +98,24 @@ internal struct CStatusBarEx
 }
 
 /// <summary>A tab page: CDialog, then its own fields.</summary>
-[StructLayout(LayoutKind.Explicit, Size = 132)]
+[StructLayout(LayoutKind.Explicit, Size = 216)]
 internal unsafe struct CVideoSetupDlg
 {
 	[FieldOffset(0)] public CDialog m_dialog;
 	[FieldOffset(116)] public int _settingDlg;
 	[FieldOffset(120)] public int _groupDlg;
 	[FieldOffset(124)] public int m_needToSave;
-	[FieldOffset(128)] public int m_numChannels;
+	[FieldOffset(132)] public CListCtrl m_channelList;
 	public CSettingDlg* m_pSettingDlg { get => (CSettingDlg*)_settingDlg; set => _settingDlg = (int)value; }
 	public CCameraGroupDlg* m_pGroupDlg { get => (CCameraGroupDlg*)_groupDlg; set => _groupDlg = (int)value; }
 }
 
-[StructLayout(LayoutKind.Explicit, Size = 120)]
+[StructLayout(LayoutKind.Explicit, Size = 204)]
 internal struct CSystemSetupDlg
 {
 	[FieldOffset(0)] public CDialog m_dialog;
 	[FieldOffset(116)] public int m_numProperties;
+	[FieldOffset(120)] public CListCtrl m_propertyList;
 }
 
 /// <summary>The extra page: a plain CDialog.</summary>
@@ -151,7 +152,7 @@ internal struct CDlgMultiviewCalibration
 }
 
 /// <summary>An image display, 240 bytes: the picked point at 208, the image index at 216, the
-/// highlighted point at 220, the highlight colour at 224, the points' root at 232.</summary>
+/// highlighted point at 220, the highlight colour at 224, the zoom at 228, the points' root at 232.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 240)]
 internal struct CCalibrationImageDisplay
 {
@@ -160,6 +161,7 @@ internal struct CCalibrationImageDisplay
 	[FieldOffset(216)] public int m_imageIndex;
 	[FieldOffset(220)] public int m_highlightIndex;
 	[FieldOffset(224)] public int m_highlightColor;
+	[FieldOffset(228)] public float m_zoom;
 	[FieldOffset(232)] public il m_points;
 }
 

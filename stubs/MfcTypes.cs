@@ -86,7 +86,8 @@ internal unsafe struct CRuntimeClass
 {
 	public sbyte* m_lpszClassName;
 	public int m_nObjectSize;
-	public delegate*<CObject*> m_pfnCreateObject;
+	public void* _pfnCreateObject;
+	public delegate*<CObject*> m_pfnCreateObject => (delegate*<CObject*>)_pfnCreateObject;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 12)]

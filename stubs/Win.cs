@@ -127,7 +127,7 @@ internal unsafe partial class Module1
 		CRuntimeClass* c = (CRuntimeClass*)@new((uint)sizeof(CRuntimeClass));
 		c->m_lpszClassName = NativeString(name);
 		c->m_nObjectSize = size;
-		c->m_pfnCreateObject = create;
+		c->_pfnCreateObject = create;
 		return c;
 	}
 
@@ -294,7 +294,7 @@ internal unsafe partial class Module1
 		{
 		case 12u:
 			r.Text = ManagedString((sbyte*)lParam);
-			Screen("title: " + r.Text);
+			Screen((r.Kind == "dialog" ? "title" : Name(r)) + ": " + r.Text);
 			return 1;
 		case 127u:
 			return wParam != 0 ? r.Icon1 : r.Icon0;
@@ -1068,5 +1068,64 @@ internal unsafe partial class Module1
 				Screen("? " + line);
 			}
 		}
+	}
+}
+
+internal unsafe partial class Module1
+{
+	/// <summary>CTabCtrl::InsertItem: a TCITEMA (text at 12) sent as TCM_INSERTITEMA.</summary>
+	internal static int bba(CTabCtrl* b, uint nMask, int nItem, sbyte* lpszItem, int nImage, int lParam)
+	{
+		int* item = (int*)@new(28u);
+		item[0] = (int)nMask;
+		item[3] = (int)lpszItem;
+		item[5] = nImage;
+		item[6] = lParam;
+		return SendMessageA(b->wnd._hWnd, 4871u, (uint)nItem, (int)item);
+	}
+
+	/// <summary>CListCtrl::SetItemState: an LVITEMA (state at 12, mask at 16) sent as LVM_SETITEMSTATE.</summary>
+	internal static int cgn(CListCtrl* b, int nItem, uint nState, uint nMask)
+	{
+		int* item = (int*)@new(40u);
+		item[3] = (int)nState;
+		item[4] = (int)nMask;
+		return SendMessageA(b->wnd._hWnd, 4139u, (uint)nItem, (int)item);
+	}
+
+	/// <summary>CListCtrl::InsertItem: an LVITEMA (index at 4, text at 20) sent as LVM_INSERTITEMA.</summary>
+	internal static int ListCtrlInsertItem(CListCtrl* b, int nItem, sbyte* text)
+	{
+		int* item = (int*)@new(40u);
+		item[0] = 1;
+		item[1] = nItem;
+		item[5] = (int)text;
+		return SendMessageA(b->wnd._hWnd, 4103u, 0u, (int)item);
+	}
+
+	/// <summary>CStatusBar::Create with nPanes empty panes.</summary>
+	internal static int StatusBarCreate(CWnd* bar, CWnd* parent, int nPanes)
+	{
+		int hWnd = NewWindow("status", parent->_hWnd, 59393, "");
+		Rec(hWnd).Panes = new string[nPanes];
+		Rec(hWnd).Shown = true;
+		Bind(hWnd, bar);
+		return 1;
+	}
+
+	internal static int StatusBarSetPaneText(CWnd* bar, int nIndex, sbyte* text)
+	{
+		WinRecord r = Rec(bar->_hWnd);
+		if (r == null || nIndex < 0 || nIndex >= r.Panes.Length)
+		{
+			return 0;
+		}
+		string value = ManagedString(text);
+		if (r.Panes[nIndex] != value)
+		{
+			r.Panes[nIndex] = value;
+			Screen("status " + nIndex + ": " + value);
+		}
+		return 1;
 	}
 }

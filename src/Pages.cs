@@ -1,0 +1,147 @@
+using System;
+
+internal unsafe partial class Module1
+{
+	private static int s_videoSetupClassTable;
+	private static int s_systemSetupClassTable;
+	private static int s_pageClassTable;
+	private static AFX_MSGMAP* s_pageMessageMap;
+
+	private static AFX_MSGMAP* PageGetMessageMap(CWnd* page)
+	{
+		if (s_pageMessageMap == null)
+		{
+			s_pageMessageMap = BuildMessageMap();
+		}
+		return s_pageMessageMap;
+	}
+
+	/// <summary>The video setup page: its template (130) with the channel list 1010 bound at 132.</summary>
+	internal static CVideoSetupDlg* CreateVideoSetupDlg(CWnd* parent)
+	{
+		CVideoSetupDlg* page = (CVideoSetupDlg*)@new((uint)sizeof(CVideoSetupDlg));
+		DialogConstruct((CDialog*)page, 130u, parent);
+		if (s_videoSetupClassTable == 0)
+		{
+			s_videoSetupClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, (delegate*<CVideoSetupDlg*, CDataExchange*, void>)&VideoSetupDoDataExchange, null, null, null);
+		}
+		*(int*)page = s_videoSetupClassTable;
+		DialogCreateFromId((CDialog*)page, 130u, parent);
+		return page;
+	}
+
+	internal static void VideoSetupDoDataExchange(CVideoSetupDlg* self, CDataExchange* pDX)
+	{
+		DDX_Control(pDX, 1010, (CWnd*)((nint)self + 132));
+	}
+
+	/// <summary>Reloads the channel list from the config; nothing is left to save.</summary>
+	internal static void ced(uint b, int reload)
+	{
+		CVideoSetupDlg* page = (CVideoSetupDlg*)b;
+		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
+		CListCtrl* list = (CListCtrl*)((nint)page + 132);
+		// 4105 is LVM_DELETEALLITEMS.
+		SendMessageA(list->wnd._hWnd, 4105u, 0u, 0);
+		for (int i = 0; i < ae_config_get_num_channels(config); i++)
+		{
+			int channelId = ae_config_map_index_to_channelId(config, i);
+			string row = channelId == -1 ? "(no channel)" : "Channel " + channelId + ", product " + ae_config_get_channel_product_type(config, i);
+			ListCtrlInsertItem(list, i, NativeString(row));
+		}
+		page->m_needToSave = 0;
+	}
+
+	/// <summary>Applies the page: the list holds no edits apart from the config, so nothing is
+	/// left to save.</summary>
+	internal static void cdz(uint b)
+	{
+		((CVideoSetupDlg*)b)->m_needToSave = 0;
+	}
+
+	/// <summary>The number of valid channels of the config that have that product type.</summary>
+	internal static int cdg(uint b, int productType)
+	{
+		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
+		int count = 0;
+		for (int i = 0; i < ae_config_get_num_channels(config); i++)
+		{
+			if (ae_config_map_index_to_channelId(config, i) != -1 && ae_config_get_channel_product_type(config, i) == productType)
+			{
+				count++;
+			}
+		}
+		return count;
+	}
+
+	/// <summary>The page may be left unless it has unsaved edits and the user keeps them (No to the
+	/// discard box); Yes discards them by reloading.</summary>
+	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
+	internal static bool caj(CVideoSetupDlg* b)
+	{
+		if (b->m_needToSave == 0)
+		{
+			return true;
+		}
+		if (AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_CONFIRM_DISCARD, AE_Bool.AE_FALSE), 36u, 0u) != 6)
+		{
+			return false;
+		}
+		ced((uint)b, 1);
+		return true;
+	}
+
+	/// <summary>The system setup page: its template (131) with the property list 1020 bound at 120.</summary>
+	internal static CSystemSetupDlg* CreateSystemSetupDlg(CWnd* parent)
+	{
+		CSystemSetupDlg* page = (CSystemSetupDlg*)@new((uint)sizeof(CSystemSetupDlg));
+		DialogConstruct((CDialog*)page, 131u, parent);
+		if (s_systemSetupClassTable == 0)
+		{
+			s_systemSetupClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, (delegate*<CSystemSetupDlg*, CDataExchange*, void>)&SystemSetupDoDataExchange, null, null, null);
+		}
+		*(int*)page = s_systemSetupClassTable;
+		DialogCreateFromId((CDialog*)page, 131u, parent);
+		return page;
+	}
+
+	internal static void SystemSetupDoDataExchange(CSystemSetupDlg* self, CDataExchange* pDX)
+	{
+		DDX_Control(pDX, 1020, (CWnd*)((nint)self + 120));
+	}
+
+	/// <summary>Reloads the property list from the working system config.</summary>
+	internal static void cec(uint b)
+	{
+		CSystemSetupDlg* page = (CSystemSetupDlg*)b;
+		_ae_system_config* config = ((CActiveAlertApp*)AfxGetApp())->m_configTmp;
+		CListCtrl* list = (CListCtrl*)((nint)page + 120);
+		SendMessageA(list->wnd._hWnd, 4105u, 0u, 0);
+		page->m_numProperties = ae_system_config_get_num_properties(config);
+		for (int i = 0; i < page->m_numProperties; i++)
+		{
+			string row = ManagedString(ae_system_config_get_property_name(config, i)) + " = " + ManagedString(ae_system_config_get_property_value(config, i));
+			ListCtrlInsertItem(list, i, NativeString(row));
+		}
+	}
+
+	/// <summary>The extra page: a plain dialog from template 132.</summary>
+	internal static CExtraDlg* CreateExtraDlg(CWnd* parent)
+	{
+		CExtraDlg* page = (CExtraDlg*)@new((uint)sizeof(CExtraDlg));
+		DialogConstruct((CDialog*)page, 132u, parent);
+		if (s_pageClassTable == 0)
+		{
+			s_pageClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, null, null, null, null);
+		}
+		*(int*)page = s_pageClassTable;
+		DialogCreateFromId((CDialog*)page, 132u, parent);
+		return page;
+	}
+
+	/// <summary>Reloads the active calibration dialog; the program creates none, so
+	/// m_activeCalDlg stays null and this is never reached.</summary>
+	internal static void cee(uint b)
+	{
+	}
+}
