@@ -114,6 +114,8 @@ internal unsafe partial class Module1
 	internal static CWinApp* CWinAppConstruct(CWinApp* app)
 	{
 		AfxGetModuleState()->_currentWinApp = (int)app;
+		s_posted.Clear();
+		s_timers.Clear();
 		return app;
 	}
 
@@ -342,8 +344,12 @@ internal unsafe partial class Module1
 				PrintItems(r);
 				return index;
 			case 4105u:
-				r.Items.Clear();
-				PrintItems(r);
+				if (r.Items.Count > 0)
+				{
+					r.Items.Clear();
+					r.Sel = -1;
+					PrintItems(r);
+				}
 				return 1;
 			case 4108u:
 				for (int i = index == -1 ? 0 : index + 1; i < r.Items.Count; i++)
@@ -365,9 +371,12 @@ internal unsafe partial class Module1
 				PrintItems(r);
 				return r.Items.Count - 1;
 			case 388u:
-				r.Items.Clear();
-				r.Sel = -1;
-				PrintItems(r);
+				if (r.Items.Count > 0)
+				{
+					r.Items.Clear();
+					r.Sel = -1;
+					PrintItems(r);
+				}
 				return 0;
 			case 390u:
 				r.Sel = index < r.Items.Count ? index : -1;
