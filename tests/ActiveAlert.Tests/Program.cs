@@ -35,6 +35,13 @@ internal static unsafe class Program
 		return Screen.ToString().Substring(seen);
 	}
 
+	/// <summary>The last line printed that starts with prefix.</summary>
+	internal static string Last(string prefix)
+	{
+		string[] lines = Screen.ToString().Replace("\r", "").Split('\n');
+		return Array.FindLast(lines, l => l.StartsWith(prefix, StringComparison.Ordinal));
+	}
+
 	internal static CActiveAlertDlg* Dlg(CActiveAlertApp* app) => (CActiveAlertDlg*)app->m_mainWindow;
 
 	internal static int At(void* p, int offset) => *(int*)((byte*)p + offset);
