@@ -897,14 +897,25 @@ internal unsafe partial class Module1
 	}
 
 	// The loop
-	private static WinRecord FindControl(int id)
+	/// <summary>The main window's control with that id, a visible one first.</summary>
+	private static WinRecord FindControl(int main, int id)
 	{
 		WinRecord found = null;
-		foreach (WinRecord r in s_windows)
+		for (int i = s_windows.Count - 1; i > 0; i--)
 		{
-			if (r != null && r.Id == id && r.Kind != "menu" && (found == null || IsVisible(r)))
+			WinRecord r = s_windows[i];
+			WinRecord top = r;
+			while (top != null && top.Parent != 0)
 			{
-				found = r;
+				top = Rec(top.Parent);
+			}
+			if (r != null && r.Id == id && top != null && top.Handle == main)
+			{
+				if (IsVisible(r))
+				{
+					return r;
+				}
+				found = found ?? r;
 			}
 		}
 		return found;
@@ -967,7 +978,7 @@ internal unsafe partial class Module1
 		CWinApp* app = AfxGetModuleState()->m_pCurrentWinApp;
 		int main = app == null || app->m_pMainWnd == 0 ? 0 : ((CWnd*)app->m_pMainWnd)->_hWnd;
 		int id = a.Length > 1 && int.TryParse(a[1], out int n1) ? n1 : -1;
-		WinRecord r = FindControl(id);
+		WinRecord r = FindControl(main, id);
 		switch (a[0])
 		{
 		case "close":
