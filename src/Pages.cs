@@ -16,18 +16,25 @@ internal unsafe partial class Module1
 		return s_pageMessageMap;
 	}
 
+	/// <summary>Constructs a page of the given size and template with the class's table (built
+	/// once) and creates its window as a child of the main dialog.</summary>
+	private static CDialog* CreatePage(uint size, uint nIDTemplate, ref int classTable, void* doDataExchange, CWnd* parent)
+	{
+		CDialog* page = (CDialog*)@new(size);
+		DialogConstruct(page, nIDTemplate, parent);
+		if (classTable == 0)
+		{
+			classTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, doDataExchange, null, null, null);
+		}
+		*(int*)page = classTable;
+		DialogCreateFromId(page, nIDTemplate, parent);
+		return page;
+	}
+
 	/// <summary>The video setup page: its template (130) with the channel list 1010 bound at 132.</summary>
 	internal static CVideoSetupDlg* CreateVideoSetupDlg(CWnd* parent)
 	{
-		CVideoSetupDlg* page = (CVideoSetupDlg*)@new((uint)sizeof(CVideoSetupDlg));
-		DialogConstruct((CDialog*)page, 130u, parent);
-		if (s_videoSetupClassTable == 0)
-		{
-			s_videoSetupClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, (delegate*<CVideoSetupDlg*, CDataExchange*, void>)&VideoSetupDoDataExchange, null, null, null);
-		}
-		*(int*)page = s_videoSetupClassTable;
-		DialogCreateFromId((CDialog*)page, 130u, parent);
-		return page;
+		return (CVideoSetupDlg*)CreatePage((uint)sizeof(CVideoSetupDlg), 130u, ref s_videoSetupClassTable, (delegate*<CVideoSetupDlg*, CDataExchange*, void>)&VideoSetupDoDataExchange, parent);
 	}
 
 	internal static void VideoSetupDoDataExchange(CVideoSetupDlg* self, CDataExchange* pDX)
@@ -94,15 +101,7 @@ internal unsafe partial class Module1
 	/// <summary>The system setup page: its template (131) with the property list 1020 bound at 120.</summary>
 	internal static CSystemSetupDlg* CreateSystemSetupDlg(CWnd* parent)
 	{
-		CSystemSetupDlg* page = (CSystemSetupDlg*)@new((uint)sizeof(CSystemSetupDlg));
-		DialogConstruct((CDialog*)page, 131u, parent);
-		if (s_systemSetupClassTable == 0)
-		{
-			s_systemSetupClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, (delegate*<CSystemSetupDlg*, CDataExchange*, void>)&SystemSetupDoDataExchange, null, null, null);
-		}
-		*(int*)page = s_systemSetupClassTable;
-		DialogCreateFromId((CDialog*)page, 131u, parent);
-		return page;
+		return (CSystemSetupDlg*)CreatePage((uint)sizeof(CSystemSetupDlg), 131u, ref s_systemSetupClassTable, (delegate*<CSystemSetupDlg*, CDataExchange*, void>)&SystemSetupDoDataExchange, parent);
 	}
 
 	internal static void SystemSetupDoDataExchange(CSystemSetupDlg* self, CDataExchange* pDX)
@@ -128,15 +127,7 @@ internal unsafe partial class Module1
 	/// <summary>The extra page: a plain dialog from template 132.</summary>
 	internal static CExtraDlg* CreateExtraDlg(CWnd* parent)
 	{
-		CExtraDlg* page = (CExtraDlg*)@new((uint)sizeof(CExtraDlg));
-		DialogConstruct((CDialog*)page, 132u, parent);
-		if (s_pageClassTable == 0)
-		{
-			s_pageClassTable = NewClassTable((delegate*<CWnd*, AFX_MSGMAP*>)&PageGetMessageMap, null, null, null, null);
-		}
-		*(int*)page = s_pageClassTable;
-		DialogCreateFromId((CDialog*)page, 132u, parent);
-		return page;
+		return (CExtraDlg*)CreatePage((uint)sizeof(CExtraDlg), 132u, ref s_pageClassTable, null, parent);
 	}
 
 	/// <summary>Reloads the active calibration dialog; the program creates none, so
