@@ -48,12 +48,14 @@ internal unsafe partial class Module1
 				throw new OutOfMemoryException("no memory below 2 GB");
 			}
 		}
-		byte* result = s_arena;
-		s_arena += (size + 7u) & ~7u;
-		if (s_arena > s_arenaEnd)
+		// new of 0 bytes still gives a distinct address.
+		uint rounded = (Math.Max(size, 1u) + 7u) & ~7u;
+		if (rounded > s_arenaEnd - s_arena)
 		{
 			AfxThrowMemoryException();
 		}
+		byte* result = s_arena;
+		s_arena += rounded;
 		return result;
 	}
 

@@ -64,7 +64,8 @@ internal unsafe partial class Module1
 	private static readonly Dictionary<string, uint> s_registered = new Dictionary<string, uint>();
 	private static AFX_MODULE_STATE* s_moduleState;
 	private static long s_now;
-	private static int s_cursor = 32512, s_quit = -1, s_dcs;
+	private static readonly Dictionary<int, int> s_selected = new Dictionary<int, int>();
+	private static int s_cursor = 32512, s_quit = -1, s_dcs, s_focus;
 	private static bool s_cursorSet;
 
 	internal static void Screen(string line)
@@ -548,9 +549,12 @@ internal unsafe partial class Module1
 
 	internal static int cgu(CWnd* w, int bEnable) => EnableWindow(w->_hWnd, bEnable);
 
+	/// <summary>CWnd::SetFocus: the window that had the focus.</summary>
 	internal static CWnd* cbf(CWnd* w)
 	{
-		return null;
+		int old = s_focus;
+		s_focus = w->_hWnd;
+		return cfu(old);
 	}
 
 	internal static int SetWindowTextA(int hWnd, sbyte* text) => SendMessageA(hWnd, 12u, 0u, (int)text);
@@ -849,7 +853,15 @@ internal unsafe partial class Module1
 	/// <summary>CDC::SelectObject: the previously selected object as a temporary wrapper.</summary>
 	internal static CGdiObject* cfw(int hDC, void* obj)
 	{
-		return null;
+		s_selected.TryGetValue(hDC, out int old);
+		s_selected[hDC] = (int)obj;
+		if (old == 0)
+		{
+			return null;
+		}
+		CGdiObject* wrapper = (CGdiObject*)@new((uint)sizeof(CGdiObject));
+		wrapper->m_hObject = old;
+		return wrapper;
 	}
 
 	internal static int StretchBlt(int hdc, int x, int y, int w, int h, HDC__* src, int xs, int ys, int ws, int hs, uint rop) => hdc == 0 ? 0 : 1;
