@@ -133,7 +133,6 @@ internal struct CAboutDlg { [FieldOffset(0)] public CDialog m_dialog; }
 internal unsafe struct CActiveAlertView
 {
 	public int m_locked;
-	public int m_redraws;
 	public fixed int m_maxZone[32];
 }
 
