@@ -1,6 +1,6 @@
 // Replacement of the AE library (the alert engine the front end configures): a small working
 // version. The config, the system config and the engine state are managed objects behind native
-// handles allocated with @new (DESIGN.md rule 1); out-pointers are written as 4 bytes (rule 3).
+// handles allocated with @new (below 2 GB); out-pointers are written as 4-byte slots.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

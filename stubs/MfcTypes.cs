@@ -1,5 +1,5 @@
 // Stand-in: the MFC, Win32, COM and GDI+ types the program uses, in their 32-bit layouts
-// (DESIGN.md rule 2). Pointer members are 4-byte slots; the window stand-in works on them.
+// (explicit offsets). Pointer members are 4-byte slots; the window stand-in works on them.
 global using CString = ATL.bp;
 using System.Runtime.InteropServices;
 

@@ -1,6 +1,6 @@
 // Stand-in: the C/C++ runtime, ATL's CString, the std containers' out-of-line parts, MFC's
 // exceptions and CArchive, COM and GDI+ flat calls. Native objects come from one region mapped
-// below 2 GB, so that their addresses fit the program's 4-byte slots (DESIGN.md rule 1).
+// below 2 GB, so that their addresses fit the program's 4-byte slots.
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
