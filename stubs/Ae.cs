@@ -28,7 +28,7 @@ internal unsafe partial class Module1
 		public List<AeChannel> Channels = new List<AeChannel>();
 		public List<AE_CalibrationPoint> Points = new List<AE_CalibrationPoint>();
 		public int DefaultProductType, ActiveChannel = -1, ActiveZone = -1;
-		public bool Changed, Running = true, Alarm;
+		public bool Changed, Running = true;
 
 		/// <summary>Takes over the content of a freshly built state; the engine (re)starts.</summary>
 		public void Replace(AeConfigState other)
@@ -39,7 +39,6 @@ internal unsafe partial class Module1
 			ActiveChannel = other.ActiveChannel;
 			ActiveZone = other.ActiveZone;
 			Running = true;
-			Alarm = false;
 			Changed = true;
 		}
 	}
@@ -51,8 +50,7 @@ internal unsafe partial class Module1
 		public int NativeName, NativeValue;
 	}
 
-	private const long AeMaxFrameBytes = 64L << 20;
-	private static int s_aeEmpty, s_aeLogger;
+	private static int s_aeEmpty;
 	private static readonly string[] s_aeGuiTexts =
 	{
 		"Video Setup", "System Setup", "Extra", "Multiview Calibration",
@@ -69,21 +67,9 @@ internal unsafe partial class Module1
 	// Product type -> whether simulated live video from a file is allowed.
 	private static readonly Dictionary<int, bool> s_aeProducts = new Dictionary<int, bool> { { 1, true }, { 2, false }, { 3, true }, { 4, false } };
 
-	private static void AeFree(int handle)
-	{
-		if (handle != 0)
-		{
-			GCHandle.FromIntPtr(new IntPtr(handle)).Free();
-		}
-	}
-
 	/// <summary>Init of a native object that is one int holding a GCHandle: *slot = the object.</summary>
 	private static AE_Status AeInit(int* slot, object state)
 	{
-		if (slot == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		int* p = (int*)@new(4u);
 		*p = (int)GCHandle.ToIntPtr(GCHandle.Alloc(state));
 		*slot = (int)p;
@@ -93,12 +79,9 @@ internal unsafe partial class Module1
 	/// <summary>Finish of such an object: frees its GCHandle and zeroes *slot.</summary>
 	private static void AeFinish(int* slot)
 	{
-		if (slot != null && *slot != 0)
-		{
-			AeFree(*(int*)*slot);
-			*(int*)*slot = 0;
-			*slot = 0;
-		}
+		GCHandle.FromIntPtr(new IntPtr(*(int*)*slot)).Free();
+		*(int*)*slot = 0;
+		*slot = 0;
 	}
 
 	/// <summary>A native copy of text made once and kept in slot.</summary>
@@ -111,33 +94,24 @@ internal unsafe partial class Module1
 		return (sbyte*)slot;
 	}
 
-	/// <summary>The managed object behind a native object whose first int is a GCHandle, or null.</summary>
+	/// <summary>The managed object behind a native object whose first int is a GCHandle.</summary>
 	private static T AeTarget<T>(int* p) where T : class
 	{
-		return p == null || *p == 0 ? null : (T)GCHandle.FromIntPtr(new IntPtr(*p)).Target;
+		return (T)GCHandle.FromIntPtr(new IntPtr(*p)).Target;
 	}
 
 	private static AeConfigState AeState(_ae_config* config) => AeTarget<AeConfigState>((int*)config);
 
 	private static List<AeProperty> AeProps(_ae_system_config* config) => AeTarget<List<AeProperty>>((int*)config);
 
+	/// <summary>The channel at a position, or null past the config's channels.</summary>
 	private static AeChannel AeChannelAt(_ae_config* config, int index)
 	{
-		AeConfigState s = AeState(config);
-		return s != null && index >= 0 && index < s.Channels.Count ? s.Channels[index] : null;
+		List<AeChannel> channels = AeState(config).Channels;
+		return index >= 0 && index < channels.Count ? channels[index] : null;
 	}
 
-	private static AeChannel AeChannelById(_ae_config* config, int channelId)
-	{
-		AeConfigState s = AeState(config);
-		return s?.Channels.Find(c => c.Id == channelId);
-	}
-
-	private static AeProperty AePropertyAt(_ae_system_config* config, int index)
-	{
-		List<AeProperty> list = AeProps(config);
-		return list != null && index >= 0 && index < list.Count ? list[index] : null;
-	}
+	private static AeChannel AeChannelById(_ae_config* config, int channelId) => AeState(config).Channels.Find(c => c.Id == channelId);
 
 	private static sbyte* AeEmpty() => AeCached(ref s_aeEmpty, "");
 
@@ -158,13 +132,9 @@ internal unsafe partial class Module1
 	private static XmlElement AeLoadXml(string text, string rootName)
 	{
 		XmlDocument doc = new XmlDocument();
-		XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
 		try
 		{
-			using (XmlReader reader = XmlReader.Create(new StringReader(text.TrimStart('\uFEFF')), settings))
-			{
-				doc.Load(reader);
-			}
+			doc.LoadXml(text.TrimStart('\uFEFF'));
 		}
 		catch (XmlException)
 		{
@@ -174,18 +144,13 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>An integer attribute; a missing one gives fallback, or a FormatException when it is required.</summary>
-	private static int AeAttr(XmlElement e, string name, int? fallback = null, bool nonNegative = false)
+	private static int AeAttr(XmlElement e, string name, int? fallback = null)
 	{
 		if (!e.HasAttribute(name))
 		{
 			return fallback ?? throw new FormatException(e.Name + " needs " + name);
 		}
-		int value = int.Parse(e.GetAttribute(name), NumberStyles.Integer, CultureInfo.InvariantCulture);
-		if (nonNegative && value < 0)
-		{
-			throw new FormatException(e.Name + "." + name + " is negative");
-		}
-		return value;
+		return int.Parse(e.GetAttribute(name), NumberStyles.Integer, CultureInfo.InvariantCulture);
 	}
 
 	/// <summary>A new state from a config document, or null when an attribute is missing or malformed.</summary>
@@ -211,8 +176,8 @@ internal unsafe partial class Module1
 						Valid = AeAttr(e, "valid", 1) != 0,
 						Selected = AeAttr(e, "selected", 1) != 0,
 						ProductType = AeAttr(e, "productType", s.DefaultProductType),
-						Width = AeAttr(e, "width", 640, true),
-						Height = AeAttr(e, "height", 480, true)
+						Width = AeAttr(e, "width", 640),
+						Height = AeAttr(e, "height", 480)
 					};
 					foreach (XmlNode child in e.ChildNodes)
 					{
@@ -265,37 +230,16 @@ internal unsafe partial class Module1
 
 	internal static AE_Status ae_config_reset(_ae_config* config)
 	{
-		AeConfigState s = AeState(config);
-		if (s == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
-		s.Replace(new AeConfigState());
+		AeState(config).Replace(new AeConfigState());
 		return AE_Status.AE_SUCCESS;
 	}
 
-	internal static void ae_config_clear_change_flags(_ae_config* config)
-	{
-		AeConfigState s = AeState(config);
-		if (s != null)
-		{
-			s.Changed = false;
-		}
-	}
+	internal static void ae_config_clear_change_flags(_ae_config* config) => AeState(config).Changed = false;
 
-	internal static AE_Bool ae_config_has_changes(_ae_config* config)
-	{
-		AeConfigState s = AeState(config);
-		return s != null && s.Changed ? AE_Bool.AE_TRUE : AE_Bool.AE_FALSE;
-	}
+	internal static AE_Bool ae_config_has_changes(_ae_config* config) => AeState(config).Changed ? AE_Bool.AE_TRUE : AE_Bool.AE_FALSE;
 
 	internal static AE_Status ae_config_read_file(_ae_config* config, sbyte* path)
 	{
-		AeConfigState s = AeState(config);
-		if (s == null || path == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		string text;
 		try
 		{
@@ -311,17 +255,13 @@ internal unsafe partial class Module1
 		{
 			return AE_Status.AE_ERR_PARSE;
 		}
-		s.Replace(loaded);
+		AeState(config).Replace(loaded);
 		return AE_Status.AE_SUCCESS;
 	}
 
 	internal static AE_Status ae_config_write_file(_ae_config* config, sbyte* path)
 	{
 		AeConfigState s = AeState(config);
-		if (s == null || path == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		XmlDocument doc = new XmlDocument();
 		XmlElement root = AeElement(doc, "ActiveAlertConfig", "defaultProductType", s.DefaultProductType);
 		foreach (AeChannel c in s.Channels)
@@ -360,39 +300,31 @@ internal unsafe partial class Module1
 		return AE_Status.AE_SUCCESS;
 	}
 
-	internal static int ae_config_get_num_channels(_ae_config* config) => AeState(config)?.Channels.Count ?? 0;
+	internal static int ae_config_get_num_channels(_ae_config* config) => AeState(config).Channels.Count;
 
 	internal static int ae_config_map_index_to_channelId(_ae_config* config, int index)
 	{
 		AeChannel c = AeChannelAt(config, index);
-		return c != null && c.Valid ? c.Id : -1;
+		return c.Valid ? c.Id : -1;
 	}
 
-	internal static int ae_config_get_channel_product_type(_ae_config* config, int index) => AeChannelAt(config, index)?.ProductType ?? -1;
+	internal static int ae_config_get_channel_product_type(_ae_config* config, int index) => AeChannelAt(config, index).ProductType;
 
-	internal static int ae_config_get_num_valid_channels(_ae_config* config) => AeState(config)?.Channels.FindAll(c => c.Valid).Count ?? 0;
+	internal static int ae_config_get_num_valid_channels(_ae_config* config) => AeState(config).Channels.FindAll(c => c.Valid).Count;
 
-	internal static int ae_config_get_num_selected_channels(_ae_config* config) => AeState(config)?.Channels.FindAll(c => c.Selected).Count ?? 0;
+	internal static int ae_config_get_num_selected_channels(_ae_config* config) => AeState(config).Channels.FindAll(c => c.Selected).Count;
 
-	internal static int ae_config_get_default_product_type(uint config) => AeState((_ae_config*)config)?.DefaultProductType ?? 0;
+	internal static int ae_config_get_default_product_type(uint config) => AeState((_ae_config*)config).DefaultProductType;
 
-	internal static int ae_config_get_num_zones(_ae_config* config, int channelId) => AeChannelById(config, channelId)?.Zones.Count ?? 0;
+	internal static int ae_config_get_num_zones(_ae_config* config, int channelId) => AeChannelById(config, channelId).Zones.Count;
 
-	internal static _ae_Zone* ae_config_get_at_zone(_ae_config* config, int channelId, int index)
-	{
-		AeChannel c = AeChannelById(config, channelId);
-		return c != null && index >= 0 && index < c.Zones.Count ? (_ae_Zone*)c.Zones[index] : null;
-	}
+	internal static _ae_Zone* ae_config_get_at_zone(_ae_config* config, int channelId, int index) => (_ae_Zone*)AeChannelById(config, channelId).Zones[index];
 
-	internal static int ae_zone_get_id(_ae_Zone* zone) => zone == null ? -1 : zone->id;
+	internal static int ae_zone_get_id(_ae_Zone* zone) => zone->id;
 
 	internal static AE_Status ae_config_set_active_zone(_ae_config* config, int channelId, int zoneId)
 	{
 		AeConfigState s = AeState(config);
-		if (s == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		AeChannel c = AeChannelById(config, channelId);
 		if (c == null || !c.Zones.Exists(z => ((_ae_Zone*)z)->id == zoneId))
 		{
@@ -404,36 +336,24 @@ internal unsafe partial class Module1
 		return AE_Status.AE_SUCCESS;
 	}
 
-	internal static int ae_config_get_num_calibration_points(_ae_config* config) => AeState(config)?.Points.Count ?? 0;
+	internal static int ae_config_get_num_calibration_points(_ae_config* config) => AeState(config).Points.Count;
 
 	internal static AE_Status ae_config_get_calibration_point(_ae_config* config, int index, AE_CalibrationPoint* point)
 	{
-		AeConfigState s = AeState(config);
-		if (s == null || point == null || index < 0 || index >= s.Points.Count)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
-		*point = s.Points[index];
+		*point = AeState(config).Points[index];
 		return AE_Status.AE_SUCCESS;
 	}
 
 	internal static void ae_config_clear_calibration_points(_ae_config* config)
 	{
 		AeConfigState s = AeState(config);
-		if (s != null)
-		{
-			s.Points.Clear();
-			s.Changed = true;
-		}
+		s.Points.Clear();
+		s.Changed = true;
 	}
 
 	internal static AE_Status ae_config_add_calibration_point(_ae_config* config, AE_CalibrationPoint* point)
 	{
 		AeConfigState s = AeState(config);
-		if (s == null || point == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		s.Points.Add(*point);
 		s.Changed = true;
 		return AE_Status.AE_SUCCESS;
@@ -450,10 +370,6 @@ internal unsafe partial class Module1
 		if (c.Frame == 0)
 		{
 			long size = (long)c.Width * c.Height * 3;
-			if (size > AeMaxFrameBytes)
-			{
-				return null;
-			}
 			AE_Image* image = (AE_Image*)@new((uint)sizeof(AE_Image));
 			image->width = c.Width;
 			image->height = c.Height;
@@ -466,26 +382,12 @@ internal unsafe partial class Module1
 	internal static AE_Status ae_config_send_request(_ae_config* config, AE_RequestType type)
 	{
 		AeConfigState s = AeState(config);
-		if (s == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
-		bool shutdown = type == AE_RequestType.AE_REQTYPE_SECURITY_SHUTDOWN;
-		if (type == AE_RequestType.AE_REQTYPE_SECURITY_REBOOT)
-		{
-			s.Running = true;
-		}
-		else if (!shutdown && type != AE_RequestType.AE_REQTYPE_SECURITY_CLEAR)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
-		else if (!s.Running)
+		if (type != AE_RequestType.AE_REQTYPE_SECURITY_REBOOT && !s.Running)
 		{
 			return AE_Status.AE_FAILURE;
 		}
-		// Shutdown stops the engine; reboot and clear leave it running with no alarm.
-		s.Running = !shutdown;
-		s.Alarm = false;
+		// Shutdown stops the engine; reboot (re)starts it and clear leaves it running.
+		s.Running = type != AE_RequestType.AE_REQTYPE_SECURITY_SHUTDOWN;
 		return AE_Status.AE_SUCCESS;
 	}
 
@@ -498,39 +400,31 @@ internal unsafe partial class Module1
 	internal static AE_Status ae_system_config_copy(_ae_system_config* destination, _ae_system_config* source)
 	{
 		List<AeProperty> dst = AeProps(destination), src = AeProps(source);
-		if (dst == null || src == null)
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
 		List<AeProperty> copy = src.ConvertAll(p => new AeProperty { Name = p.Name, Value = p.Value });
 		dst.Clear();
 		dst.AddRange(copy);
 		return AE_Status.AE_SUCCESS;
 	}
 
-	internal static int ae_system_config_get_num_properties(_ae_system_config* config) => AeProps(config)?.Count ?? 0;
+	internal static int ae_system_config_get_num_properties(_ae_system_config* config) => AeProps(config).Count;
 
 	internal static sbyte* ae_system_config_get_property_name(_ae_system_config* config, int index)
 	{
-		AeProperty p = AePropertyAt(config, index);
-		return p == null ? null : AeCached(ref p.NativeName, p.Name);
+		AeProperty p = AeProps(config)[index];
+		return AeCached(ref p.NativeName, p.Name);
 	}
 
 	internal static sbyte* ae_system_config_get_property_value(_ae_system_config* config, int index)
 	{
-		AeProperty p = AePropertyAt(config, index);
-		return p == null ? null : AeCached(ref p.NativeValue, p.Value);
+		AeProperty p = AeProps(config)[index];
+		return AeCached(ref p.NativeValue, p.Value);
 	}
 
 	/// <summary>Sets each child element of the root as a property; nothing changes on a parse error.</summary>
 	private static AE_Status AeParseProperties(sbyte* xml, int length, _ae_system_config* config, string rootName)
 	{
 		List<AeProperty> list = AeProps(config);
-		if (list == null || length < 0 || (xml == null && length > 0))
-		{
-			return AE_Status.AE_ERR_PARAM;
-		}
-		XmlElement root = AeLoadXml(length == 0 ? "" : new string(xml, 0, length, Encoding.UTF8), rootName);
+		XmlElement root = AeLoadXml(new string(xml, 0, length, Encoding.UTF8), rootName);
 		if (root == null)
 		{
 			return AE_Status.AE_ERR_PARSE;
@@ -566,31 +460,20 @@ internal unsafe partial class Module1
 
 	// Others
 
-	internal static sbyte* ae_get_gui_message(AE_GuiMessage id, AE_Bool unicode)
+	internal static sbyte* ae_get_gui_message(AE_GuiMessage id, AE_Bool unicode) => AeCached(ref s_aeGuiMessages[(int)id], s_aeGuiTexts[(int)id]);
+
+	internal static void ae_sleep(int ms) => Thread.Sleep(ms);
+
+	// The program starts no error logger: it registers none (null) and finishes its unstarted one.
+	internal static void ae_register_error_logger(AE_ErrorLogger* logger)
 	{
-		int i = (int)id;
-		return i >= 0 && i < s_aeGuiTexts.Length ? AeCached(ref s_aeGuiMessages[i], s_aeGuiTexts[i]) : AeEmpty();
 	}
-
-	internal static void ae_sleep(int ms) => Thread.Sleep(Math.Max(ms, 0));
-
-	internal static void ae_register_error_logger(AE_ErrorLogger* logger) => s_aeLogger = (int)logger;
 
 	internal static void ae_error_logger_finish(AE_ErrorLogger* logger)
 	{
-		if (logger == null || logger->handle == 0)
-		{
-			return;
-		}
-		if (s_aeLogger == (int)logger)
-		{
-			s_aeLogger = 0;
-		}
-		AeFree(logger->handle);
-		logger->handle = 0;
 	}
 
-	internal static sbyte* ae_string_get_charptr(AE_String* s) => s == null || s->text == 0 ? AeEmpty() : (sbyte*)s->text;
+	internal static sbyte* ae_string_get_charptr(AE_String* s) => s->text == 0 ? AeEmpty() : (sbyte*)s->text;
 
 	internal static AE_Bool ae_is_simulate_live_video_from_file_allowed_for_product(int productType)
 	{
