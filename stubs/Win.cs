@@ -314,7 +314,7 @@ internal unsafe partial class Module1
 				return r.Items.Count;
 			case 4871u:
 				index = Math.Min(Math.Max(index, 0), r.Items.Count);
-				r.Items.Insert(index, new WinItem { Text = ManagedString(*(sbyte**)((byte*)lParam + 12)) });
+				r.Items.Insert(index, new WinItem { Text = ManagedString((sbyte*)*(int*)((byte*)lParam + 12)) });
 				if (r.Sel >= index) r.Sel++;
 				PrintItems(r);
 				return index;
@@ -341,7 +341,7 @@ internal unsafe partial class Module1
 				return r.Items.Count;
 			case 4103u:
 				index = Math.Min(Math.Max(*(int*)((byte*)lParam + 4), 0), r.Items.Count);
-				r.Items.Insert(index, new WinItem { Text = ManagedString(*(sbyte**)((byte*)lParam + 20)) });
+				r.Items.Insert(index, new WinItem { Text = ManagedString((sbyte*)*(int*)((byte*)lParam + 20)) });
 				PrintItems(r);
 				return index;
 			case 4105u:
@@ -909,10 +909,10 @@ internal unsafe partial class Module1
 	}
 
 	// The loop
-	/// <summary>The main window's control with that id, a visible one first.</summary>
+	/// <summary>The main window's visible control with that id: a user reaches no control of a
+	/// hidden page.</summary>
 	private static WinRecord FindControl(int main, int id)
 	{
-		WinRecord found = null;
 		for (int i = s_windows.Count - 1; i > 0; i--)
 		{
 			WinRecord r = s_windows[i];
@@ -921,21 +921,18 @@ internal unsafe partial class Module1
 			{
 				top = Rec(top.Parent);
 			}
-			if (r != null && r.Id == id && top != null && top.Handle == main)
+			if (r != null && r.Id == id && top != null && top.Handle == main && IsVisible(r))
 			{
-				if (IsVisible(r))
-				{
-					return r;
-				}
-				found = found ?? r;
+				return r;
 			}
 		}
-		return found;
+		return null;
 	}
 
+	/// <summary>No page between the control and the main window is hidden.</summary>
 	private static bool IsVisible(WinRecord r)
 	{
-		for (; r != null; r = Rec(r.Parent))
+		for (; r != null && r.Parent != 0; r = Rec(r.Parent))
 		{
 			if (!r.Shown && r.Kind == "dialog") return false;
 		}
@@ -1026,6 +1023,8 @@ internal unsafe partial class Module1
 			if (n < 0 || n >= r.Items.Count) return false;
 			if (r.Kind == "tab")
 			{
+				// A tab control sends nothing when its current tab is chosen again.
+				if (n == r.Sel) return true;
 				if (Notify(r, -552) != 0)
 				{
 					Screen(Name(r) + ": change refused");

@@ -32,8 +32,9 @@ public unsafe class TabTests
 	public void CalibrationPickingVetoesLeaving()
 	{
 		CActiveAlertApp* app = Program.Start(Program.Config());
-		string screen = Program.Run(app, "select 1004 2\npick 2021 10 10\nrpick 2021 400 10\nclick 1435\nselect 1004 0\n");
+		string screen = Program.Run(app, "select 1004 2\npick 2021 10 10\nrpick 2021 400 10\nclick 1435\nselect 1004 2\nselect 1004 0\n");
 		Assert.Contains("message: Finish picking the calibration point first.", screen);
+		Assert.Single(screen.Split('\n'), l => l.StartsWith("message"));
 		Assert.Equal(3, Program.At(Program.Dlg(app), 292));
 	}
 
