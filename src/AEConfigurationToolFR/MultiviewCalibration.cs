@@ -84,7 +84,7 @@ namespace AEConfigurationToolFR
                     Entry(273u, 1u, 1462u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationOnCameraMapSelected),
                     Entry(273u, 0u, 1435u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationStartPointPicking),
                     Entry(273u, 0u, 1436u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationSaveAndNotify),
-                    Entry(273u, 0u, 1437u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationReset));
+                    Entry(273u, 0u, 1437u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&bqm));
             }
             return s_calibrationMessageMap;
         }
@@ -160,18 +160,20 @@ namespace AEConfigurationToolFR
             SetWindowTextA(*(int*)(fields + 32), NativeString(picture));
         }
 
-        /// <summary>The displays get their images (608 left, 368 right); the point selection is
-        /// cleared and the points updated.</summary>
+        /// <summary>The displays get their images (608 left, 368 right); picking and the point
+        /// selection end, and the points and buttons are updated.</summary>
         internal static unsafe void bph(CDlgMultiviewCalibration* dialog, int left, int right)
         {
             byte* fields = (byte*)dialog;
             *(int*)(fields + 608 + 216) = left;
             *(int*)(fields + 368 + 216) = right;
             *(int*)(fields + 900) = -1;
+            fields[896] = 0;
             fields[897] = 0;
             bmu((CCalibrationImageDisplay*)(fields + 608), -1);
             bmu((CCalibrationImageDisplay*)(fields + 368), -1);
             MultiviewCalibrationUpdateCalibrationPoints(dialog);
+            bqh(dialog);
         }
 
         internal static unsafe int cgo(CCalibrationDisplayBase* display)
@@ -233,7 +235,8 @@ namespace AEConfigurationToolFR
             ((MultiviewImageControl)ControlSiteGetControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)dialog + 196))).CameraMap = CameraMap.GetCameraMap(channels);
         }
 
-        /// <summary>Reloads CalibrationData from the config and resets the page.</summary>
+        /// <summary>Reloads CalibrationData from the config, ends picking and the point selection,
+        /// and resets the page (also the Reset button: unsaved pairs are dropped).</summary>
         internal static unsafe void bqm(CDlgMultiviewCalibration* dialog)
         {
             _ae_config* config = ((CActiveAlertApp*)*(int*)((byte*)dialog + 848))->m_config;
@@ -245,6 +248,7 @@ namespace AEConfigurationToolFR
                 data.AddCalibrationPointPair(point->left, point->right, new Point(point->leftX, point->leftY), new Point(point->rightX, point->rightY));
             }
             CalibrationDataRootAssign((iz*)((byte*)dialog + 884), data);
+            bph(dialog, -1, -1);
             MultiviewCalibrationReset(dialog);
         }
 

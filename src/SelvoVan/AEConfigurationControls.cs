@@ -51,13 +51,16 @@ namespace SelvoVan.AEConfigurationControls
 			{
 				return;
 			}
+			// A pair is two images: a side that takes the other side's image leaves that side empty.
 			if (e.Button == MouseButtons.Left)
 			{
 				LeftImageIndex = index;
+				RightImageIndex = RightImageIndex == index ? -1 : RightImageIndex;
 			}
 			else
 			{
 				RightImageIndex = index;
+				LeftImageIndex = LeftImageIndex == index ? -1 : LeftImageIndex;
 			}
 			Invalidate();
 			SelectionChanged?.Invoke(this, EventArgs.Empty);

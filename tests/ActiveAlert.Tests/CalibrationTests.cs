@@ -57,6 +57,38 @@ public unsafe class CalibrationTests
 	}
 
 	[Fact]
+	public void ResetDropsUnsavedPairsAndEndsTheBlink()
+	{
+		CActiveAlertApp* app = Program.Start(Program.Config());
+		CDlgMultiviewCalibration* dlg = app->m_multiviewCalibrationDlg;
+		Program.Run(app, Pair + "click 1435\npick 1447 40 60\npick 1448 100 120\nselect 11001 0\nclick 1437\nwait 300\n");
+		Assert.DoesNotContain("static", Program.Run(app, "wait 1000\n"));
+		Program.Run(app, Pair);
+		Assert.Equal(1, Data(dlg).GetCalibrationPointCount(0, 1));
+		Assert.Equal("list 11001: 1: (100,80) - (120,90)", Program.Last("list 11001"));
+	}
+
+	[Fact]
+	public void HiddenPageAndPairChangesAddNoPointAndOneImageIsNoPair()
+	{
+		string file = Program.Config();
+		string text = File.ReadAllText(file);
+		CActiveAlertApp* app = Program.Start(file);
+		CDlgMultiviewCalibration* dlg = app->m_multiviewCalibrationDlg;
+		Program.Run(app, "click 1436\n");
+		Assert.Equal(text, File.ReadAllText(file));
+		Program.Run(app, Pair + "click 1435\nselect 1462 0\npick 1447 40 60\npick 1448 100 120\nclick 1436\n");
+		Assert.DoesNotContain("\"-1\"", File.ReadAllText(file));
+		Assert.Equal("button 1436 enabled", Program.Last("button 1436"));
+		Program.Run(app, Pair + "click 1435\nmenu 32775\npick 1447 40 60\npick 1448 100 120\nclick 1436\n");
+		Assert.DoesNotContain("\"-1\"", File.ReadAllText(file));
+		Program.Run(app, "pick 2021 10 10\nrpick 2021 10 10\n");
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 608)));
+		Program.Run(app, "pick 2021 10 10\n");
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 368)));
+	}
+
+	[Fact]
 	public void RegisteredMessagesAndShowReload()
 	{
 		CActiveAlertApp* app = Program.Start(Program.Config());
