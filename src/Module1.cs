@@ -560,7 +560,7 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void bgk(CActiveAlertApp* b)
 	{
-		if (!bzx((CSimpleString*)&b->m_ErrorRelayIP) && !bzx((CSimpleString*)&b->m_selectProduct) && !bzx((CSimpleString*)&b->m_factoryCalPath))
+		if (bzx((CSimpleString*)&b->m_ErrorRelayIP) && bzx((CSimpleString*)&b->m_selectProduct) && bzx((CSimpleString*)&b->m_factoryCalPath))
 		{
 			bft(b);
 			caq(b);
@@ -1051,7 +1051,7 @@ internal unsafe partial class Module1
 	{
 		if (_Ptr != null)
 		{
-			*_Ptr = *_Val;
+			*(int*)_Ptr = *(int*)_Val;
 		}
 	}
 
@@ -1143,7 +1143,7 @@ internal unsafe partial class Module1
 	{
 		if (_Ptr != null)
 		{
-			*_Ptr = *_Val;
+			*(int*)_Ptr = *(int*)_Val;
 		}
 	}
 
