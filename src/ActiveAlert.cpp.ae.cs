@@ -137,12 +137,12 @@ internal partial class Module1
     {
         // Steps back 236 bytes from the embedded control site to the enclosing object before
         // forwarding.
-        ccl((Microsoft.VisualC.MFC.CWinFormsControlSite*)((nint)self - 236));
+        ControlSiteHandleEvent((Microsoft.VisualC.MFC.CWinFormsControlSite*)((nint)self - 236));
     }
 
     internal static unsafe void ControlSiteForwardOleEvent(Microsoft.VisualC.MFC.CWinFormsControlSite* self, object sender, System.EventArgs e)
     {
-        cck((COleControlSite*)((nint)self - 236));
+        OleControlSiteHandleEvent((COleControlSite*)((nint)self - 236));
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ internal partial class Module1
         {
             if (null != memory)
             {
-                dlg = auj(memory, 0, 0);
+                dlg = DlgConstruct(memory, 0, 0);
             }
             else
             {
@@ -171,7 +171,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                ___CxxCallUnwindDelDtor((delegate*<void*, void>)&bbk, (void*)memory);
+                ___CxxCallUnwindDelDtor((delegate*<void*, void>)&ObjectDelete, (void*)memory);
             }
         }
 
@@ -180,7 +180,7 @@ internal partial class Module1
 
     internal static unsafe CRuntimeClass* GetActiveAlertDlgRuntimeClass()
     {
-        return cci();
+        return GetActiveAlertDlgThisClass();
     }
 
     internal static unsafe void AboutDlgDoDataExchange(CAboutDlg* self, CDataExchange* pDX)
@@ -195,7 +195,7 @@ internal partial class Module1
 
     internal static unsafe AFX_MSGMAP* DlgGetMessageMap(CActiveAlertDlg* self)
     {
-        return auo();
+        return DlgGetThisMessageMap();
     }
 
     internal static unsafe void DlgNoOpA(CActiveAlertDlg* self)
@@ -208,7 +208,7 @@ internal partial class Module1
 
     internal static unsafe void DlgForwardToDialog(CActiveAlertDlg* self)
     {
-        cca((CDialog*)self);
+        DialogOnCancel((CDialog*)self);
     }
 
     internal static unsafe HICON__* DlgGetIcon(CActiveAlertDlg* self)
@@ -218,7 +218,7 @@ internal partial class Module1
 
     internal static unsafe void DlgInvokeUpdate(CActiveAlertDlg* self)
     {
-        avb(self);
+        DlgUpdateTitle(self);
     }
 
     /// <summary>
@@ -234,7 +234,7 @@ internal partial class Module1
         {
             // Hide the old page through its slot before the current index changes, or the new page
             // ends up shown on top of the old one.
-            cbq(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
+            WndShowWindow(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
             *(int*)((nint)self + 292) = *(int*)((nint)self + 316);
             // 4876 is TCM_SETCURSEL. It takes the tab position, which differs from the page slot
             // once earlier tabs are hidden.
@@ -243,7 +243,7 @@ internal partial class Module1
 
         // Show (5) the current page even when nothing changed, so a repeated call still leaves it
         // visible.
-        cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
+        WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
     }
 
     /// <summary>
@@ -306,7 +306,7 @@ internal partial class Module1
 
     internal static unsafe void DlgApplySize(CActiveAlertDlg* self)
     {
-        bgb(*(int*)((nint)self + 208), *(int*)((nint)self + 376), *(int*)((nint)self + 380));
+        AppSizeMainWindow(*(int*)((nint)self + 208), *(int*)((nint)self + 376), *(int*)((nint)self + 380));
     }
 
     /// <summary>
@@ -327,7 +327,7 @@ internal partial class Module1
             CVideoSetupDlg* page = (CVideoSetupDlg*)*(int*)((pageIndex * 4) + (nint)self + 212);
             if (null != page)
             {
-                return caj(page);
+                return VideoSetupCanLeave(page);
             }
         }
 
@@ -344,8 +344,8 @@ internal partial class Module1
         {
             if (lParam != 0)
             {
-                AfxMessageBox(ccn(lParam), 0u, 0u);
-                ccq((ATL.bp*)lParam);
+                AfxMessageBox(StringGetString(lParam), 0u, 0u);
+                StringDestruct((CString*)lParam);
                 delete((void*)lParam);
             }
 
@@ -354,12 +354,12 @@ internal partial class Module1
             return 1;
         }
 
-        return caz((CWnd*)self, wParam, lParam);
+        return WndOnCommand((CWnd*)self, wParam, lParam);
     }
 
-    internal static unsafe void* StringDeletingDestructor(ATL.bp* self, uint flags)
+    internal static unsafe void* StringDeletingDestructor(CString* self, uint flags)
     {
-        ccq(self);
+        StringDestruct(self);
         if ((flags & 1u) != 0u)
         {
             delete((void*)self);
@@ -383,9 +383,9 @@ internal partial class Module1
         *(sbyte*)((nint)self + 384) = (sbyte)toggled;
     }
 
-    internal static unsafe void DlgSetFileName(CActiveAlertDlg* self, ATL.bp* @file)
+    internal static unsafe void DlgSetFileName(CActiveAlertDlg* self, CString* @file)
     {
-        cco((ATL.bp*)((nint)self + 388), @file);
+        StringAssign((CString*)((nint)self + 388), @file);
     }
 
     internal static unsafe void DlgEngineCommandA(CActiveAlertDlg* self)
@@ -413,14 +413,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void DlgPostStatusText(CActiveAlertDlg* self, CStatusBarEx.enumPane pane, sbyte* msg)
     {
-        ATL.bp* memory = (ATL.bp*)@new(4u);
+        CString* memory = (CString*)@new(4u);
         bool constructed = false;
-        ATL.bp* text;
+        CString* text;
         try
         {
             if (null != memory)
             {
-                text = ccm(memory, msg);
+                text = StringConstruct(memory, msg);
             }
             else
             {
@@ -455,8 +455,8 @@ internal partial class Module1
             return -1;
         }
 
-        car((CStatusBarEx*)((nint)self + 424), (CStatusBarEx.enumPane)(int)wParam, lParam);
-        ccq((ATL.bp*)lParam);
+        StatusBarExSetPaneText((CStatusBarEx*)((nint)self + 424), (CStatusBarEx.enumPane)(int)wParam, lParam);
+        StringDestruct((CString*)lParam);
         delete((void*)lParam);
         return 0;
     }
@@ -475,13 +475,13 @@ internal partial class Module1
         uint engine = *(uint*)((nint)self + 208);
         if (engine != 0u)
         {
-            bgn(engine);
-            caq(*(int*)((nint)self + 208));
+            AppStopAlerting(engine);
+            AppUpdateTabs(*(int*)((nint)self + 208));
         }
     }
 
     /// <summary>
-    /// Asks for confirmation only when bhv reports something to discard. 36 is MB_YESNO |
+    /// Asks for confirmation only when AppHasChanges reports something to discard. 36 is MB_YESNO |
     /// MB_ICONQUESTION and 6 is IDYES, so answering No leaves the engine untouched.
     /// </summary>
     internal static unsafe void DlgEngineConfirmedCommand(CActiveAlertDlg* self)
@@ -489,10 +489,10 @@ internal partial class Module1
         uint engine = *(uint*)((nint)self + 208);
         if (engine != 0u)
         {
-            if (!bhv(engine)
+            if (!AppHasChanges(engine)
                 || AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_CONFIRM_DISCARD, AE_Bool.AE_FALSE), 36u, 0u) == 6)
             {
-                cap(*(int*)((nint)self + 208));
+                AppDiscardChanges(*(int*)((nint)self + 208));
             }
         }
     }
@@ -502,7 +502,7 @@ internal partial class Module1
         uint engine = *(uint*)((nint)self + 208);
         if (engine != 0u)
         {
-            cap(engine);
+            AppDiscardChanges(engine);
         }
     }
 
@@ -516,13 +516,13 @@ internal partial class Module1
         if (*(int*)((nint)self + 316) < 0)
         {
             sbyte* title = ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_VIDEO_SETUP, AE_Bool.AE_FALSE);
-            bba((CTabCtrl*)((nint)self + 116), 1u, 0, title, 0, 0);
+            TabInsertItem((CTabCtrl*)((nint)self + 116), 1u, 0, title, 0, 0);
             *(int*)((nint)self + 316) = 0;
             *(bool*)((nint)self + 324) = false;
-            cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 0u);
+            WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 0u);
             *(int*)((nint)self + 292) = *(int*)((nint)self + 316);
             SendMessageA(*(int*)((nint)self + 148), 4876u, (uint)DlgGetVisibleTabIndex(self), 0);
-            cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
+            WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
         }
     }
 
@@ -539,10 +539,10 @@ internal partial class Module1
             int currentIndex = *(int*)((nint)self + 292);
             if (currentIndex == pageIndex)
             {
-                cbq(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
+                WndShowWindow(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
                 *(int*)((nint)self + 292) = *(int*)((nint)self + 300);
                 SendMessageA(*(int*)((nint)self + 148), 4876u, (uint)DlgGetVisibleTabIndex(self), 0);
-                cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
+                WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
             }
 
             // Deletes by the stored index at 316 without adjustment; as slot 0, the video tab has
@@ -571,7 +571,7 @@ internal partial class Module1
             }
 
             sbyte* title = ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_EXTRA, AE_Bool.AE_FALSE);
-            bba((CTabCtrl*)((nint)self + 116), 1u, tabIndex, title, 0, 0);
+            TabInsertItem((CTabCtrl*)((nint)self + 116), 1u, tabIndex, title, 0, 0);
             *(int*)((*(int*)((nint)self + 320) * 4) + (nint)self + 212) = *(int*)((nint)self + 332);
         }
 
@@ -590,10 +590,10 @@ internal partial class Module1
             int currentIndex = *(int*)((nint)self + 292);
             if (currentIndex == pageIndex)
             {
-                cbq(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
+                WndShowWindow(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
                 *(int*)((nint)self + 292) = 0;
                 SendMessageA(*(int*)((nint)self + 148), 4876u, (uint)DlgGetVisibleTabIndex(self), 0);
-                cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
+                WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
             }
 
             int tabIndex = *(int*)((nint)self + 320);
@@ -630,7 +630,7 @@ internal partial class Module1
             }
 
             sbyte* title = ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_MULTIVIEW_CALIBRATION, AE_Bool.AE_FALSE);
-            bba((CTabCtrl*)((nint)self + 116), 1u, tabIndex, title, 0, 0);
+            TabInsertItem((CTabCtrl*)((nint)self + 116), 1u, tabIndex, title, 0, 0);
             *(int*)((*(int*)((nint)self + 344) * 4) + (nint)self + 212) = *(int*)((nint)self + 328);
         }
 
@@ -649,10 +649,10 @@ internal partial class Module1
             int currentIndex = *(int*)((nint)self + 292);
             if (currentIndex == pageIndex)
             {
-                cbq(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
+                WndShowWindow(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
                 *(int*)((nint)self + 292) = 0;
                 SendMessageA(*(int*)((nint)self + 148), 4876u, (uint)DlgGetVisibleTabIndex(self), 0);
-                cbq(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
+                WndShowWindow(*(int*)((*(int*)((nint)self + 292) * 4) + (nint)self + 212), 5u);
             }
 
             int tabIndex = *(int*)((nint)self + 344);
@@ -678,7 +678,7 @@ internal partial class Module1
         uint engine = *(uint*)((nint)self + 208);
         if (engine != 0u)
         {
-            bgn(engine);
+            AppStopAlerting(engine);
         }
     }
 
@@ -688,12 +688,12 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int DlgOnCreate(CActiveAlertDlg* self, tagCREATESTRUCTA* lpCreateStruct)
     {
-        if (cae((CWnd*)self) == -1)
+        if (WndDefault((CWnd*)self) == -1)
         {
             return -1;
         }
 
-        return (!cal((CStatusBarEx*)((nint)self + 424), (CWnd*)self) ? 0 : 1);
+        return (!StatusBarExCreate((CStatusBarEx*)((nint)self + 424), (CWnd*)self) ? 0 : 1);
     }
 
     /// <summary>
@@ -709,7 +709,7 @@ internal partial class Module1
             uint page = (uint)*slot;
             if (page != 0u)
             {
-                cak(page, (CCmdTarget*)self, 0);
+                WndUpdateDialogControls(page, (CCmdTarget*)self, 0);
             }
 
             slot++;
@@ -720,7 +720,7 @@ internal partial class Module1
 
     internal static unsafe void DlgOnSysCommand(CActiveAlertDlg* self, uint nID, int lParam)
     {
-        cae((CWnd*)self);
+        WndDefault((CWnd*)self);
     }
 
     /// <summary>
@@ -735,7 +735,7 @@ internal partial class Module1
         if (*(int*)((nint)self + 292) == videoIndex)
         {
             CVideoSetupDlg* videoPage = (CVideoSetupDlg*)*(int*)((videoIndex * 4) + (nint)self + 212);
-            if (videoPage != null && !caj(videoPage))
+            if (videoPage != null && !VideoSetupCanLeave(videoPage))
             {
                 blockVideo = 1;
             }
@@ -748,7 +748,7 @@ internal partial class Module1
         if (*(int*)((nint)self + 292) == calibrationIndex)
         {
             CDlgMultiviewCalibration* calibrationPage = (CDlgMultiviewCalibration*)*(int*)((calibrationIndex * 4) + (nint)self + 212);
-            if (calibrationPage != null && !bqk(calibrationPage, true))
+            if (calibrationPage != null && !MultiviewCalibrationStoreData(calibrationPage, true))
             {
                 blockCalibration = 1;
             }
@@ -766,7 +766,7 @@ internal partial class Module1
             CDlgMultiviewCalibration* page = (CDlgMultiviewCalibration*)*(int*)((pageIndex * 4) + (nint)self + 212);
             if (page != null)
             {
-                return bqk(page, true);
+                return MultiviewCalibrationStoreData(page, true);
             }
         }
 
@@ -782,7 +782,7 @@ internal partial class Module1
             CVideoSetupDlg* page = (CVideoSetupDlg*)*(int*)((pageIndex * 4) + (nint)self + 212);
             if (page != null)
             {
-                return caj(page);
+                return VideoSetupCanLeave(page);
             }
         }
 
@@ -791,7 +791,7 @@ internal partial class Module1
 
     internal static unsafe void DlgOnInitMenuPopup(CActiveAlertDlg* self, CMenu* pPopupMenu, uint nIndex, int bSysMenu)
     {
-        cae((CWnd*)self);
+        WndDefault((CWnd*)self);
     }
 
     internal static unsafe void DlgNoOpC(CActiveAlertDlg* self)
@@ -804,14 +804,14 @@ internal partial class Module1
     }
 
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool StringCompareNonZero(ATL.bp* str1, sbyte* psz2)
+    internal static unsafe bool StringCompareNonZero(CString* str1, sbyte* psz2)
     {
-        return bzy(str1, psz2) != 0;
+        return StringCompare(str1, psz2) != 0;
     }
 
-    internal static unsafe std.bl* ListConstruct(std.bl* self)
+    internal static unsafe std.StringList* ListConstruct(std.StringList* self)
     {
-        *(int*)((nint)self + 4) = axr(self);
+        *(int*)((nint)self + 4) = ListBuyHeadNode(self);
         *(int*)((nint)self + 8) = 0;
         return self;
     }
@@ -820,74 +820,74 @@ internal partial class Module1
     /// Destroys the nodes first, then frees the sentinel node and nulls the pointer so a second
     /// call frees nothing twice.
     /// </summary>
-    internal static unsafe void ListDestroy(std.bl* self)
+    internal static unsafe void ListDestroy(std.StringList* self)
     {
-        axz(self);
+        ListClear(self);
         delete((void*)*(int*)((nint)self + 4));
         *(int*)((nint)self + 4) = 0;
     }
 
-    internal static unsafe uint ListSize(std.bl* self)
+    internal static unsafe uint ListSize(std.StringList* self)
     {
         return *(uint*)((nint)self + 8);
     }
 
-    internal static unsafe std.bl.bn* ListEnd(std.bl* self, std.bl.bn* iterator)
+    internal static unsafe std.StringList.iterator* ListEnd(std.StringList* self, std.StringList.iterator* iterator)
     {
         *(int*)((nint)iterator + 4) = *(int*)((nint)self + 4);
         *(int*)iterator = (int)self;
         return iterator;
     }
 
-    internal static unsafe void ListTidy(std.bl* self)
+    internal static unsafe void ListTidy(std.StringList* self)
     {
-        axz(self);
+        ListClear(self);
         delete((void*)*(int*)((nint)self + 4));
         *(int*)((nint)self + 4) = 0;
     }
 
-    internal static unsafe std.co* ListValConstruct(std.co* self, std.ce* _Al)
+    internal static unsafe std.ListVal* ListValConstruct(std.ListVal* self, std.ListAllocator* _Al)
     {
         return self;
     }
 
-    internal static unsafe std.ce* AllocatorConstruct(std.ce* self)
+    internal static unsafe std.ListAllocator* AllocatorConstruct(std.ListAllocator* self)
     {
         return self;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.ce* AllocatorConstruct(std.ce* self, std.ce* other)
+    internal static unsafe std.ListAllocator* AllocatorConstruct(std.ListAllocator* self, std.ListAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe std.cn._Node** NodeNextRef(std.cn._Node* _Pnode)
+    internal static unsafe std.ListNodeBase._Node** NodeNextRef(std.ListNodeBase._Node* _Pnode)
     {
-        return (std.cn._Node**)_Pnode;
+        return (std.ListNodeBase._Node**)_Pnode;
     }
 
-    internal static unsafe std.cn._Node** NodePrevRef(std.cn._Node* _Pnode)
+    internal static unsafe std.ListNodeBase._Node** NodePrevRef(std.ListNodeBase._Node* _Pnode)
     {
-        return (std.cn._Node**)((nint)_Pnode + 4);
+        return (std.ListNodeBase._Node**)((nint)_Pnode + 4);
     }
 
-    internal static unsafe std.cq* ListNodConstruct(std.cq* self, std.ce* _Al)
+    internal static unsafe std.ListNod* ListNodConstruct(std.ListNod* self, std.ListAllocator* _Al)
     {
         return self;
     }
 
-    internal static unsafe void NodeAllocatorDeallocate(std.cr* self, std.cn._Node* _Ptr, uint count)
+    internal static unsafe void NodeAllocatorDeallocate(std.ListNodeAllocator* self, std.ListNodeBase._Node* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe void NodeAllocatorDestroy(std.cr* self, std.cn._Node* _Ptr)
+    internal static unsafe void NodeAllocatorDestroy(std.ListNodeAllocator* self, std.ListNodeBase._Node* _Ptr)
     {
-        ccq((ATL.bp*)((nint)_Ptr + 8));
+        StringDestruct((CString*)((nint)_Ptr + 8));
     }
 
-    internal static unsafe void NodePtrAllocatorConstruct(std.cs* self, std.cn._Node** _Ptr, std.cn._Node** _Val)
+    internal static unsafe void NodePtrAllocatorConstruct(std.ListNodePtrAllocator* self, std.ListNodeBase._Node** _Ptr, std.ListNodeBase._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -895,7 +895,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void NodePtrAllocatorDestroy(std.cs* self, std.cn._Node** _Ptr)
+    internal static unsafe void NodePtrAllocatorDestroy(std.ListNodePtrAllocator* self, std.ListNodeBase._Node** _Ptr)
     {
     }
 
@@ -903,7 +903,7 @@ internal partial class Module1
     /// Stores the node before checking the list. A null list goes to the invalid parameter handler,
     /// and the owner is recorded only after that.
     /// </summary>
-    internal static unsafe std.bl.bn* IteratorConstruct(std.bl.bn* self, std.cn._Node* _Pnode, std.bl* _Plist)
+    internal static unsafe std.StringList.iterator* IteratorConstruct(std.StringList.iterator* self, std.ListNodeBase._Node* _Pnode, std.StringList* _Plist)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = (int)_Pnode;
@@ -916,23 +916,23 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.cn._Node* ConstIteratorNode(std.bl.bm* self)
+    internal static unsafe std.ListNodeBase._Node* ConstIteratorNode(std.StringList.const_iterator* self)
     {
-        return (std.cn._Node*)*(int*)((nint)self + 4);
+        return (std.ListNodeBase._Node*)*(int*)((nint)self + 4);
     }
 
-    internal static unsafe ATL.bp* NodeValueRef(std.cn._Node* _Pnode)
+    internal static unsafe CString* NodeValueRef(std.ListNodeBase._Node* _Pnode)
     {
-        return (ATL.bp*)((nint)_Pnode + 8);
+        return (CString*)((nint)_Pnode + 8);
     }
 
-    internal static unsafe uint ListMaxSize(std.bl* self)
+    internal static unsafe uint ListMaxSize(std.StringList* self)
     {
         // The maximum node count is fixed at 0x3FFFFFFF.
         return 1073741823u;
     }
 
-    internal static unsafe std.cn* ListNodeBaseConstruct(std.cn* self, std.ce* _Al)
+    internal static unsafe std.ListNodeBase* ListNodeBaseConstruct(std.ListNodeBase* self, std.ListAllocator* _Al)
     {
         return self;
     }
@@ -941,9 +941,9 @@ internal partial class Module1
     /// Copy-constructs a string in place; nothing is built at a null address. The placement delete
     /// matching placement new frees nothing.
     /// </summary>
-    internal static unsafe void AllocatorConstructValue(std.ce* self, ATL.bp* _Ptr, ATL.bp* _Val)
+    internal static unsafe void AllocatorConstructValue(std.ListAllocator* self, CString* _Ptr, CString* _Val)
     {
-        ATL.bp* target;
+        CString* target;
         void* place = _Ptr;
         target = _Ptr;
         bool constructed = false;
@@ -951,7 +951,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                ccm(_Ptr, _Val);
+                StringConstruct(_Ptr, _Val);
             }
 
             constructed = true;
@@ -965,7 +965,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.bl.bm* ConstIteratorConstruct(std.bl.bm* self, std.cn._Node* _Pnode, std.bl* _Plist)
+    internal static unsafe std.StringList.const_iterator* ConstIteratorConstruct(std.StringList.const_iterator* self, std.ListNodeBase._Node* _Pnode, std.StringList* _Plist)
     {
         *(int*)self = 0;
         *(int*)((nint)self + 4) = (int)_Pnode;
@@ -978,28 +978,28 @@ internal partial class Module1
         return self;
     }
 
-    internal static unsafe std.dd* ContainerBaseConstruct(std.dd* self)
+    internal static unsafe std.ContainerBase* ContainerBaseConstruct(std.ContainerBase* self)
     {
         *(int*)self = 0;
         return self;
     }
 
-    internal static unsafe uint AllocatorMaxSize(std.ce* self)
+    internal static unsafe uint AllocatorMaxSize(std.ListAllocator* self)
     {
         return 1073741823u;
     }
 
-    internal static unsafe std.cs* NodePtrAllocatorCopy(std.cs* self, std.ce* other)
+    internal static unsafe std.ListNodePtrAllocator* NodePtrAllocatorCopy(std.ListNodePtrAllocator* self, std.ListAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe void DestroyNodeValue(std.cn._Node* _Ptr)
+    internal static unsafe void DestroyNodeValue(std.ListNodeBase._Node* _Ptr)
     {
-        ccq((ATL.bp*)((nint)_Ptr + 8));
+        StringDestruct((CString*)((nint)_Ptr + 8));
     }
 
-    internal static unsafe void ConstructNodePtr(std.cn._Node** _Ptr, std.cn._Node** _Val)
+    internal static unsafe void ConstructNodePtr(std.ListNodeBase._Node** _Ptr, std.ListNodeBase._Node** _Val)
     {
         if (_Ptr != null)
         {
@@ -1007,18 +1007,18 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyNodePtr(std.cn._Node** _Ptr)
+    internal static unsafe void DestroyNodePtr(std.ListNodeBase._Node** _Ptr)
     {
     }
 
-    internal static unsafe std.cr* NodeAllocatorCopy(std.cr* self, std.ce* other)
+    internal static unsafe std.ListNodeAllocator* NodeAllocatorCopy(std.ListNodeAllocator* self, std.ListAllocator* other)
     {
         return self;
     }
 
-    internal static unsafe void ConstructString(ATL.bp* _Ptr, ATL.bp* _Val)
+    internal static unsafe void ConstructString(CString* _Ptr, CString* _Val)
     {
-        ATL.bp* target;
+        CString* target;
         void* place = _Ptr;
         target = _Ptr;
         bool constructed = false;
@@ -1026,7 +1026,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                ccm(_Ptr, _Val);
+                StringConstruct(_Ptr, _Val);
             }
 
             constructed = true;
@@ -1044,9 +1044,9 @@ internal partial class Module1
     /// Always destroys the string at offset 8. Bit 0 of flags decides whether the node memory is
     /// also freed.
     /// </summary>
-    internal static unsafe void* NodeDeletingDestructor(std.cn._Node* self, uint flags)
+    internal static unsafe void* NodeDeletingDestructor(std.ListNodeBase._Node* self, uint flags)
     {
-        ccq((ATL.bp*)((nint)self + 8));
+        StringDestruct((CString*)((nint)self + 8));
         if ((flags & 1u) != 0u)
         {
             delete((void*)self);
@@ -1055,14 +1055,14 @@ internal partial class Module1
         return (void*)self;
     }
 
-    internal static unsafe void NodeDestructor(std.cn._Node* self)
+    internal static unsafe void NodeDestructor(std.ListNodeBase._Node* self)
     {
-        ccq((ATL.bp*)((nint)self + 8));
+        StringDestruct((CString*)((nint)self + 8));
     }
 
     internal static unsafe int DialogCreateFromId(CDialog* self, uint nIDTemplate, CWnd* pParentWnd)
     {
-        return azd(self, (sbyte*)(ushort)nIDTemplate, pParentWnd);
+        return DialogCreate(self, (sbyte*)(ushort)nIDTemplate, pParentWnd);
     }
 
     internal static unsafe void WndEnable(CWnd* self)
@@ -1104,17 +1104,17 @@ internal partial class Module1
 
     internal static unsafe sbyte* LogicErrorWhat(std.logic_error* self)
     {
-        return cac((std.fl*)((nint)self + 12));
+        return BasicStringCStr((std.basic_string*)((nint)self + 12));
     }
 
     internal static unsafe sbyte* RuntimeErrorWhat(std.runtime_error* self)
     {
-        return cac((std.fl*)((nint)self + 12));
+        return BasicStringCStr((std.basic_string*)((nint)self + 12));
     }
 
     internal static unsafe void WndOnInitMenuPopup(CWnd* self, CMenu* pPopupMenu, uint nIndex, int bSysMenu)
     {
-        cae(self);
+        WndDefault(self);
     }
 
     /// <summary>
@@ -1148,12 +1148,12 @@ internal partial class Module1
 
     internal static unsafe void WndOnSysCommand(CWnd* self, uint nID, int lParam)
     {
-        cae(self);
+        WndDefault(self);
     }
 
     internal static unsafe int WndOnCreate(CWnd* self, tagCREATESTRUCTA* lpCreateStruct)
     {
-        return cae(self);
+        return WndDefault(self);
     }
 
     internal static unsafe HICON__* WndGetIcon(CWnd* self, int bBigIcon)
@@ -1173,12 +1173,12 @@ internal partial class Module1
 
     internal static unsafe void WndOnSize(CWnd* self, uint nType, int cx, int cy)
     {
-        cae(self);
+        WndDefault(self);
     }
 
     internal static unsafe void WndOnMenuSelect(CWnd* self, uint nItemID, uint nFlags, HMENU__* hSysMenu)
     {
-        cae(self);
+        WndDefault(self);
     }
 
     internal static unsafe uint MenuEnableItem(CMenu* self, uint nIDEnableItem, uint nEnable)

@@ -15,13 +15,13 @@ internal unsafe partial class Module1
 	[STAThread]
 	internal static int Main(string[] args)
 	{
-		CActiveAlertApp* app = (CActiveAlertApp*)bea()->m_pfnCreateObject();
+		CActiveAlertApp* app = (CActiveAlertApp*)GetActiveAlertAppRuntimeClass()->m_pfnCreateObject();
 		if (AppInitInstance(app, args.Length > 0 ? args[0] : null))
 		{
 			CWinAppRun((CWinApp*)app);
 		}
-		int result = bhf(app);
-		bet(app);
+		int result = AppExitInstance(app);
+		AppFinish(app);
 		return result;
 	}
 
@@ -29,54 +29,54 @@ internal unsafe partial class Module1
 	/// Starts GDI+, reads the config file named on the command line, creates the main dialog
 	/// (the app at dialog+208, the dialog in m_mainWindow) and the alert view, then starts.
 	/// </summary>
-	internal static bool AppInitInstance(CActiveAlertApp* b, string configFile)
+	internal static bool AppInitInstance(CActiveAlertApp* self, string configFile)
 	{
-		GdiplusStartup(&b->m_gdiplusToken);
-		if (configFile != null && AppReadConfig(b, NativeString(configFile)))
+		GdiplusStartup(&self->m_gdiplusToken);
+		if (configFile != null && AppReadConfig(self, NativeString(configFile)))
 		{
-			b->m_readConfigCmdLine = 1;
+			self->m_readConfigCmdLine = 1;
 		}
 		CActiveAlertDlg* dlg = (CActiveAlertDlg*)GetActiveAlertDlgRuntimeClass()->m_pfnCreateObject();
-		*(int*)((nint)dlg + 208) = (int)b;
-		b->m_mainWindow = (int)dlg;
-		b->m_winApp.m_pMainWnd = (int)dlg;
-		b->m_activeAlert = (CActiveAlertView*)@new((uint)sizeof(CActiveAlertView));
+		*(int*)((nint)dlg + 208) = (int)self;
+		self->m_mainWindow = (int)dlg;
+		self->m_winApp.m_pMainWnd = (int)dlg;
+		self->m_activeAlert = (CActiveAlertView*)@new((uint)sizeof(CActiveAlertView));
 		if (DialogCreateFromId((CDialog*)dlg, 102u, null) == 0)
 		{
 			return false;
 		}
-		DlgSetFileName(dlg, &b->m_configFile);
+		DlgSetFileName(dlg, &self->m_configFile);
 		DlgInvokeUpdate(dlg);
-		b->m_activeAlertRunning = 1;
-		bgk(b);
+		self->m_activeAlertRunning = 1;
+		AppStart(self);
 		return true;
 	}
 
 	/// <summary>Reads the config file into m_config; the name is kept only when that succeeds.</summary>
-	internal static bool AppReadConfig(CActiveAlertApp* b, sbyte* file)
+	internal static bool AppReadConfig(CActiveAlertApp* self, sbyte* file)
 	{
-		if (ae_config_read_file(b->m_config, file) != AE_Status.AE_SUCCESS)
+		if (ae_config_read_file(self->m_config, file) != AE_Status.AE_SUCCESS)
 		{
 			return false;
 		}
-		ccq(&b->m_configFile);
-		ccm(&b->m_configFile, file);
+		StringDestruct(&self->m_configFile);
+		StringConstruct(&self->m_configFile, file);
 		return true;
 	}
 
-	internal static CActiveAlertApp* bef(CActiveAlertApp* b)
+	internal static CActiveAlertApp* AppConstruct(CActiveAlertApp* self)
 	{
-		CWinAppConstruct((CWinApp*)b);
+		CWinAppConstruct((CWinApp*)self);
 		if (s_appClassTable == 0)
 		{
-			s_appClassTable = NewClassTable((delegate*<CActiveAlertApp*, AFX_MSGMAP*>)&bed, null, null, null, null);
+			s_appClassTable = NewClassTable((delegate*<CActiveAlertApp*, AFX_MSGMAP*>)&AppGetMessageMap, null, null, null, null);
 		}
-		*(int*)b = s_appClassTable;
-		bes(b);
-		return b;
+		*(int*)self = s_appClassTable;
+		AppInit(self);
+		return self;
 	}
 
-	internal static AFX_MSGMAP* bee()
+	internal static AFX_MSGMAP* AppGetThisMessageMap()
 	{
 		if (s_appMessageMap == null)
 		{
@@ -85,16 +85,16 @@ internal unsafe partial class Module1
 		return s_appMessageMap;
 	}
 
-	internal static CRuntimeClass* cfp()
+	internal static CRuntimeClass* GetActiveAlertAppThisClass()
 	{
 		if (s_appRuntimeClass == null)
 		{
-			s_appRuntimeClass = NewRuntimeClass("CActiveAlertApp", 752, &bdz);
+			s_appRuntimeClass = NewRuntimeClass("CActiveAlertApp", 752, &CreateActiveAlertApp);
 		}
 		return s_appRuntimeClass;
 	}
 
-	internal static CRuntimeClass* cci()
+	internal static CRuntimeClass* GetActiveAlertDlgThisClass()
 	{
 		if (s_dlgRuntimeClass == null)
 		{
@@ -105,9 +105,9 @@ internal unsafe partial class Module1
 
 	/// <summary>Saving needs a known file and an unlocked config.</summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bgs(CActiveAlertApp* b)
+	internal static bool AppCanSaveConfig(CActiveAlertApp* self)
 	{
-		return !bzx((CSimpleString*)&b->m_configFile) && b->m_configLocked == 0;
+		return !SimpleStringIsEmpty((CSimpleString*)&self->m_configFile) && self->m_configLocked == 0;
 	}
 
 	/// <summary>
@@ -115,61 +115,61 @@ internal unsafe partial class Module1
 	/// m_selectedChannel/m_selectedZone as the active zone. False when the command fails.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool cen(CActiveAlertApp* b)
+	internal static bool AppRunCmdLineCommand(CActiveAlertApp* self)
 	{
-		switch (b->m_cmdLineCommand)
+		switch (self->m_cmdLineCommand)
 		{
 		case 2:
-			return ae_config_write_file(b->m_config, ccn(&b->m_configFile)) == AE_Status.AE_SUCCESS;
+			return ae_config_write_file(self->m_config, StringGetString(&self->m_configFile)) == AE_Status.AE_SUCCESS;
 		case 8:
-			return b->m_setActiveZoneCmdLine != 0 && ae_config_set_active_zone(b->m_config, b->m_selectedChannel, b->m_selectedZone) == AE_Status.AE_SUCCESS;
+			return self->m_setActiveZoneCmdLine != 0 && ae_config_set_active_zone(self->m_config, self->m_selectedChannel, self->m_selectedZone) == AE_Status.AE_SUCCESS;
 		default:
 			return false;
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bhv(uint b)
+	internal static bool AppHasChanges(uint self)
 	{
-		return ae_config_has_changes(((CActiveAlertApp*)b)->m_config) == AE_Bool.AE_TRUE;
+		return ae_config_has_changes(((CActiveAlertApp*)self)->m_config) == AE_Bool.AE_TRUE;
 	}
 
 	/// <summary>Discards the changes: the file is read again (no file: the empty config), then the
 	/// pages reload.</summary>
-	internal static void cap(uint b)
+	internal static void AppDiscardChanges(uint self)
 	{
-		CActiveAlertApp* app = (CActiveAlertApp*)b;
-		if (bzx((CSimpleString*)&app->m_configFile) || !AppReadConfig(app, ccn(&app->m_configFile)))
+		CActiveAlertApp* app = (CActiveAlertApp*)self;
+		if (SimpleStringIsEmpty((CSimpleString*)&app->m_configFile) || !AppReadConfig(app, StringGetString(&app->m_configFile)))
 		{
 			ae_config_reset(app->m_config);
 		}
-		bgq(app, 0);
+		AppReloadFromConfig(app, 0);
 	}
 
-	internal static void cap(int b) => cap((uint)b);
+	internal static void AppDiscardChanges(int self) => AppDiscardChanges((uint)self);
 
-	internal static void bft(CActiveAlertApp* b)
+	internal static void AppStartAlerting(CActiveAlertApp* self)
 	{
-		b->m_activeAlertRunning = 1;
-		bgq(b, 0);
+		self->m_activeAlertRunning = 1;
+		AppReloadFromConfig(self, 0);
 	}
 
-	internal static void bft(int b) => bft((CActiveAlertApp*)b);
+	internal static void AppStartAlerting(int self) => AppStartAlerting((CActiveAlertApp*)self);
 
-	internal static int bgr(int b) => bgr((CActiveAlertApp*)b);
+	internal static int AppSaveConfig(int self) => AppSaveConfig((CActiveAlertApp*)self);
 
 	/// <summary>
 	/// Shows or hides the optional tabs: video setup unless m_hiddenConfigMask, extra unless
 	/// m_hiddenExtMask, calibration only with two valid channels or more (it pairs two images).
 	/// </summary>
-	internal static void caq(CActiveAlertApp* b)
+	internal static void AppUpdateTabs(CActiveAlertApp* self)
 	{
-		CActiveAlertDlg* dlg = (CActiveAlertDlg*)b->m_mainWindow;
+		CActiveAlertDlg* dlg = (CActiveAlertDlg*)self->m_mainWindow;
 		if (dlg == null)
 		{
 			return;
 		}
-		if (b->m_hiddenConfigMask != 0)
+		if (self->m_hiddenConfigMask != 0)
 		{
 			DlgHideVideoSetupTab(dlg);
 		}
@@ -177,7 +177,7 @@ internal unsafe partial class Module1
 		{
 			DlgShowVideoSetupTab(dlg);
 		}
-		if (b->m_hiddenExtMask != 0)
+		if (self->m_hiddenExtMask != 0)
 		{
 			DlgHideExtraTab(dlg);
 		}
@@ -185,7 +185,7 @@ internal unsafe partial class Module1
 		{
 			DlgShowExtraTab(dlg);
 		}
-		if (ae_config_get_num_valid_channels(b->m_config) < 2)
+		if (ae_config_get_num_valid_channels(self->m_config) < 2)
 		{
 			DlgHideCalibrationTab(dlg);
 		}
@@ -195,42 +195,42 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void caq(int b) => caq((CActiveAlertApp*)b);
+	internal static void AppUpdateTabs(int self) => AppUpdateTabs((CActiveAlertApp*)self);
 
 	/// <summary>Nothing in the program sets the options that lead here; it starts like the other
-	/// branch of bgk.</summary>
-	internal static void bgl(CActiveAlertApp* b)
+	/// branch of AppStart.</summary>
+	internal static void AppStartWithOptions(CActiveAlertApp* self)
 	{
-		bft(b);
-		caq(b);
+		AppStartAlerting(self);
+		AppUpdateTabs(self);
 	}
 
-	internal static void bgn(uint b)
+	internal static void AppStopAlerting(uint self)
 	{
-		((CActiveAlertApp*)b)->m_activeAlertRunning = 0;
+		((CActiveAlertApp*)self)->m_activeAlertRunning = 0;
 	}
 
 	// The program shows no work for the next four commands; they stay wired and do nothing.
-	internal static void bfu(uint b)
+	internal static void bfu(uint self)
 	{
 	}
 
-	internal static void bfw(uint b)
+	internal static void bfw(uint self)
 	{
 	}
 
-	internal static void bfh(uint b)
+	internal static void bfh(uint self)
 	{
 	}
 
-	internal static void bew(int b)
+	internal static void bew(int self)
 	{
 	}
 
 	/// <summary>Sizes the main window to width x height.</summary>
-	internal static void bgb(int b, int width, int height)
+	internal static void AppSizeMainWindow(int self, int width, int height)
 	{
-		CWnd* dlg = (CWnd*)((CActiveAlertApp*)b)->m_mainWindow;
+		CWnd* dlg = (CWnd*)((CActiveAlertApp*)self)->m_mainWindow;
 		if (dlg != null)
 		{
 			// 6 is SWP_NOMOVE | SWP_NOZORDER.
@@ -239,59 +239,59 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>The system config changed: the system setup page reloads.</summary>
-	internal static void cdp(CActiveAlertApp* b)
+	internal static void AppOnSystemConfigChanged(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_systemSetupDlg;
+		uint num = (uint)self->m_systemSetupDlg;
 		if (num != 0)
 		{
-			cec(num);
+			SystemSetupReload(num);
 		}
 	}
 
 	/// <summary>Hands a security request to the engine; a refusal is shown.</summary>
-	internal static void cdw(CActiveAlertApp* b, AE_RequestType type)
+	internal static void AppSendSecurityRequest(CActiveAlertApp* self, AE_RequestType type)
 	{
-		if (ae_config_send_request(b->m_config, type) != AE_Status.AE_SUCCESS)
+		if (ae_config_send_request(self->m_config, type) != AE_Status.AE_SUCCESS)
 		{
 			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_REQUEST_FAILED, AE_Bool.AE_FALSE), 0u, 0u);
 		}
 	}
 
 	// The alert view
-	internal static void cew(uint b, [MarshalAs(UnmanagedType.U1)] bool @lock)
+	internal static void AlertViewSetLock(uint self, [MarshalAs(UnmanagedType.U1)] bool @lock)
 	{
-		((CActiveAlertView*)b)->m_locked = @lock ? 1 : 0;
+		((CActiveAlertView*)self)->m_locked = @lock ? 1 : 0;
 	}
 
 	/// <summary>Clears the per-channel zone counts.</summary>
-	internal static void cef(uint b, [MarshalAs(UnmanagedType.U1)] bool redraw)
+	internal static void AlertViewClearZones(uint self, [MarshalAs(UnmanagedType.U1)] bool redraw)
 	{
-		CActiveAlertView* view = (CActiveAlertView*)b;
+		CActiveAlertView* view = (CActiveAlertView*)self;
 		for (int i = 0; i < 32; i++)
 		{
 			view->m_maxZone[i] = 0;
 		}
 		if (redraw)
 		{
-			cea(b, false);
+			AlertViewRedraw(self, false);
 		}
 	}
 
 	/// <summary>Repaints the view; there is no screen to paint here.</summary>
-	internal static void cea(uint b, [MarshalAs(UnmanagedType.U1)] bool redraw)
+	internal static void AlertViewRedraw(uint self, [MarshalAs(UnmanagedType.U1)] bool redraw)
 	{
 	}
 
-	internal static void ceb(CActiveAlertView* b, int pos, int maxZone)
+	internal static void AlertViewSetMaxZone(CActiveAlertView* self, int pos, int maxZone)
 	{
 		if (pos >= 0 && pos < 32)
 		{
-			b->m_maxZone[pos] = maxZone;
+			self->m_maxZone[pos] = maxZone;
 		}
 	}
 
 	/// <summary>The channel's current frame from the camera, null without one.</summary>
-	internal static AE_Image* cdy(uint b, int idx)
+	internal static AE_Image* AlertViewGetFrame(uint self, int idx)
 	{
 		return ae_camera_get_frame(((CActiveAlertApp*)AfxGetApp())->m_config, idx);
 	}

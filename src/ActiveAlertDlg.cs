@@ -10,29 +10,29 @@ internal unsafe partial class Module1
 	/// slots with the video setup, extra and calibration pages at slots 0, 2 and 3, and slot 1
 	/// (system setup) as the fallback page.
 	/// </summary>
-	internal static CActiveAlertDlg* auj(CActiveAlertDlg* b, int pParent, int unused)
+	internal static CActiveAlertDlg* DlgConstruct(CActiveAlertDlg* self, int pParent, int unused)
 	{
-		DialogConstruct((CDialog*)b, 102u, (CWnd*)pParent);
+		DialogConstruct((CDialog*)self, 102u, (CWnd*)pParent);
 		if (s_dlgClassTable == 0)
 		{
 			s_dlgClassTable = NewClassTable((delegate*<CActiveAlertDlg*, AFX_MSGMAP*>)&DlgGetMessageMap, (delegate*<CActiveAlertDlg*, CDataExchange*, void>)&DlgDoDataExchange, (delegate*<CActiveAlertDlg*, int>)&DlgOnInitDialog, (delegate*<CActiveAlertDlg*, uint, int, int>)&DlgOnCommand, null);
 		}
-		*(int*)b = s_dlgClassTable;
-		*(int*)((nint)b + 200) = (int)bbe(AfxGetApp(), 128u);
+		*(int*)self = s_dlgClassTable;
+		*(int*)((nint)self + 200) = (int)WinAppLoadIcon(AfxGetApp(), 128u);
 		for (int slot = 0; slot < 10; slot++)
 		{
-			*(int*)((slot * 4) + (nint)b + 212) = 0;
+			*(int*)((slot * 4) + (nint)self + 212) = 0;
 		}
-		*(int*)((nint)b + 292) = 0;
-		*(int*)((nint)b + 300) = 1;
-		*(int*)((nint)b + 316) = 0;
-		*(int*)((nint)b + 320) = 2;
-		*(int*)((nint)b + 344) = 3;
-		ccm((ATL.bp*)((nint)b + 388));
-		return b;
+		*(int*)((nint)self + 292) = 0;
+		*(int*)((nint)self + 300) = 1;
+		*(int*)((nint)self + 316) = 0;
+		*(int*)((nint)self + 320) = 2;
+		*(int*)((nint)self + 344) = 3;
+		StringConstruct((CString*)((nint)self + 388));
+		return self;
 	}
 
-	internal static AFX_MSGMAP* auo()
+	internal static AFX_MSGMAP* DlgGetThisMessageMap()
 	{
 		if (s_dlgMessageMap == null)
 		{
@@ -71,8 +71,8 @@ internal unsafe partial class Module1
 	{
 		DialogOnInitDialog((CDialog*)self);
 		HICON__* icon = (HICON__*)*(int*)((nint)self + 200);
-		bbb((CWnd*)self, icon, 1);
-		bbb((CWnd*)self, icon, 0);
+		WndSetIcon((CWnd*)self, icon, 1);
+		WndSetIcon((CWnd*)self, icon, 0);
 		CActiveAlertApp* app = (CActiveAlertApp*)*(int*)((nint)self + 208);
 		int video = (int)CreateVideoSetupDlg((CWnd*)self);
 		int system = (int)CreateSystemSetupDlg((CWnd*)self);
@@ -85,15 +85,15 @@ internal unsafe partial class Module1
 		*(int*)((nint)self + 328) = calibration;
 		*(int*)((nint)self + 332) = extra;
 		CTabCtrl* tab = (CTabCtrl*)((nint)self + 116);
-		bba(tab, 0, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_VIDEO_SETUP, AE_Bool.AE_FALSE));
-		bba(tab, 1, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_SYSTEM_SETUP, AE_Bool.AE_FALSE));
-		bba(tab, 2, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_EXTRA, AE_Bool.AE_FALSE));
-		bba(tab, 3, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_MULTIVIEW_CALIBRATION, AE_Bool.AE_FALSE));
-		bfp(app, (CVideoSetupDlg*)video);
-		bfo(app, (CSystemSetupDlg*)system);
-		bfq(app, (CDlgMultiviewCalibration*)calibration);
+		TabInsertItem(tab, 0, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_VIDEO_SETUP, AE_Bool.AE_FALSE));
+		TabInsertItem(tab, 1, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_SYSTEM_SETUP, AE_Bool.AE_FALSE));
+		TabInsertItem(tab, 2, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_EXTRA, AE_Bool.AE_FALSE));
+		TabInsertItem(tab, 3, ae_get_gui_message(AE_GuiMessage.AE_GUI_MSG_TAB_MULTIVIEW_CALIBRATION, AE_Bool.AE_FALSE));
+		AppSetVideoSetupDlg(app, (CVideoSetupDlg*)video);
+		AppSetSystemSetupDlg(app, (CSystemSetupDlg*)system);
+		AppSetMultiviewCalibrationDlg(app, (CDlgMultiviewCalibration*)calibration);
 		TabSetCurSel(tab, 0);
-		cbq(video, 5u);
+		WndShowWindow(video, 5u);
 		return 1;
 	}
 
@@ -117,8 +117,8 @@ internal unsafe partial class Module1
 			{
 				if (slot != currentIndex)
 				{
-					cbq(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
-					cbq(page, 5u);
+					WndShowWindow(*(int*)((currentIndex * 4) + (nint)self + 212), 0u);
+					WndShowWindow(page, 5u);
 				}
 				*pResult = 0;
 				return;
@@ -129,43 +129,43 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>The window title shows the config file's name.</summary>
-	internal static void avb(CActiveAlertDlg* b)
+	internal static void DlgUpdateTitle(CActiveAlertDlg* self)
 	{
-		string file = ManagedString(ccn((ATL.bp*)((nint)b + 388)));
-		SetWindowTextA(*(int*)((nint)b + 32), NativeString(file.Length == 0 ? "ActiveAlert" : "ActiveAlert - " + file));
+		string file = ManagedString(StringGetString((CString*)((nint)self + 388)));
+		SetWindowTextA(*(int*)((nint)self + 32), NativeString(file.Length == 0 ? "ActiveAlert" : "ActiveAlert - " + file));
 	}
 
-	internal static void avc(int b, int width, int height) => DlgSetSize((CActiveAlertDlg*)b, width, height);
+	internal static void DlgSetSize(int self, int width, int height) => DlgSetSize((CActiveAlertDlg*)self, width, height);
 
-	internal static void avd(uint b) => DlgResetSize((CActiveAlertDlg*)b);
+	internal static void DlgResetSize(uint self) => DlgResetSize((CActiveAlertDlg*)self);
 
-	internal static void awf(uint b, CStatusBarEx.enumPane pane, sbyte* msg) => DlgPostStatusText((CActiveAlertDlg*)b, pane, msg);
+	internal static void DlgPostStatusText(uint self, CStatusBarEx.enumPane pane, sbyte* msg) => DlgPostStatusText((CActiveAlertDlg*)self, pane, msg);
 
 	/// <summary>Sets the pane's text now, from this thread.</summary>
-	internal static void awh(uint b, CStatusBarEx.enumPane pane, sbyte* msg)
+	internal static void DlgSetStatusText(uint self, CStatusBarEx.enumPane pane, sbyte* msg)
 	{
-		ATL.bp* text = ccm((ATL.bp*)@new(4u), msg);
-		car((CStatusBarEx*)((nint)b + 424), pane, (int)text);
-		ccq(text);
+		CString* text = StringConstruct((CString*)@new(4u), msg);
+		StatusBarExSetPaneText((CStatusBarEx*)((nint)self + 424), pane, (int)text);
+		StringDestruct(text);
 		delete((void*)text);
 	}
 
 	/// <summary>Posts command 1171 with a heap copy of the text, which DlgOnCommand shows and frees.</summary>
-	internal static void awd(uint b, sbyte* msg)
+	internal static void DlgPostErrorText(uint self, sbyte* msg)
 	{
-		ATL.bp* text = ccm((ATL.bp*)@new(4u), msg);
-		PostMessageA(*(int*)((nint)b + 32), 273u, 1171u, (int)text);
+		CString* text = StringConstruct((CString*)@new(4u), msg);
+		PostMessageA(*(int*)((nint)self + 32), 273u, 1171u, (int)text);
 	}
 
 	/// <summary>Creates the status bar window with one pane per enumPane value.</summary>
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static bool cal(CStatusBarEx* b, CWnd* pParentWnd)
+	internal static bool StatusBarExCreate(CStatusBarEx* self, CWnd* pParentWnd)
 	{
-		return StatusBarCreate((CWnd*)b, pParentWnd, (int)CStatusBarEx.enumPane.PANE_COUNT) != 0;
+		return StatusBarCreate((CWnd*)self, pParentWnd, (int)CStatusBarEx.enumPane.PANE_COUNT) != 0;
 	}
 
-	internal static void car(CStatusBarEx* b, CStatusBarEx.enumPane pane, int text)
+	internal static void StatusBarExSetPaneText(CStatusBarEx* self, CStatusBarEx.enumPane pane, int text)
 	{
-		StatusBarSetPaneText((CWnd*)b, (int)pane, ccn(text));
+		StatusBarSetPaneText((CWnd*)self, (int)pane, StringGetString(text));
 	}
 }

@@ -5,29 +5,29 @@ using std;
 
 internal unsafe partial class Module1
 {
-	internal static int baz(CTabCtrl* b, int nItem)
+	internal static int TabDeleteItem(CTabCtrl* self, int nItem)
 	{
-		return SendMessageA(b->m_hWnd, 4872u, (uint)nItem, 0);
+		return SendMessageA(self->m_hWnd, 4872u, (uint)nItem, 0);
 	}
 
-	internal static int bba(CTabCtrl* b, int nItem, sbyte* lpszItem)
+	internal static int TabInsertItem(CTabCtrl* self, int nItem, sbyte* lpszItem)
 	{
-		return bba(b, 1u, nItem, lpszItem, 0, 0);
+		return TabInsertItem(self, 1u, nItem, lpszItem, 0, 0);
 	}
 
-	internal static HICON__* bbb(CWnd* b, HICON__* hIcon, int bBigIcon)
+	internal static HICON__* WndSetIcon(CWnd* self, HICON__* hIcon, int bBigIcon)
 	{
-		return SendMessageA(b->m_hWnd, 128u, (uint)bBigIcon, hIcon);
+		return SendMessageA(self->m_hWnd, 128u, (uint)bBigIcon, hIcon);
 	}
 
-	internal static int bbc(CMenu* b, uint nFlags, uint nIDNewItem, sbyte* lpszNewItem)
+	internal static int MenuAppendMenu(CMenu* self, uint nFlags, uint nIDNewItem, sbyte* lpszNewItem)
 	{
-		return AppendMenuA(b->m_hMenu, nFlags, nIDNewItem, lpszNewItem);
+		return AppendMenuA(self->m_hMenu, nFlags, nIDNewItem, lpszNewItem);
 	}
 
-	internal static CMenu* bbd(CWnd* b, int bRevert)
+	internal static CMenu* WndGetSystemMenu(CWnd* self, int bRevert)
 	{
-		return cay(GetSystemMenu(b->m_hWnd, bRevert));
+		return MenuFromHandle(GetSystemMenu(self->m_hWnd, bRevert));
 	}
 
 	internal static CWinApp* AfxGetApp()
@@ -35,149 +35,149 @@ internal unsafe partial class Module1
 		return AfxGetModuleState()->m_pCurrentWinApp;
 	}
 
-	internal static HICON__* bbe(CWinApp* b, uint nIDResource)
+	internal static HICON__* WinAppLoadIcon(CWinApp* self, uint nIDResource)
 	{
 		ushort num = (ushort)nIDResource;
 		return LoadIconA(AfxFindResourceHandle(num, 14), num);
 	}
 
-	internal static void bbh(CWnd* b, CDataExchange* pDX)
+	internal static void WndDoDataExchange(CWnd* self, CDataExchange* pDX)
 	{
 	}
 
-	internal static void* bbi(uint nSize)
+	internal static void* ObjectNew(uint nSize)
 	{
 		return @new(nSize);
 	}
 
-	internal static CPoint* bbj(CPoint* b)
+	internal static CPoint* PointConstruct(CPoint* self)
 	{
-		return b;
+		return self;
 	}
 
-	internal static void bbk(void* p)
+	internal static void ObjectDelete(void* p)
 	{
 		delete(p);
 	}
 
-	internal static HDC__* bbl(CDC* b)
+	internal static HDC__* DcGetSafeHdc(CDC* self)
 	{
-		if (b == null)
+		if (self == null)
 		{
 			return null;
 		}
-		return b->m_hDC;
+		return self->m_hDC;
 	}
 
-	internal static CSize* bbm(CSize* b)
+	internal static CSize* SizeConstruct(CSize* self)
 	{
-		return b;
+		return self;
 	}
 
-	internal static CRect* bbn(CRect* b)
+	internal static CRect* RectConstruct(CRect* self)
 	{
-		return b;
+		return self;
 	}
 
-	internal static CSize* bbm(CSize* b, int initCX, int initCY)
+	internal static CSize* SizeConstruct(CSize* self, int initCX, int initCY)
 	{
-		b->cx = initCX;
-		b->cy = initCY;
-		return b;
+		self->cx = initCX;
+		self->cy = initCY;
+		return self;
 	}
 
-	internal static int bbo(CRecentFileList* b)
+	internal static int RecentFileListGetSize(CRecentFileList* self)
 	{
-		return b->m_nSize;
+		return self->m_nSize;
 	}
 
 	/// <summary>
 	/// Indexes at or beyond m_nSize throw, even if the name array has more room.
 	/// </summary>
-	internal static CString* bbp(CRecentFileList* b, int nIndex)
+	internal static CString* RecentFileListGetAt(CRecentFileList* self, int nIndex)
 	{
-		if (nIndex < 0 || nIndex >= b->m_nSize)
+		if (nIndex < 0 || nIndex >= self->m_nSize)
 		{
 			AfxThrowInvalidArgException();
 		}
-		return &b->m_arrNames[nIndex];
+		return &self->m_arrNames[nIndex];
 	}
 
-	internal static uint bcq(CHvaServerInfo* b)
+	internal static uint ServerInfoGetPortNum(CHvaServerInfo* self)
 	{
-		return (uint)b->mPortNum;
+		return (uint)self->mPortNum;
 	}
 
-	internal static int bcr(CHvaServerInfo* b)
+	internal static int ServerInfoGetServerIdx(CHvaServerInfo* self)
 	{
-		return b->mServerIdx;
-	}
-
-	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcs(CHvaServerInfo* b)
-	{
-		return b->mUseMultiview != 0;
-	}
-
-	internal static int bct(CHvaServerInfo* b)
-	{
-		return b->mNumCameras;
+		return self->mServerIdx;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcu(CHvaServerInfo* b)
+	internal static bool ServerInfoUseMultiview(CHvaServerInfo* self)
 	{
-		return b->mUseDhcp != 0;
+		return self->mUseMultiview != 0;
 	}
 
-	internal static sbyte* bcv(CHvaServerInfo* b)
+	internal static int ServerInfoGetNumCameras(CHvaServerInfo* self)
 	{
-		return ae_string_get_charptr((AE_String*)((int)b + 24));
-	}
-
-	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcw(CHvaServerInfo* b)
-	{
-		return b->mDHCPIPOption != 0;
+		return self->mNumCameras;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcx(CHvaServerInfo* b)
+	internal static bool ServerInfoUseDhcp(CHvaServerInfo* self)
 	{
-		return b->mSelected != 0;
+		return self->mUseDhcp != 0;
+	}
+
+	internal static sbyte* ServerInfoGetName(CHvaServerInfo* self)
+	{
+		return ae_string_get_charptr((AE_String*)((int)self + 24));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcy(CHvaServerInfo* b)
+	internal static bool ServerInfoUseDHCPIPOption(CHvaServerInfo* self)
 	{
-		return b->mUseStreamName != 0;
+		return self->mDHCPIPOption != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bcz(CHvaServerInfo* b)
+	internal static bool ServerInfoIsSelected(CHvaServerInfo* self)
 	{
-		return b->mUseMulticast != 0;
+		return self->mSelected != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bda(CHvaServerInfo* b)
+	internal static bool ServerInfoUseStreamName(CHvaServerInfo* self)
 	{
-		return b->mHasVideoPackets != 0;
+		return self->mUseStreamName != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdb(CHvaServerInfo* b)
+	internal static bool ServerInfoUseMulticast(CHvaServerInfo* self)
 	{
-		return b->mHasAudioPackets != 0;
+		return self->mUseMulticast != 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ServerInfoHasVideoPackets(CHvaServerInfo* self)
+	{
+		return self->mHasVideoPackets != 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static bool ServerInfoHasAudioPackets(CHvaServerInfo* self)
+	{
+		return self->mHasAudioPackets != 0;
 	}
 
 	/// <summary>
 	/// True when prodIdx is a valid camera index, from 0 to mNumCameras - 1.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdc(CHvaServerInfo* b, int prodIdx)
+	internal static bool ServerInfoIsCameraIndex(CHvaServerInfo* self, int prodIdx)
 	{
-		if (prodIdx >= 0 && prodIdx < b->mNumCameras)
+		if (prodIdx >= 0 && prodIdx < self->mNumCameras)
 		{
 			return true;
 		}
@@ -185,10 +185,10 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdf(CActiveAlertApp* b)
+	internal static bool AppIsViewCreatedWithLockedConfig(CActiveAlertApp* self)
 	{
 		bool num;
-		if (b->m_loadConfigUsed != 0 && b->m_configLocked != 0)
+		if (self->m_loadConfigUsed != 0 && self->m_configLocked != 0)
 		{
 			num = true;
 		}
@@ -197,7 +197,7 @@ internal unsafe partial class Module1
 			num = false;
 		}
 		bool result;
-		if (num && b->m_viewCreated != 0)
+		if (num && self->m_viewCreated != 0)
 		{
 			result = true;
 		}
@@ -208,70 +208,70 @@ internal unsafe partial class Module1
 		return result;
 	}
 
-	internal static uint bdg(CActiveAlertApp* b)
+	internal static uint AppGetViewThreadID(CActiveAlertApp* self)
 	{
-		return (uint)b->m_viewThreadID;
+		return (uint)self->m_viewThreadID;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdh(CActiveAlertApp* b)
+	internal static bool AppUseFusion(CActiveAlertApp* self)
 	{
-		return b->m_useFusion != 0;
+		return self->m_useFusion != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdi(CActiveAlertApp* b)
+	internal static bool AppUseActiveCal(CActiveAlertApp* self)
 	{
-		return b->m_useActiveCal != 0;
+		return self->m_useActiveCal != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdj(CActiveAlertApp* b)
+	internal static bool AppReadConfigFromCmdLine(CActiveAlertApp* self)
 	{
-		return b->m_readConfigCmdLine != 0;
+		return self->m_readConfigCmdLine != 0;
 	}
 
-	internal static int bdk(CActiveAlertApp* b)
+	internal static int AppGetLanguage(CActiveAlertApp* self)
 	{
-		return b->m_appLang;
+		return self->m_appLang;
 	}
 
-	internal static CString* bdl(CActiveAlertApp* b)
+	internal static CString* AppGetErrorRelayIP(CActiveAlertApp* self)
 	{
-		return &b->m_ErrorRelayIP;
+		return &self->m_ErrorRelayIP;
 	}
 
-	internal static void bdm(CActiveAlertDlg* b, [MarshalAs(UnmanagedType.U1)] bool enable)
+	internal static void DlgSetExt6(CActiveAlertDlg* self, [MarshalAs(UnmanagedType.U1)] bool enable)
 	{
-		b->m_bExt6 = enable;
+		self->m_bExt6 = enable;
 	}
 
-	internal static void bdn(CActiveAlertDlg* b, [MarshalAs(UnmanagedType.U1)] bool enable)
+	internal static void DlgSetExt7(CActiveAlertDlg* self, [MarshalAs(UnmanagedType.U1)] bool enable)
 	{
-		b->m_bExt7 = enable;
+		self->m_bExt7 = enable;
 	}
 
-	internal static void bdo(CVideoSetupDlg* b, CSettingDlg* pSettingDlg)
+	internal static void VideoSetupSetSettingDlg(CVideoSetupDlg* self, CSettingDlg* pSettingDlg)
 	{
-		b->m_pSettingDlg = pSettingDlg;
+		self->m_pSettingDlg = pSettingDlg;
 	}
 
-	internal static void bdp(CVideoSetupDlg* b, CCameraGroupDlg* pGroupDlg)
+	internal static void VideoSetupSetGroupDlg(CVideoSetupDlg* self, CCameraGroupDlg* pGroupDlg)
 	{
-		b->m_pGroupDlg = pGroupDlg;
+		self->m_pGroupDlg = pGroupDlg;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bdq(CVideoSetupDlg* b)
+	internal static bool VideoSetupNeedToSave(CVideoSetupDlg* self)
 	{
-		return b->m_needToSave != 0;
+		return self->m_needToSave != 0;
 	}
 
 	/// <summary>
 	/// Negative HRESULTs are failures and raise a COM error. Zero and positive values, including
 	/// S_FALSE, pass through.
 	/// </summary>
-	internal static void bdr(int hr)
+	internal static void ComCheckError(int hr)
 	{
 		if (hr < 0)
 		{
@@ -284,20 +284,20 @@ internal unsafe partial class Module1
 	/// offset 8. A null source yields a null copy and no increment.
 	/// </summary>
 	[SpecialName]
-	internal static _bstr_t* bds(_bstr_t* b, _bstr_t* s)
+	internal static _bstr_t* BstrCopyConstruct(_bstr_t* self, _bstr_t* s)
 	{
 		uint num = (uint)s->m_Data;
-		b->m_Data = (_bstr_t.Data_t*)num;
+		self->m_Data = (_bstr_t.Data_t*)num;
 		if (num != 0)
 		{
 			InterlockedIncrement((int*)((byte*)num + 8));
 		}
-		return b;
+		return self;
 	}
 
-	internal static void bdt(_bstr_t* b)
+	internal static void BstrAddRef(_bstr_t* self)
 	{
-		_bstr_t.Data_t* data = b->m_Data;
+		_bstr_t.Data_t* data = self->m_Data;
 		if (data != null)
 		{
 			InterlockedIncrement((int*)((int)data + 8));
@@ -308,9 +308,9 @@ internal unsafe partial class Module1
 	/// Increments the shared count and returns the value it reads back afterward. That read is
 	/// separate from the atomic increment.
 	/// </summary>
-	internal static uint bdu(_bstr_t.Data_t* b)
+	internal static uint BstrDataAddRef(_bstr_t.Data_t* self)
 	{
-		int* value = (int*)((int)b + 8);
+		int* value = (int*)((int)self + 8);
 		InterlockedIncrement(value);
 		return (uint)(*value);
 	}
@@ -320,22 +320,22 @@ internal unsafe partial class Module1
 	/// A failed copy raises a COM error through _com_issue_error.
 	/// </summary>
 	[SpecialName]
-	internal static _variant_t* bdv(_variant_t* b, _variant_t* varSrc)
+	internal static _variant_t* VariantCopyConstruct(_variant_t* self, _variant_t* varSrc)
 	{
-		VariantInit((tagVARIANT*)b);
-		int num = (int)VariantCopy((tagVARIANT*)b, (tagVARIANT*)varSrc);
+		VariantInit((tagVARIANT*)self);
+		int num = (int)VariantCopy((tagVARIANT*)self, (tagVARIANT*)varSrc);
 		if (num < 0)
 		{
 			_com_issue_error(num);
 		}
-		return b;
+		return self;
 	}
 
 	/// <summary>
 	/// Factory for the dynamic creation of the app object. If the constructor throws, the finally
-	/// block frees the 752-byte allocation through bbk, so no memory leaks.
+	/// block frees the 752-byte allocation through ObjectDelete, so no memory leaks.
 	/// </summary>
-	internal static CObject* bdz()
+	internal static CObject* CreateActiveAlertApp()
 	{
 		CActiveAlertApp* ptr = (CActiveAlertApp*)@new(752u);
 		bool flag = false;
@@ -344,7 +344,7 @@ internal unsafe partial class Module1
 		{
 			if (ptr != null)
 			{
-				result = bef(ptr);
+				result = AppConstruct(ptr);
 				flag = true;
 			}
 			else
@@ -357,83 +357,83 @@ internal unsafe partial class Module1
 		{
 			if (!flag)
 			{
-				___CxxCallUnwindDelDtor(&bbk, ptr);
+				___CxxCallUnwindDelDtor(&ObjectDelete, ptr);
 			}
 		}
 		return (CObject*)result;
 	}
 
-	internal static CRuntimeClass* bea()
+	internal static CRuntimeClass* GetActiveAlertAppRuntimeClass()
 	{
-		return cfp();
+		return GetActiveAlertAppThisClass();
 	}
 
-	internal static AFX_MSGMAP* bed(CActiveAlertApp* b)
+	internal static AFX_MSGMAP* AppGetMessageMap(CActiveAlertApp* self)
 	{
-		return bee();
+		return AppGetThisMessageMap();
 	}
 
-	internal static CProcessingStatus* beh(CProcessingStatus* b)
+	internal static CProcessingStatus* ProcessingStatusConstruct(CProcessingStatus* self)
 	{
-		ccm((CString*)b);
-		return b;
+		StringConstruct((CString*)self);
+		return self;
 	}
 
-	internal static void bei(CProcessingStatus* b)
+	internal static void ProcessingStatusDestruct(CProcessingStatus* self)
 	{
-		ccq((CString*)b);
+		StringDestruct((CString*)self);
 	}
 
 	/// <summary>
 	/// Puts the app into a known state: pointers that other members test against null are cleared
-	/// first, then the config objects are created, then bgp resets them. Selection fields use -1
+	/// first, then the config objects are created, then AppReset resets them. Selection fields use -1
 	/// for "nothing selected", not 0.
 	/// </summary>
-	internal static AE_Status bes(CActiveAlertApp* b)
+	internal static AE_Status AppInit(CActiveAlertApp* self)
 	{
-		b->m_activeAlert = null;
-		b->m_activeCalDlg = null;
-		b->m_stitchDlg = null;
-		b->m_mpIPAddress = null;
-		b->m_lalIPAddress = null;
-		b->m_hNamedMutex = 0;
-		b->m_hViewThread = null;
-		// The config holders sit at fixed byte offsets 620, 624 and 628 inside the app object. bet
+		self->m_activeAlert = null;
+		self->m_activeCalDlg = null;
+		self->m_stitchDlg = null;
+		self->m_mpIPAddress = null;
+		self->m_lalIPAddress = null;
+		self->m_hNamedMutex = 0;
+		self->m_hViewThread = null;
+		// The config holders sit at fixed byte offsets 620, 624 and 628 inside the app object. AppFinish
 		// releases the same three offsets, so both methods must change together if the layout
 		// changes.
-		ae_config_init((_ae_config**)((int)b + 620), AE_Bool.AE_FALSE, AE_Bool.AE_TRUE, AE_Bool.AE_FALSE);
-		ae_system_config_init((_ae_system_config**)((int)b + 624));
-		ae_system_config_init((_ae_system_config**)((int)b + 628));
-		bgp(b);
-		b->m_loadCnt = 0;
-		b->m_loadResult = 0;
-		b->m_selectedChannel = -1;
-		b->m_selectedZone = -1;
-		bfl(b);
+		ae_config_init((_ae_config**)((int)self + 620), AE_Bool.AE_FALSE, AE_Bool.AE_TRUE, AE_Bool.AE_FALSE);
+		ae_system_config_init((_ae_system_config**)((int)self + 624));
+		ae_system_config_init((_ae_system_config**)((int)self + 628));
+		AppReset(self);
+		self->m_loadCnt = 0;
+		self->m_loadResult = 0;
+		self->m_selectedChannel = -1;
+		self->m_selectedZone = -1;
+		AppSetDefaultHiddenMasks(self);
 		return AE_Status.AE_SUCCESS;
 	}
 
 	/// <summary>
-	/// Teardown for what bes created. The error logger is unregistered before its storage at offset
+	/// Teardown for what AppInit created. The error logger is unregistered before its storage at offset
 	/// 196 is finished, so nothing writes to a logger that is being finished.
 	/// </summary>
-	internal static void bet(CActiveAlertApp* b)
+	internal static void AppFinish(CActiveAlertApp* self)
 	{
-		ae_config_finish((_ae_config**)((int)b + 620));
-		ae_system_config_finish((_ae_system_config**)((int)b + 624));
-		ae_system_config_finish((_ae_system_config**)((int)b + 628));
+		ae_config_finish((_ae_config**)((int)self + 620));
+		ae_system_config_finish((_ae_system_config**)((int)self + 624));
+		ae_system_config_finish((_ae_system_config**)((int)self + 628));
 		ae_register_error_logger(null);
-		ae_error_logger_finish((AE_ErrorLogger*)((int)b + 196));
+		ae_error_logger_finish((AE_ErrorLogger*)((int)self + 196));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bey(CActiveAlertApp* b)
+	internal static bool bey(CActiveAlertApp* self)
 	{
 		return true;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bez(CActiveAlertApp* b)
+	internal static bool bez(CActiveAlertApp* self)
 	{
 		return true;
 	}
@@ -443,7 +443,7 @@ internal unsafe partial class Module1
 	/// gives length 0. Parse failure shows a message box and leaves m_hvaServerConfigured as it
 	/// was.
 	/// </summary>
-	internal static void bfi(CActiveAlertApp* b, sbyte* configStr)
+	internal static void AppParseDatabaseConfig(CActiveAlertApp* self, sbyte* configStr)
 	{
 		sbyte* ptr = configStr;
 		if (0 != *configStr)
@@ -455,17 +455,17 @@ internal unsafe partial class Module1
 			while (0 != *ptr);
 		}
 		uint length = (uint)(int)((byte*)ptr - (byte*)configStr);
-		if (ae_xml_parse_database_properties(configStr, (int)length, b->m_configTmp, null, null, null) != 0)
+		if (ae_xml_parse_database_properties(configStr, (int)length, self->m_configTmp, null, null, null) != 0)
 		{
 			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_DB_CONFIG, 0), 0u, 0u);
 		}
 	}
 
 	/// <summary>
-	/// Same length scan as bfi. Only a successful parse of the admin info sets
+	/// Same length scan as AppParseDatabaseConfig. Only a successful parse of the admin info sets
 	/// m_hvaServerConfigured to 1. A failure never clears it.
 	/// </summary>
-	internal static void bfj(CActiveAlertApp* b, sbyte* configStr)
+	internal static void AppParseFusionAdminInfo(CActiveAlertApp* self, sbyte* configStr)
 	{
 		sbyte* ptr = configStr;
 		if (0 != *configStr)
@@ -477,104 +477,104 @@ internal unsafe partial class Module1
 			while (0 != *ptr);
 		}
 		uint length = (uint)(int)((byte*)ptr - (byte*)configStr);
-		if (ae_xml_parse_fusion_admin_info(configStr, (int)length, b->m_configTmp, null, null) != 0)
+		if (ae_xml_parse_fusion_admin_info(configStr, (int)length, self->m_configTmp, null, null) != 0)
 		{
 			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_FUSION_ADMIN, 0), 0u, 0u);
 		}
 		else
 		{
-			b->m_hvaServerConfigured = 1;
+			self->m_hvaServerConfigured = 1;
 		}
 	}
 
 	/// <summary>
 	/// Default visibility masks, where 1 means hidden for that group. This also runs at the end of
-	/// bes, so every reset restores these values.
+	/// AppInit, so every reset restores these values.
 	/// </summary>
-	internal static void bfl(CActiveAlertApp* b)
+	internal static void AppSetDefaultHiddenMasks(CActiveAlertApp* self)
 	{
-		b->m_hiddenControlMask = 1;
-		b->m_hiddenButtonMask = 0;
-		b->m_hiddenFunctionMask = 1;
-		b->m_hiddenAlarmMask = 1;
-		b->m_hiddenAddressMask = 0;
-		b->m_hiddenConfigMask = 0;
-		b->m_hiddenMenuMask = 1;
-		b->m_hiddenExtMask = 1;
-		b->m_hiddenShortcutMask = 0;
+		self->m_hiddenControlMask = 1;
+		self->m_hiddenButtonMask = 0;
+		self->m_hiddenFunctionMask = 1;
+		self->m_hiddenAlarmMask = 1;
+		self->m_hiddenAddressMask = 0;
+		self->m_hiddenConfigMask = 0;
+		self->m_hiddenMenuMask = 1;
+		self->m_hiddenExtMask = 1;
+		self->m_hiddenShortcutMask = 0;
 	}
 
-	internal static void bfo(CActiveAlertApp* b, CSystemSetupDlg* SystemSetupDlg)
+	internal static void AppSetSystemSetupDlg(CActiveAlertApp* self, CSystemSetupDlg* SystemSetupDlg)
 	{
-		b->m_systemSetupDlg = SystemSetupDlg;
+		self->m_systemSetupDlg = SystemSetupDlg;
 	}
 
-	internal static void bfp(CActiveAlertApp* b, CVideoSetupDlg* pVideoSetupDlg)
+	internal static void AppSetVideoSetupDlg(CActiveAlertApp* self, CVideoSetupDlg* pVideoSetupDlg)
 	{
-		b->m_videoSetupDlg = pVideoSetupDlg;
+		self->m_videoSetupDlg = pVideoSetupDlg;
 	}
 
-	internal static void bfq(CActiveAlertApp* b, CDlgMultiviewCalibration* pDlgMultiviewCalibration)
+	internal static void AppSetMultiviewCalibrationDlg(CActiveAlertApp* self, CDlgMultiviewCalibration* pDlgMultiviewCalibration)
 	{
-		b->m_multiviewCalibrationDlg = pDlgMultiviewCalibration;
+		self->m_multiviewCalibrationDlg = pDlgMultiviewCalibration;
 	}
 
-	internal static void bfr(CActiveAlertApp* b)
+	internal static void AppReloadMultiviewCalibration(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_multiviewCalibrationDlg;
+		uint num = (uint)self->m_multiviewCalibrationDlg;
 		if (num != 0)
 		{
-			bqm(num);
+			MultiviewCalibrationReload(num);
 		}
 	}
 
-	internal static void bfs(CActiveAlertApp* b, [MarshalAs(UnmanagedType.U1)] bool @lock)
+	internal static void AppLockAlertView(CActiveAlertApp* self, [MarshalAs(UnmanagedType.U1)] bool @lock)
 	{
-		uint num = (uint)b->m_activeAlert;
+		uint num = (uint)self->m_activeAlert;
 		if (num != 0)
 		{
-			cew(num, @lock);
+			AlertViewSetLock(num, @lock);
 		}
 	}
 
-	internal static void bfy(CActiveAlertApp* b)
+	internal static void AppResetWindowSize(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_mainWindow;
+		uint num = (uint)self->m_mainWindow;
 		if (num != 0)
 		{
-			avd(num);
+			DlgResetSize(num);
 		}
-		b->m_stitchMaximized = 0;
-		b->m_activeCalMaximized = 0;
+		self->m_stitchMaximized = 0;
+		self->m_activeCalMaximized = 0;
 	}
 
-	internal static void bga(CActiveAlertApp* b, int width, int height)
+	internal static void AppSetWindowSize(CActiveAlertApp* self, int width, int height)
 	{
-		avc(b->m_mainWindow, width, height);
+		DlgSetSize(self->m_mainWindow, width, height);
 	}
 
 	/// <summary>
-	/// When any of the three strings is non-empty, the else branch (bgl) runs. The first branch
-	/// runs only when the error relay IP, the product selection and the factory calibration path
-	/// are all empty.
+	/// When any of the three strings is non-empty, the else branch (AppStartWithOptions) runs. The
+	/// first branch runs only when the error relay IP, the product selection and the factory
+	/// calibration path are all empty.
 	/// </summary>
-	internal static void bgk(CActiveAlertApp* b)
+	internal static void AppStart(CActiveAlertApp* self)
 	{
-		if (bzx((CSimpleString*)&b->m_ErrorRelayIP) && bzx((CSimpleString*)&b->m_selectProduct) && bzx((CSimpleString*)&b->m_factoryCalPath))
+		if (SimpleStringIsEmpty((CSimpleString*)&self->m_ErrorRelayIP) && SimpleStringIsEmpty((CSimpleString*)&self->m_selectProduct) && SimpleStringIsEmpty((CSimpleString*)&self->m_factoryCalPath))
 		{
-			bft(b);
-			caq(b);
+			AppStartAlerting(self);
+			AppUpdateTabs(self);
 		}
 		else
 		{
-			bgl(b);
+			AppStartWithOptions(self);
 		}
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bgo(CActiveAlertApp* b)
+	internal static bool bgo(CActiveAlertApp* self)
 	{
-		return (b->m_appMode == 4) ? true : false;
+		return (self->m_appMode == 4) ? true : false;
 	}
 
 	/// <summary>
@@ -582,31 +582,31 @@ internal unsafe partial class Module1
 	/// dialogs. Setting m_initFlag first marks the reset as in progress before anything else
 	/// changes.
 	/// </summary>
-	internal static void bgp(CActiveAlertApp* b)
+	internal static void AppReset(CActiveAlertApp* self)
 	{
-		b->m_initFlag = 1;
-		uint num = (uint)b->m_mainWindow;
+		self->m_initFlag = 1;
+		uint num = (uint)self->m_mainWindow;
 		if (num != 0)
 		{
-			avd(num);
+			DlgResetSize(num);
 		}
-		b->m_stitchMaximized = 0;
-		b->m_activeCalMaximized = 0;
-		uint num2 = (uint)b->m_activeAlert;
+		self->m_stitchMaximized = 0;
+		self->m_activeCalMaximized = 0;
+		uint num2 = (uint)self->m_activeAlert;
 		if (num2 != 0)
 		{
-			cef(num2, false);
+			AlertViewClearZones(num2, false);
 		}
-		ae_config_reset(b->m_config);
-		uint num3 = (uint)b->m_activeCalDlg;
+		ae_config_reset(self->m_config);
+		uint num3 = (uint)self->m_activeCalDlg;
 		if (num3 != 0)
 		{
-			cee(num3);
+			ActiveCalReload(num3);
 		}
-		uint num4 = (uint)b->m_multiviewCalibrationDlg;
+		uint num4 = (uint)self->m_multiviewCalibrationDlg;
 		if (num4 != 0)
 		{
-			bqm(num4);
+			MultiviewCalibrationReload(num4);
 		}
 	}
 
@@ -615,44 +615,44 @@ internal unsafe partial class Module1
 	/// the video setup dialog and the alert object both exist. A nonzero importing keeps the change
 	/// flags, so imported edits still count as unsaved.
 	/// </summary>
-	internal static int bgq(CActiveAlertApp* b, int importing)
+	internal static int AppReloadFromConfig(CActiveAlertApp* self, int importing)
 	{
-		if (b->m_videoSetupDlg != null && b->m_activeAlert != null)
+		if (self->m_videoSetupDlg != null && self->m_activeAlert != null)
 		{
 			if (importing == 0)
 			{
-				ae_config_clear_change_flags(b->m_config);
+				ae_config_clear_change_flags(self->m_config);
 			}
-			bil(&b->m_multiviewBCMap);
-			uint num = (uint)b->m_videoSetupDlg;
+			MapClear(&self->m_multiviewBCMap);
+			uint num = (uint)self->m_videoSetupDlg;
 			if (num != 0)
 			{
-				ced(num, 1);
+				VideoSetupReload(num, 1);
 			}
-			uint num2 = (uint)b->m_systemSetupDlg;
+			uint num2 = (uint)self->m_systemSetupDlg;
 			if (num2 != 0)
 			{
-				cec(num2);
+				SystemSetupReload(num2);
 			}
-			// The loop index is the channel position passed to ceb. The channel id is used only
-			// for looking up zones. Positions that map to -1 are skipped, so ceb is never called
+			// The loop index is the channel position passed to AlertViewSetMaxZone. The channel id is used only
+			// for looking up zones. Positions that map to -1 are skipped, so AlertViewSetMaxZone is never called
 			// for them.
-			for (int i = 0; i < ae_config_get_num_channels(b->m_config); i++)
+			for (int i = 0; i < ae_config_get_num_channels(self->m_config); i++)
 			{
-				int prodIdx = ae_config_map_index_to_channelId(b->m_config, i);
+				int prodIdx = ae_config_map_index_to_channelId(self->m_config, i);
 				if (prodIdx != -1)
 				{
 					// Finds the highest zone id on this channel, with 0 as the floor. A channel
 					// with no zones, or with only null zones, reports 0. For example, zone ids 3,
 					// 7 and 5 report 7.
 					int num3 = 0;
-					int num5 = ae_config_get_num_zones(b->m_config, prodIdx);
+					int num5 = ae_config_get_num_zones(self->m_config, prodIdx);
 					int j = 0;
 					if (0 < num5)
 					{
 						do
 						{
-							_ae_Zone* zx = ae_config_get_at_zone(b->m_config, prodIdx, j);
+							_ae_Zone* zx = ae_config_get_at_zone(self->m_config, prodIdx, j);
 							if (zx != null && num3 < ae_zone_get_id(zx))
 							{
 								num3 = ae_zone_get_id(zx);
@@ -661,23 +661,23 @@ internal unsafe partial class Module1
 						}
 						while (j < num5);
 					}
-					ceb(b->m_activeAlert, i, num3);
+					AlertViewSetMaxZone(self->m_activeAlert, i, num3);
 				}
 			}
-			uint num6 = (uint)b->m_activeAlert;
+			uint num6 = (uint)self->m_activeAlert;
 			if (num6 != 0)
 			{
-				cea(num6, false);
+				AlertViewRedraw(num6, false);
 			}
-			uint num7 = (uint)b->m_activeCalDlg;
+			uint num7 = (uint)self->m_activeCalDlg;
 			if (num7 != 0)
 			{
-				cee(num7);
+				ActiveCalReload(num7);
 			}
-			uint num8 = (uint)b->m_multiviewCalibrationDlg;
+			uint num8 = (uint)self->m_multiviewCalibrationDlg;
 			if (num8 != 0)
 			{
-				bqm(num8);
+				MultiviewCalibrationReload(num8);
 			}
 			return 1;
 		}
@@ -685,20 +685,21 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Returns 0 without touching the channel counts if bgs fails. Otherwise the command code is
-	/// set to 2 and the valid and selected channel counts are cached before cen runs.
+	/// Returns 0 without touching the channel counts if AppCanSaveConfig fails. Otherwise the command
+	/// code is set to 2 and the valid and selected channel counts are cached before
+	/// AppRunCmdLineCommand runs.
 	/// </summary>
-	internal static int bgr(CActiveAlertApp* b)
+	internal static int AppSaveConfig(CActiveAlertApp* self)
 	{
-		if (!bgs(b))
+		if (!AppCanSaveConfig(self))
 		{
 			return 0;
 		}
-		b->m_cmdLineCommand = 2;
-		b->m_numValidChannels = ae_config_get_num_valid_channels(b->m_config);
-		b->m_numSelectedChannels = ae_config_get_num_selected_channels(b->m_config);
+		self->m_cmdLineCommand = 2;
+		self->m_numValidChannels = ae_config_get_num_valid_channels(self->m_config);
+		self->m_numSelectedChannels = ae_config_get_num_selected_channels(self->m_config);
 		int result;
-		if (cen(b))
+		if (AppRunCmdLineCommand(self))
 		{
 			result = 1;
 		}
@@ -709,141 +710,142 @@ internal unsafe partial class Module1
 		return result;
 	}
 
-	internal static int bgt(CActiveAlertApp* b)
+	internal static int AppApplyVideoSetup(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_videoSetupDlg;
+		uint num = (uint)self->m_videoSetupDlg;
 		if (num == 0)
 		{
 			return 0;
 		}
-		cdz(num);
+		VideoSetupApply(num);
 		return 1;
 	}
 
-	internal static AE_Image* bgu(CActiveAlertApp* b, int cameraIdx)
+	internal static AE_Image* AppGetCameraFrame(CActiveAlertApp* self, int cameraIdx)
 	{
-		uint num = (uint)b->m_activeAlert;
+		uint num = (uint)self->m_activeAlert;
 		if (num != 0)
 		{
-			return cdy(num, cameraIdx);
+			return AlertViewGetFrame(num, cameraIdx);
 		}
 		return null;
 	}
 
-	internal static void bgz(CActiveAlertApp* b, sbyte* mbcsMsg)
+	internal static void AppShowErrorText(CActiveAlertApp* self, sbyte* mbcsMsg)
 	{
-		if (b->m_activeAlertRunning != 0)
+		if (self->m_activeAlertRunning != 0)
 		{
-			uint num = (uint)b->m_mainWindow;
+			uint num = (uint)self->m_mainWindow;
 			if (num != 0)
 			{
-				awd(num, mbcsMsg);
+				DlgPostErrorText(num, mbcsMsg);
 			}
 		}
 	}
 
 	/// <summary>
 	/// Status text is dropped silently when alerting has stopped or there is no main window. direct
-	/// chooses between awh and awf.
+	/// chooses between DlgSetStatusText and DlgPostStatusText.
 	/// </summary>
-	internal static void bha(CActiveAlertApp* b, CStatusBarEx.enumPane pane, sbyte* msg, [MarshalAs(UnmanagedType.U1)] bool direct)
+	internal static void AppShowStatusText(CActiveAlertApp* self, CStatusBarEx.enumPane pane, sbyte* msg, [MarshalAs(UnmanagedType.U1)] bool direct)
 	{
-		if (b->m_activeAlertRunning != 0)
+		if (self->m_activeAlertRunning != 0)
 		{
-			uint num = (uint)b->m_mainWindow;
+			uint num = (uint)self->m_mainWindow;
 			if (num != 0)
 			{
 				if (direct)
 				{
-					awh(num, pane, msg);
+					DlgSetStatusText(num, pane, msg);
 				}
 				else
 				{
-					awf(num, pane, msg);
+					DlgPostStatusText(num, pane, msg);
 				}
 			}
 		}
 	}
 
-	internal static void bhb(CActiveAlertApp* b)
+	internal static void AppRequestSecurityShutdown(CActiveAlertApp* self)
 	{
-		cdw(b, AE_RequestType.AE_REQTYPE_SECURITY_SHUTDOWN);
+		AppSendSecurityRequest(self, AE_RequestType.AE_REQTYPE_SECURITY_SHUTDOWN);
 	}
 
-	internal static void bhc(CActiveAlertApp* b)
+	internal static void AppRequestSecurityReboot(CActiveAlertApp* self)
 	{
-		cdw(b, AE_RequestType.AE_REQTYPE_SECURITY_REBOOT);
+		AppSendSecurityRequest(self, AE_RequestType.AE_REQTYPE_SECURITY_REBOOT);
 	}
 
-	internal static void bhd(CActiveAlertApp* b)
+	internal static void AppRequestSecurityClear(CActiveAlertApp* self)
 	{
-		cdw(b, AE_RequestType.AE_REQTYPE_SECURITY_CLEAR);
+		AppSendSecurityRequest(self, AE_RequestType.AE_REQTYPE_SECURITY_CLEAR);
 	}
 
 	/// <summary>
-	/// Clearing m_activeAlertRunning makes bgz and bha stop using the main window. The 250 ms sleep
-	/// gives work in progress time to see the flag before the window and dialog pointers are
-	/// cleared. GDI+ is shut down last, just before the base exit handler runs.
+	/// Clearing m_activeAlertRunning makes AppShowErrorText and AppShowStatusText stop using the main
+	/// window. The 250 ms sleep gives work in progress time to see the flag before the window and
+	/// dialog pointers are cleared. GDI+ is shut down last, just before the base exit handler runs.
 	/// </summary>
-	internal static int bhf(CActiveAlertApp* b)
+	internal static int AppExitInstance(CActiveAlertApp* self)
 	{
-		if (b->m_activeAlertRunning != 0)
+		if (self->m_activeAlertRunning != 0)
 		{
-			b->m_activeAlertRunning = 0;
+			self->m_activeAlertRunning = 0;
 			ae_sleep(250);
 		}
-		b->m_mainWindow = 0;
-		b->m_videoSetupDlg = null;
-		b->m_activeAlert = null;
-		b->m_activeCalDlg = null;
-		GdiplusShutdown(b->m_gdiplusToken);
-		return cdo((CWinApp*)b);
+		self->m_mainWindow = 0;
+		self->m_videoSetupDlg = null;
+		self->m_activeAlert = null;
+		self->m_activeCalDlg = null;
+		GdiplusShutdown(self->m_gdiplusToken);
+		return WinAppExitInstance((CWinApp*)self);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bhg(CActiveAlertApp* b)
+	internal static bool AppStoreMultiviewCalibration(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_multiviewCalibrationDlg;
+		uint num = (uint)self->m_multiviewCalibrationDlg;
 		if (num != 0)
 		{
-			return bqk(num, true);
+			return MultiviewCalibrationStoreData(num, true);
 		}
 		return true;
 	}
 
 	/// <summary>
-	/// Restores the working system config from the initial copy, then calls cdp.
+	/// Restores the working system config from the initial copy, then calls AppOnSystemConfigChanged.
 	/// </summary>
-	internal static void bhm(CActiveAlertApp* b)
+	internal static void AppRestoreSystemConfig(CActiveAlertApp* self)
 	{
-		ae_system_config_copy(b->m_configTmp, b->m_initConfigTmp);
-		cdp(b);
+		ae_system_config_copy(self->m_configTmp, self->m_initConfigTmp);
+		AppOnSystemConfigChanged(self);
 	}
 
 	/// <summary>
-	/// Command code 8, combined with the active-zone flag, asks cen to set the active zone.
+	/// Command code 8, combined with the active-zone flag, asks AppRunCmdLineCommand to set the active
+	/// zone.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bid(CActiveAlertApp* b)
+	internal static bool AppSetActiveZone(CActiveAlertApp* self)
 	{
-		b->m_cmdLineCommand = 8;
-		b->m_setActiveZoneCmdLine = 1;
-		return cen(b);
+		self->m_cmdLineCommand = 8;
+		self->m_setActiveZoneCmdLine = 1;
+		return AppRunCmdLineCommand(self);
 	}
 
-	internal static int bie(CActiveAlertApp* b, int productType)
+	internal static int AppGetNumChannelsOfProduct(CActiveAlertApp* self, int productType)
 	{
-		uint num = (uint)b->m_videoSetupDlg;
+		uint num = (uint)self->m_videoSetupDlg;
 		if (num != 0)
 		{
-			return cdg(num, productType);
+			return VideoSetupGetNumChannelsOfProduct(num, productType);
 		}
 		return 0;
 	}
 
-	internal static int bif(CActiveAlertApp* b)
+	internal static int AppGetDefaultProductType(CActiveAlertApp* self)
 	{
-		uint num = (uint)b->m_config;
+		uint num = (uint)self->m_config;
 		if (num != 0)
 		{
 			return ae_config_get_default_product_type(num);
@@ -855,7 +857,7 @@ internal unsafe partial class Module1
 	/// File, slideshow and no-video inputs are allowed only if the product permits simulated live
 	/// video from a file. Every other input type is always allowed.
 	/// </summary>
-	internal static int big(CActiveAlertApp* b, int productType, AE_VideoInputType vtype)
+	internal static int AppIsVideoInputAllowed(CActiveAlertApp* self, int productType, AE_VideoInputType vtype)
 	{
 		switch (vtype)
 		{
@@ -873,27 +875,27 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bii(CString* str1, sbyte* psz2)
+	internal static bool StringEquals(CString* str1, sbyte* psz2)
 	{
-		return (bzy(str1, psz2) == 0) ? true : false;
+		return (StringCompare(str1, psz2) == 0) ? true : false;
 	}
 
-	internal static Allocator* bim(Allocator* b)
+	internal static Allocator* AllocatorConstruct(Allocator* self)
 	{
-		return b;
+		return self;
 	}
 
-	internal static sbyte* bin(TreeVal._Node* _Pnode)
+	internal static sbyte* TreeNodeIsnilRef(TreeVal._Node* _Pnode)
 	{
 		return (sbyte*)((byte*)_Pnode + 17);
 	}
 
-	internal static TreeVal._Node** bio(TreeVal._Node* _Pnode)
+	internal static TreeVal._Node** TreeNodeLeftRef(TreeVal._Node* _Pnode)
 	{
 		return (TreeVal._Node**)_Pnode;
 	}
 
-	internal static TreeVal._Node** bip(TreeVal._Node* _Pnode)
+	internal static TreeVal._Node** TreeNodeRightRef(TreeVal._Node* _Pnode)
 	{
 		return (TreeVal._Node**)((byte*)_Pnode + 8);
 	}
@@ -902,14 +904,14 @@ internal unsafe partial class Module1
 	/// Frees a subtree. Each node's right subtree is handled by recursion, and the loop walks left.
 	/// The byte at offset 17 is nonzero on the sentinel head, which ends the walk.
 	/// </summary>
-	internal static void bit(BCMap* b, TreeVal._Node* _Rootnode)
+	internal static void MapErase(BCMap* self, TreeVal._Node* _Rootnode)
 	{
 		TreeVal._Node* _Right = _Rootnode;
 		if (0 == *((byte*)_Rootnode + 17))
 		{
 			do
 			{
-				bit(b, _Rootnode->_Right);
+				MapErase(self, _Rootnode->_Right);
 				_Right = _Rootnode->_Left;
 				delete(_Rootnode);
 				_Rootnode = _Right;
@@ -918,136 +920,136 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static TreeVal._Node** biu(BCMap* b)
+	internal static TreeVal._Node** MapLeftmostRef(BCMap* self)
 	{
-		return (TreeVal._Node**)b->_Myhead;
+		return (TreeVal._Node**)self->_Myhead;
 	}
 
-	internal static TreeVal._Node** biv(BCMap* b)
+	internal static TreeVal._Node** MapRightmostRef(BCMap* self)
 	{
-		return (TreeVal._Node**)((byte*)b->_Myhead + 8);
+		return (TreeVal._Node**)((byte*)self->_Myhead + 8);
 	}
 
-	internal static TreeVal._Node** biw(BCMap* b)
+	internal static TreeVal._Node** MapRootRef(BCMap* self)
 	{
-		return (TreeVal._Node**)((byte*)b->_Myhead + 4);
+		return (TreeVal._Node**)((byte*)self->_Myhead + 4);
 	}
 
-	internal static BCMap.iterator* biy(BCMap.iterator* b, TreeVal._Node* _Pnode, BCMap* _Plist)
+	internal static BCMap.iterator* MapIteratorConstruct(BCMap.iterator* self, TreeVal._Node* _Pnode, BCMap* _Plist)
 	{
-		b->_Mycont = null;
-		b->_Ptr = _Pnode;
+		self->_Mycont = null;
+		self->_Ptr = _Pnode;
 		if (_Plist == null)
 		{
 			_invalid_parameter_noinfo();
 		}
-		b->_Mycont = _Plist;
-		return b;
+		self->_Mycont = _Plist;
+		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool biz(BCMap.const_iterator* b, BCMap.const_iterator* _Right)
+	internal static bool MapIteratorEquals(BCMap.const_iterator* self, BCMap.const_iterator* _Right)
 	{
-		int mycont = (int)b->_Mycont;
+		int mycont = (int)self->_Mycont;
 		if (mycont == 0 || mycont != (int)_Right->_Mycont)
 		{
 			_invalid_parameter_noinfo();
 		}
-		return (b->_Ptr == _Right->_Ptr) ? true : false;
+		return (self->_Ptr == _Right->_Ptr) ? true : false;
 	}
 
-	internal static TreeVal._Node* bja(BCMap.const_iterator* b)
+	internal static TreeVal._Node* MapIteratorNode(BCMap.const_iterator* self)
 	{
-		return b->_Ptr;
+		return self->_Ptr;
 	}
 
 	[SpecialName]
-	internal static Allocator* bim(Allocator* b, Allocator* other)
+	internal static Allocator* AllocatorConstruct(Allocator* self, Allocator* other)
 	{
-		return b;
+		return self;
 	}
 
-	internal static sbyte* bjb(TreeVal._Node* _Pnode)
+	internal static sbyte* TreeNodeColorRef(TreeVal._Node* _Pnode)
 	{
 		return (sbyte*)((byte*)_Pnode + 16);
 	}
 
-	internal static TreeVal._Node** bjc(TreeVal._Node* _Pnode)
+	internal static TreeVal._Node** TreeNodeParentRef(TreeVal._Node* _Pnode)
 	{
 		return (TreeVal._Node**)((byte*)_Pnode + 4);
 	}
 
-	internal static BCMap.iterator* bjd(BCMap* b, BCMap.iterator* it)
+	internal static BCMap.iterator* MapEnd(BCMap* self, BCMap.iterator* it)
 	{
-		it->_Ptr = b->_Myhead;
-		it->_Mycont = b;
+		it->_Ptr = self->_Myhead;
+		it->_Mycont = self;
 		return it;
 	}
 
-	internal static TreeNod* bjh(TreeNod* b, ContainerAlloc* _Parg, Allocator* _Al)
+	internal static TreeNod* TreeNodConstruct(TreeNod* self, ContainerAlloc* _Parg, Allocator* _Al)
 	{
-		return b;
+		return self;
 	}
 
-	internal static void bji(NodeAllocator* b, TreeVal._Node* _Ptr, uint _Count)
+	internal static void NodeAllocatorDeallocate(NodeAllocator* self, TreeVal._Node* _Ptr, uint _Count)
 	{
 		delete(_Ptr);
 	}
 
-	internal static void bjj(NodeAllocator* b, TreeVal._Node* _Ptr)
+	internal static void NodeAllocatorDestroy(NodeAllocator* self, TreeVal._Node* _Ptr)
 	{
 	}
 
-	internal static void bjk(NodePtrAllocator* b, TreeVal._Node** _Ptr)
+	internal static void NodePtrAllocatorDestroy(NodePtrAllocator* self, TreeVal._Node** _Ptr)
 	{
 	}
 
-	internal static BCMap.const_iterator* bjm(BCMap.const_iterator* b, TreeVal._Node* _Pnode, BCMap* _Plist)
+	internal static BCMap.const_iterator* MapConstIteratorConstruct(BCMap.const_iterator* self, TreeVal._Node* _Pnode, BCMap* _Plist)
 	{
-		b->_Mycont = null;
-		b->_Ptr = _Pnode;
+		self->_Mycont = null;
+		self->_Ptr = _Pnode;
 		if (_Plist == null)
 		{
 			_invalid_parameter_noinfo();
 		}
-		b->_Mycont = _Plist;
-		return b;
+		self->_Mycont = _Plist;
+		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bjn(BCMap.const_iterator* b, BCMap.const_iterator* _Right)
+	internal static bool MapIteratorNotEquals(BCMap.const_iterator* self, BCMap.const_iterator* _Right)
 	{
-		int mycont = (int)b->_Mycont;
+		int mycont = (int)self->_Mycont;
 		if (mycont == 0 || mycont != (int)_Right->_Mycont)
 		{
 			_invalid_parameter_noinfo();
 		}
-		return b->_Ptr != _Right->_Ptr;
+		return self->_Ptr != _Right->_Ptr;
 	}
 
-	internal static TreeComp* bjo(TreeComp* b)
+	internal static TreeComp* TreeCompConstruct(TreeComp* self)
 	{
-		b->m_compare = null;
-		return b;
+		self->m_compare = null;
+		return self;
 	}
 
-	internal static TreePtr* bjs(TreePtr* b, ContainerAlloc* _Parg, Allocator* _Al)
+	internal static TreePtr* TreePtrConstruct(TreePtr* self, ContainerAlloc* _Parg, Allocator* _Al)
 	{
-		return b;
+		return self;
 	}
 
-	internal static BCMap.iterator* bjl(BCMap.iterator* b)
+	internal static BCMap.iterator* MapIteratorIncrement(BCMap.iterator* self)
 	{
-		bjy((BCMap.const_iterator*)b);
-		return b;
+		MapConstIteratorInc((BCMap.const_iterator*)self);
+		return self;
 	}
 
-	internal static TreeVal* bju(TreeVal* b, ContainerAlloc* _Parg, Allocator* _Al)
+	internal static TreeVal* TreeValConstruct(TreeVal* self, ContainerAlloc* _Parg, Allocator* _Al)
 	{
-		return b;
+		return self;
 	}
 
-	internal static void bjv(NodePtrAllocator* b, TreeVal._Node** _Ptr, TreeVal._Node** _Val)
+	internal static void NodePtrAllocatorConstruct(NodePtrAllocator* self, TreeVal._Node** _Ptr, TreeVal._Node** _Val)
 	{
 		if (_Ptr != null)
 		{
@@ -1055,41 +1057,41 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static BCMap.const_iterator* bjw(BCMap.const_iterator* b)
+	internal static BCMap.const_iterator* MapConstIteratorIncrement(BCMap.const_iterator* self)
 	{
-		bjy(b);
-		return b;
+		MapConstIteratorInc(self);
+		return self;
 	}
 
-	internal static ProxyAllocator* bjx(ProxyAllocator* b, ContainerAlloc _Parg)
+	internal static ProxyAllocator* ProxyAllocatorConstruct(ProxyAllocator* self, ContainerAlloc _Parg)
 	{
-		return b;
+		return self;
 	}
 
-	internal static int bka(CTamperEnabledMaps* b)
+	internal static int TamperEnabledMapsGetSize(CTamperEnabledMaps* self)
 	{
-		return b->m_nNumMaps;
+		return self->m_nNumMaps;
 	}
 
 	/// <summary>
 	/// Valid indexes run from 0 to m_nNumMaps - 1. Anything outside that range throws an MFC
 	/// invalid argument exception, and the null return is never reached.
 	/// </summary>
-	internal static CTamperEnabledMap* bkc(CTamperEnabledMaps* b, int nIndex)
+	internal static CTamperEnabledMap* TamperEnabledMapsGetAt(CTamperEnabledMaps* self, int nIndex)
 	{
-		if (nIndex >= 0 && nIndex < b->m_nNumMaps)
+		if (nIndex >= 0 && nIndex < self->m_nNumMaps)
 		{
-			return b->m_pMap + nIndex;
+			return self->m_pMap + nIndex;
 		}
 		AfxThrowInvalidArgException();
 		return null;
 	}
 
-	internal static CTamperEnabledMap* bkd(CTamperEnabledMaps* b, int nIndex)
+	internal static CTamperEnabledMap* TamperEnabledMapsElementAt(CTamperEnabledMaps* self, int nIndex)
 	{
-		if (nIndex >= 0 && nIndex < b->m_nNumMaps)
+		if (nIndex >= 0 && nIndex < self->m_nNumMaps)
 		{
-			return b->m_pMap + nIndex;
+			return self->m_pMap + nIndex;
 		}
 		AfxThrowInvalidArgException();
 		return null;
@@ -1100,46 +1102,46 @@ internal unsafe partial class Module1
 	/// count is read and the array resized before the elements are serialized. Both paths then
 	/// handle m_nNumMaps entries.
 	/// </summary>
-	internal static void bkf(CTamperEnabledMaps* b, CArchive* ar)
+	internal static void TamperEnabledMapsSerialize(CTamperEnabledMaps* self, CArchive* ar)
 	{
 		if ((ar->m_nMode & 1) == 0)
 		{
-			cdc(ar, (uint)b->m_nNumMaps);
+			ArchiveWriteCount(ar, (uint)self->m_nNumMaps);
 		}
 		else
 		{
-			uint num = cdb(ar);
-			bkb(b, (int)num, -1);
+			uint num = ArchiveReadCount(ar);
+			TamperEnabledMapsSetSize(self, (int)num, -1);
 		}
-		AEConfigurationToolFR.Module1.SerializeTamperEnabledMapElements(ar, b->m_pMap, b->m_nNumMaps);
+		AEConfigurationToolFR.Module1.SerializeTamperEnabledMapElements(ar, self->m_pMap, self->m_nNumMaps);
 	}
 
-	internal static void bkg(sbyte* _Left, sbyte* _Right)
+	internal static void Swap(sbyte* _Left, sbyte* _Right)
 	{
-		sbyte b = *_Left;
+		sbyte temp = *_Left;
 		*_Left = *_Right;
-		*_Right = b;
+		*_Right = temp;
 	}
 
-	internal static void bkh(TreeVal._Node* _Ptr)
+	internal static void DestroyTreeNode(TreeVal._Node* _Ptr)
 	{
 	}
 
-	internal static void bki(TreeVal._Node** _Ptr)
+	internal static void DestroyTreeNodePtr(TreeVal._Node** _Ptr)
 	{
 	}
 
-	internal static NodePtrAllocator* bkj(NodePtrAllocator* b, Allocator* _Al)
+	internal static NodePtrAllocator* NodePtrAllocatorCopy(NodePtrAllocator* self, Allocator* _Al)
 	{
-		return b;
+		return self;
 	}
 
-	internal static NodeAllocator* bkl(NodeAllocator* b, Allocator* _Al)
+	internal static NodeAllocator* NodeAllocatorCopy(NodeAllocator* self, Allocator* _Al)
 	{
-		return b;
+		return self;
 	}
 
-	internal static void bkm(TreeVal._Node** _Ptr, TreeVal._Node** _Val)
+	internal static void ConstructTreeNodePtr(TreeVal._Node** _Ptr, TreeVal._Node** _Val)
 	{
 		if (_Ptr != null)
 		{
@@ -1147,11 +1149,11 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static CTamperEnabledMap* bko(CTamperEnabledMaps* b, int nIndex)
+	internal static CTamperEnabledMap* TamperEnabledMapsIndex(CTamperEnabledMaps* self, int nIndex)
 	{
-		if (nIndex >= 0 && nIndex < b->m_nNumMaps)
+		if (nIndex >= 0 && nIndex < self->m_nNumMaps)
 		{
-			return b->m_pMap + nIndex;
+			return self->m_pMap + nIndex;
 		}
 		AfxThrowInvalidArgException();
 		return null;

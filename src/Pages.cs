@@ -43,9 +43,9 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Reloads the channel list from the config; nothing is left to save.</summary>
-	internal static void ced(uint b, int reload)
+	internal static void VideoSetupReload(uint self, int reload)
 	{
-		CVideoSetupDlg* page = (CVideoSetupDlg*)b;
+		CVideoSetupDlg* page = (CVideoSetupDlg*)self;
 		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
 		CListCtrl* list = (CListCtrl*)((nint)page + 132);
 		// 4105 is LVM_DELETEALLITEMS.
@@ -61,13 +61,13 @@ internal unsafe partial class Module1
 
 	/// <summary>Applies the page: the list holds no edits apart from the config, so nothing is
 	/// left to save.</summary>
-	internal static void cdz(uint b)
+	internal static void VideoSetupApply(uint self)
 	{
-		((CVideoSetupDlg*)b)->m_needToSave = 0;
+		((CVideoSetupDlg*)self)->m_needToSave = 0;
 	}
 
 	/// <summary>The number of valid channels of the config that have that product type.</summary>
-	internal static int cdg(uint b, int productType)
+	internal static int VideoSetupGetNumChannelsOfProduct(uint self, int productType)
 	{
 		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
 		int count = 0;
@@ -84,9 +84,9 @@ internal unsafe partial class Module1
 	/// <summary>The page may be left unless it has unsaved edits and the user keeps them (No to the
 	/// discard box); Yes discards them by reloading.</summary>
 	[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-	internal static bool caj(CVideoSetupDlg* b)
+	internal static bool VideoSetupCanLeave(CVideoSetupDlg* self)
 	{
-		if (b->m_needToSave == 0)
+		if (self->m_needToSave == 0)
 		{
 			return true;
 		}
@@ -94,7 +94,7 @@ internal unsafe partial class Module1
 		{
 			return false;
 		}
-		ced((uint)b, 1);
+		VideoSetupReload((uint)self, 1);
 		return true;
 	}
 
@@ -110,9 +110,9 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Reloads the property list from the working system config.</summary>
-	internal static void cec(uint b)
+	internal static void SystemSetupReload(uint self)
 	{
-		CSystemSetupDlg* page = (CSystemSetupDlg*)b;
+		CSystemSetupDlg* page = (CSystemSetupDlg*)self;
 		_ae_system_config* config = ((CActiveAlertApp*)AfxGetApp())->m_configTmp;
 		CListCtrl* list = (CListCtrl*)((nint)page + 120);
 		SendMessageA(list->wnd._hWnd, 4105u, 0u, 0);
@@ -132,7 +132,7 @@ internal unsafe partial class Module1
 
 	/// <summary>Reloads the active calibration dialog; the program creates none, so
 	/// m_activeCalDlg stays null and this is never reached.</summary>
-	internal static void cee(uint b)
+	internal static void ActiveCalReload(uint self)
 	{
 	}
 }

@@ -141,13 +141,13 @@ internal unsafe struct CActiveAlertView
 internal struct CDlgMultiviewCalibration
 {
 	[FieldOffset(0)] public CDialog m_dialog;
-	[FieldOffset(116)] public Microsoft.VisualC.MFC.iy m_imageControl;
+	[FieldOffset(116)] public Microsoft.VisualC.MFC.CWinFormsControl m_imageControl;
 	[FieldOffset(200)] public CWnd m_cameraMapCombo;
 	[FieldOffset(284)] public CListCtrl m_pointList;
 	[FieldOffset(368)] public CCalibrationImageDisplay m_rightDisplay;
 	[FieldOffset(608)] public CCalibrationImageDisplay m_leftDisplay;
 	[FieldOffset(848)] public int m_pApp;
-	[FieldOffset(884)] public iz m_calibrationData;
+	[FieldOffset(884)] public CalibrationDataRoot m_calibrationData;
 }
 
 /// <summary>An image display, 240 bytes: the picked point at 208, the image index at 216, the
@@ -161,7 +161,7 @@ internal struct CCalibrationImageDisplay
 	[FieldOffset(220)] public int m_highlightIndex;
 	[FieldOffset(224)] public int m_highlightColor;
 	[FieldOffset(228)] public float m_zoom;
-	[FieldOffset(232)] public il m_points;
+	[FieldOffset(232)] public PointListRoot m_points;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 240)]
@@ -173,8 +173,8 @@ internal struct CCalibrationDisplayBase
 internal struct CCalibrationPoint { public int x, y; }
 
 /// <summary>gcroot&lt;List&lt;Point&gt;&gt;, gcroot&lt;CalibrationData&gt; and an iterator's root.</summary>
-internal struct il { public int handle; }
-internal struct iz { public int handle; }
+internal struct PointListRoot { public int handle; }
+internal struct CalibrationDataRoot { public int handle; }
 internal struct iterInfo { public int handle; }
 
 internal struct CTamperEnabledMap { public int m_nChannel, m_nMask; }

@@ -1,6 +1,6 @@
 // Stand-in: the MFC, Win32, COM and GDI+ types the program uses, in their 32-bit layouts
 // (explicit offsets). Pointer members are 4-byte slots; the window stand-in works on them.
-global using CString = ATL.bp;
+global using CString = ATL.CStringT;
 using System.Runtime.InteropServices;
 
 internal struct HWND__ { }
@@ -131,7 +131,7 @@ namespace Microsoft.VisualC.MFC
 {
 	/// <summary>CWinFormsControl&lt;T&gt;: a CWnd whose control site (at 80) hosts the control.</summary>
 	[StructLayout(LayoutKind.Explicit, Size = 84)]
-	internal struct iy { [FieldOffset(0)] public global::CWnd wnd; }
+	internal struct CWinFormsControl { [FieldOffset(0)] public global::CWnd wnd; }
 
 	/// <summary>The control site; the events helper handle at 240.</summary>
 	[StructLayout(LayoutKind.Explicit, Size = 244)]
@@ -146,7 +146,7 @@ namespace Microsoft.VisualC.MFC
 }
 
 /// <summary>gcroot of the events helper.</summary>
-internal struct cc { public int handle; }
+internal struct EventsHelperRoot { public int handle; }
 
 namespace Gdiplus
 {

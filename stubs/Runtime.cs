@@ -6,7 +6,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
-using ATL;
 using std;
 
 internal class CException : Exception { public CException(string m) : base(m) { } }
@@ -158,105 +157,105 @@ internal unsafe partial class Module1
 	}
 
 	// ATL CString
-	internal static bp* ccm(bp* b)
+	internal static CString* StringConstruct(CString* self)
 	{
-		b->m_pszData = 0;
-		return b;
+		self->m_pszData = 0;
+		return self;
 	}
 
-	internal static bp* ccm(bp* b, sbyte* psz)
+	internal static CString* StringConstruct(CString* self, sbyte* psz)
 	{
-		b->m_pszData = psz == null ? 0 : (int)NativeString(ManagedString(psz));
-		return b;
+		self->m_pszData = psz == null ? 0 : (int)NativeString(ManagedString(psz));
+		return self;
 	}
 
-	internal static bp* ccm(bp* b, bp* src)
+	internal static CString* StringConstruct(CString* self, CString* src)
 	{
-		return ccm(b, (sbyte*)src->m_pszData);
+		return StringConstruct(self, (sbyte*)src->m_pszData);
 	}
 
-	internal static void ccq(bp* b)
+	internal static void StringDestruct(CString* self)
 	{
-		delete((void*)b->m_pszData);
-		b->m_pszData = 0;
+		delete((void*)self->m_pszData);
+		self->m_pszData = 0;
 	}
 
-	internal static sbyte* ccn(bp* b)
+	internal static sbyte* StringGetString(CString* self)
 	{
-		return b->m_pszData == 0 ? NativeString("") : (sbyte*)b->m_pszData;
+		return self->m_pszData == 0 ? NativeString("") : (sbyte*)self->m_pszData;
 	}
 
-	internal static sbyte* ccn(int b) => ccn((bp*)b);
+	internal static sbyte* StringGetString(int self) => StringGetString((CString*)self);
 
-	internal static bp* cco(bp* b, bp* src)
+	internal static CString* StringAssign(CString* self, CString* src)
 	{
-		return ccm(b, src);
+		return StringConstruct(self, src);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool bzx(CSimpleString* b)
+	internal static bool SimpleStringIsEmpty(CSimpleString* self)
 	{
-		return b->m_pszData == 0 || *(sbyte*)b->m_pszData == 0;
+		return self->m_pszData == 0 || *(sbyte*)self->m_pszData == 0;
 	}
 
-	internal static int bzy(bp* b, sbyte* psz)
+	internal static int StringCompare(CString* self, sbyte* psz)
 	{
-		return string.CompareOrdinal(ManagedString((sbyte*)b->m_pszData), ManagedString(psz));
+		return string.CompareOrdinal(ManagedString((sbyte*)self->m_pszData), ManagedString(psz));
 	}
 
 	// std::list<CString>, std::string, std::map
 	/// <summary>Allocates the list's head node, linked to itself.</summary>
-	internal static int axr(bl* b)
+	internal static int ListBuyHeadNode(StringList* self)
 	{
-		cn._Node* head = (cn._Node*)@new((uint)sizeof(cn._Node));
+		ListNodeBase._Node* head = (ListNodeBase._Node*)@new((uint)sizeof(ListNodeBase._Node));
 		head->_Next = head->_Prev = (int)head;
 		return (int)head;
 	}
 
 	/// <summary>Destroys and frees every node but the head.</summary>
-	internal static void axz(bl* b)
+	internal static void ListClear(StringList* self)
 	{
-		cn._Node* head = (cn._Node*)b->_Myhead;
+		ListNodeBase._Node* head = (ListNodeBase._Node*)self->_Myhead;
 		if (head == null)
 		{
 			return;
 		}
-		for (cn._Node* node = (cn._Node*)head->_Next; node != head; )
+		for (ListNodeBase._Node* node = (ListNodeBase._Node*)head->_Next; node != head; )
 		{
-			cn._Node* next = (cn._Node*)node->_Next;
+			ListNodeBase._Node* next = (ListNodeBase._Node*)node->_Next;
 			NodeDeletingDestructor(node, 1u);
 			node = next;
 		}
 		head->_Next = head->_Prev = (int)head;
-		b->_Mysize = 0;
+		self->_Mysize = 0;
 	}
 
-	internal static sbyte* cac(fl* b)
+	internal static sbyte* BasicStringCStr(basic_string* self)
 	{
-		return b->_Ptr == 0 ? NativeString("") : (sbyte*)b->_Ptr;
+		return self->_Ptr == 0 ? NativeString("") : (sbyte*)self->_Ptr;
 	}
 
 	/// <summary>map::clear: frees the tree from the root and relinks the head to itself.</summary>
-	internal static void bil(BCMap* b)
+	internal static void MapClear(BCMap* self)
 	{
-		TreeVal._Node* head = b->_Myhead;
+		TreeVal._Node* head = self->_Myhead;
 		if (head == null)
 		{
 			return;
 		}
 		if (head->_Parent != head)
 		{
-			bit(b, head->_Parent);
+			MapErase(self, head->_Parent);
 		}
 		head->_Parent = head->_Left = head->_Right = head;
-		b->_Mysize = 0;
+		self->_Mysize = 0;
 	}
 
 	/// <summary>++ on a map iterator: the leftmost node of the right subtree, or the first ancestor
 	/// reached from the left.</summary>
-	internal static void bjy(BCMap.const_iterator* b)
+	internal static void MapConstIteratorInc(BCMap.const_iterator* self)
 	{
-		TreeVal._Node* node = b->_Ptr;
+		TreeVal._Node* node = self->_Ptr;
 		if (node->_Isnil != 0)
 		{
 			_invalid_parameter_noinfo();
@@ -278,11 +277,11 @@ internal unsafe partial class Module1
 			}
 			node = parent;
 		}
-		b->_Ptr = node;
+		self->_Ptr = node;
 	}
 
 	/// <summary>CArray::SetSize: grows the storage when needed (by nGrowBy, or an eighth when -1).</summary>
-	internal static void bkb(CTamperEnabledMaps* b, int nNewSize, int nGrowBy)
+	internal static void TamperEnabledMapsSetSize(CTamperEnabledMaps* self, int nNewSize, int nGrowBy)
 	{
 		if (nNewSize < 0)
 		{
@@ -290,32 +289,32 @@ internal unsafe partial class Module1
 		}
 		if (nGrowBy >= 0)
 		{
-			b->m_nGrowBy = nGrowBy;
+			self->m_nGrowBy = nGrowBy;
 		}
-		if (nNewSize > b->m_nMaxSize)
+		if (nNewSize > self->m_nMaxSize)
 		{
-			int grow = b->m_nGrowBy > 0 ? b->m_nGrowBy : Math.Min(1024, Math.Max(4, b->m_nNumMaps / 8));
-			int max = Math.Max(nNewSize, b->m_nMaxSize + grow);
+			int grow = self->m_nGrowBy > 0 ? self->m_nGrowBy : Math.Min(1024, Math.Max(4, self->m_nNumMaps / 8));
+			int max = Math.Max(nNewSize, self->m_nMaxSize + grow);
 			CTamperEnabledMap* data = (CTamperEnabledMap*)@new((uint)(max * sizeof(CTamperEnabledMap)));
-			if (b->m_pMap != null)
+			if (self->m_pMap != null)
 			{
-				Buffer.MemoryCopy(b->m_pMap, data, max * 8L, b->m_nNumMaps * 8L);
+				Buffer.MemoryCopy(self->m_pMap, data, max * 8L, self->m_nNumMaps * 8L);
 			}
-			b->m_pMap = data;
-			b->m_nMaxSize = max;
+			self->m_pMap = data;
+			self->m_nMaxSize = max;
 		}
-		else if (nNewSize > b->m_nNumMaps)
+		else if (nNewSize > self->m_nNumMaps)
 		{
-			Clear(b->m_pMap + b->m_nNumMaps, (uint)(nNewSize - b->m_nNumMaps) * 8u);
+			Clear(self->m_pMap + self->m_nNumMaps, (uint)(nNewSize - self->m_nNumMaps) * 8u);
 		}
-		b->m_nNumMaps = nNewSize;
+		self->m_nNumMaps = nNewSize;
 	}
 
 	// CArchive over the stream held by the GCHandle at 28
 	private static Stream ArchiveStream(CArchive* ar) => (Stream)GCHandle.FromIntPtr(new IntPtr(ar->m_hStream)).Target;
 
 	/// <summary>ReadCount: a WORD, or 0xFFFF then a DWORD.</summary>
-	internal static uint cdb(CArchive* ar)
+	internal static uint ArchiveReadCount(CArchive* ar)
 	{
 		ushort w;
 		AEConfigurationToolFR.Module1.ArchiveEnsureRead(ar, &w, 2u);
@@ -328,23 +327,23 @@ internal unsafe partial class Module1
 		return dw;
 	}
 
-	internal static void cdc(CArchive* ar, uint count)
+	internal static void ArchiveWriteCount(CArchive* ar, uint count)
 	{
 		if (count < 0xFFFFu)
 		{
 			ushort w = (ushort)count;
-			cde(ar, &w, 2u);
+			ArchiveWrite(ar, &w, 2u);
 		}
 		else
 		{
 			ushort w = 0xFFFF;
-			cde(ar, &w, 2u);
-			cde(ar, &count, 4u);
+			ArchiveWrite(ar, &w, 2u);
+			ArchiveWrite(ar, &count, 4u);
 		}
 	}
 
 	/// <summary>Read: the number of bytes read, short at the end of the stream.</summary>
-	internal static uint cdd(CArchive* ar, void* buffer, uint count)
+	internal static uint ArchiveRead(CArchive* ar, void* buffer, uint count)
 	{
 		byte[] bytes = new byte[count];
 		int read = 0, n;
@@ -356,7 +355,7 @@ internal unsafe partial class Module1
 		return (uint)read;
 	}
 
-	internal static void cde(CArchive* ar, void* buffer, uint count)
+	internal static void ArchiveWrite(CArchive* ar, void* buffer, uint count)
 	{
 		byte[] bytes = new byte[count];
 		Marshal.Copy((IntPtr)buffer, bytes, 0, (int)count);

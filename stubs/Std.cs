@@ -5,35 +5,35 @@ using System.Runtime.InteropServices;
 namespace std
 {
 	internal struct _Iterator_base { public int _Mycont; }
-	internal struct dd { public int _Myproxy; }
-	internal struct ce { }
-	internal struct co { }
-	internal struct cq { }
-	internal struct cr { }
-	internal struct cs { }
+	internal struct ContainerBase { public int _Myproxy; }
+	internal struct ListAllocator { }
+	internal struct ListVal { }
+	internal struct ListNod { }
+	internal struct ListNodeAllocator { }
+	internal struct ListNodePtrAllocator { }
 
 	/// <summary>std::string: a pointer to its NUL-terminated text.</summary>
-	internal struct fl { public int _Ptr; }
+	internal struct basic_string { public int _Ptr; }
 
 	[StructLayout(LayoutKind.Explicit, Size = 16)]
-	internal struct logic_error { [FieldOffset(12)] public fl _Str; }
+	internal struct logic_error { [FieldOffset(12)] public basic_string _Str; }
 
 	[StructLayout(LayoutKind.Explicit, Size = 16)]
-	internal struct runtime_error { [FieldOffset(12)] public fl _Str; }
+	internal struct runtime_error { [FieldOffset(12)] public basic_string _Str; }
 
 	/// <summary>list node: next, prev, then the CString value at 8.</summary>
-	internal struct cn
+	internal struct ListNodeBase
 	{
 		[StructLayout(LayoutKind.Explicit, Size = 12)]
-		internal struct _Node { [FieldOffset(0)] public int _Next; [FieldOffset(4)] public int _Prev; [FieldOffset(8)] public ATL.bp _Myval; }
+		internal struct _Node { [FieldOffset(0)] public int _Next; [FieldOffset(4)] public int _Prev; [FieldOffset(8)] public CString _Myval; }
 	}
 
 	/// <summary>list&lt;CString&gt;: proxy, head node at 4, size at 8.</summary>
-	internal struct bl
+	internal struct StringList
 	{
 		public int _Myproxy, _Myhead, _Mysize;
-		internal struct bn { public int _Mycont, _Ptr; }
-		internal struct bm { public int _Mycont, _Ptr; }
+		internal struct iterator { public int _Mycont, _Ptr; }
+		internal struct const_iterator { public int _Mycont, _Ptr; }
 	}
 
 	internal struct Allocator { }
@@ -93,7 +93,7 @@ namespace std
 namespace ATL
 {
 	/// <summary>CString: a pointer to its NUL-terminated text in the low arena (0 while empty).</summary>
-	internal struct bp { public int m_pszData; }
+	internal struct CStringT { public int m_pszData; }
 }
 
 /// <summary>CSimpleString, the base CString is cast to: the same slot.</summary>

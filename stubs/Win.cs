@@ -120,7 +120,7 @@ internal unsafe partial class Module1
 		return app;
 	}
 
-	internal static int cdo(CWinApp* app)
+	internal static int WinAppExitInstance(CWinApp* app)
 	{
 		return 0;
 	}
@@ -208,7 +208,7 @@ internal unsafe partial class Module1
 		case AfxSig.iCreate:
 			return ((delegate*<CWnd*, tagCREATESTRUCTA*, int>)f)(w, (tagCREATESTRUCTA*)lp);
 		case AfxSig.vMenuPopup:
-			((delegate*<CWnd*, CMenu*, uint, int, void>)f)(w, cay((HMENU__*)wp), (uint)(lp & 0xFFFF), lp >> 16);
+			((delegate*<CWnd*, CMenu*, uint, int, void>)f)(w, MenuFromHandle((HMENU__*)wp), (uint)(lp & 0xFFFF), lp >> 16);
 			return 0;
 		default:
 			((delegate*<CWnd*, void>)f)(w);
@@ -218,13 +218,13 @@ internal unsafe partial class Module1
 
 	/// <summary>CWnd::OnWndMsg: commands through OnCommand, notifications and other messages
 	/// through the message map. Returns 0 when nothing handles the message.</summary>
-	internal static int cgm(CWnd* w, uint message, uint wParam, int lParam, int* pResult)
+	internal static int WndOnWndMsg(CWnd* w, uint message, uint wParam, int lParam, int* pResult)
 	{
 		AFX_CLASSTABLE* t = (AFX_CLASSTABLE*)w->vtbl;
 		if (message == 273u)
 		{
 			*pResult = 0;
-			return t != null && t->OnCommand != null ? ((delegate*<CWnd*, uint, int, int>)t->OnCommand)(w, wParam, lParam) : caz(w, wParam, lParam);
+			return t != null && t->OnCommand != null ? ((delegate*<CWnd*, uint, int, int>)t->OnCommand)(w, wParam, lParam) : WndOnCommand(w, wParam, lParam);
 		}
 		if (message == 0x110u)
 		{
@@ -253,7 +253,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CWnd::OnCommand: the map entry for the id and notification code.</summary>
-	internal static int caz(CWnd* w, uint wParam, int lParam)
+	internal static int WndOnCommand(CWnd* w, uint wParam, int lParam)
 	{
 		AFX_MSGMAP_ENTRY* e = FindEntry(w, 273u, wParam >> 16, wParam & 0xFFFFu);
 		if (e == null)
@@ -265,7 +265,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CWnd::Default: the default window procedure has nothing to do here.</summary>
-	internal static int cae(CWnd* w)
+	internal static int WndDefault(CWnd* w)
 	{
 		return 0;
 	}
@@ -276,8 +276,8 @@ internal unsafe partial class Module1
 		AFX_CLASSTABLE* t = (AFX_CLASSTABLE*)w->vtbl;
 		int handled = t != null && t->OnWndMsg != null
 			? ((delegate*<CWnd*, uint, uint, int, int*, int>)t->OnWndMsg)(w, message, wParam, lParam, &result)
-			: cgm(w, message, wParam, lParam, &result);
-		return handled != 0 ? result : cae(w);
+			: WndOnWndMsg(w, message, wParam, lParam, &result);
+		return handled != 0 ? result : WndDefault(w);
 	}
 
 	// Messages
@@ -473,7 +473,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CWnd::FromHandle: the bound CWnd, or a temporary wrapper.</summary>
-	internal static CWnd* cfu(int hWnd)
+	internal static CWnd* WndFromHandle(int hWnd)
 	{
 		WinRecord r = Rec(hWnd);
 		if (r == null)
@@ -502,10 +502,10 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CWnd::GetDlgItem.</summary>
-	internal static CWnd* can(CWnd* w, int id)
+	internal static CWnd* WndGetDlgItem(CWnd* w, int id)
 	{
 		WinRecord r = Child(w->_hWnd, id);
-		return r == null ? null : cfu(r.Handle);
+		return r == null ? null : WndFromHandle(r.Handle);
 	}
 
 	internal static int ShowWindow(int hWnd, int nCmdShow)
@@ -526,7 +526,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CWnd::ShowWindow on the object whose address is given as an integer.</summary>
-	internal static int cbq(int wnd, uint nCmdShow)
+	internal static int WndShowWindow(int wnd, uint nCmdShow)
 	{
 		return wnd == 0 ? 0 : ShowWindow(((CWnd*)wnd)->_hWnd, (int)nCmdShow);
 	}
@@ -547,14 +547,14 @@ internal unsafe partial class Module1
 		return was ? 0 : 1;
 	}
 
-	internal static int cgu(CWnd* w, int bEnable) => EnableWindow(w->_hWnd, bEnable);
+	internal static int WndEnableWindow(CWnd* w, int bEnable) => EnableWindow(w->_hWnd, bEnable);
 
 	/// <summary>CWnd::SetFocus: the window that had the focus.</summary>
-	internal static CWnd* cbf(CWnd* w)
+	internal static CWnd* WndSetFocus(CWnd* w)
 	{
 		int old = s_focus;
 		s_focus = w->_hWnd;
-		return cfu(old);
+		return WndFromHandle(old);
 	}
 
 	internal static int SetWindowTextA(int hWnd, sbyte* text) => SendMessageA(hWnd, 12u, 0u, (int)text);
@@ -611,7 +611,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>~CWnd: the window goes with its object.</summary>
-	internal static void ccj(CWnd* w)
+	internal static void WndDestruct(CWnd* w)
 	{
 		DestroyWindow(w->_hWnd);
 		w->_hWnd = 0;
@@ -627,7 +627,7 @@ internal unsafe partial class Module1
 
 	/// <summary>CDialog::Create: the window and the template's controls, then WM_CREATE and
 	/// WM_INITDIALOG; a template marked visible is shown.</summary>
-	internal static int azd(CDialog* dlg, sbyte* lpszTemplateName, CWnd* parent)
+	internal static int DialogCreate(CDialog* dlg, sbyte* lpszTemplateName, CWnd* parent)
 	{
 		DialogTemplate t = Array.Find(Resources.Dialogs, d => d.Id == (int)lpszTemplateName);
 		if (t == null)
@@ -687,7 +687,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>CDialog::OnCancel: ends the dialog; the app's main window ending ends the loop.</summary>
-	internal static void cca(CDialog* dlg)
+	internal static void DialogOnCancel(CDialog* dlg)
 	{
 		dlg->m_bEnded = 1;
 		ShowWindow(dlg->wnd._hWnd, 0);
@@ -700,7 +700,7 @@ internal unsafe partial class Module1
 
 	/// <summary>CWnd::UpdateDialogControls: the program has no update handlers, so no control
 	/// changes state.</summary>
-	internal static void cak(uint page, CCmdTarget* target, int bDisableIfNoHndler)
+	internal static void WndUpdateDialogControls(uint page, CCmdTarget* target, int bDisableIfNoHndler)
 	{
 	}
 
@@ -768,7 +768,7 @@ internal unsafe partial class Module1
 		return (flags & 0x400u) != 0 ? ((int)item < m.Items.Count ? (int)item : -1) : m.Items.FindIndex(i => i.State == (int)item);
 	}
 
-	internal static CMenu* cay(HMENU__* hMenu)
+	internal static CMenu* MenuFromHandle(HMENU__* hMenu)
 	{
 		if (hMenu == null)
 		{
@@ -844,14 +844,14 @@ internal unsafe partial class Module1
 	// Device contexts and rectangles
 	internal static HDC__* CreateCompatibleDC(HDC__* hdc) => (HDC__*)(0x20000 + ++s_dcs);
 
-	internal static int cfx(CDC* dc, HDC__* hdc)
+	internal static int DcAttach(CDC* dc, HDC__* hdc)
 	{
 		dc->_hDC = (int)hdc;
 		return hdc == null ? 0 : 1;
 	}
 
 	/// <summary>CDC::SelectObject: the previously selected object as a temporary wrapper.</summary>
-	internal static CGdiObject* cfw(int hDC, void* obj)
+	internal static CGdiObject* DcSelectObject(int hDC, void* obj)
 	{
 		s_selected.TryGetValue(hDC, out int old);
 		s_selected[hDC] = (int)obj;
@@ -875,9 +875,9 @@ internal unsafe partial class Module1
 	internal static int SetRectEmpty(tagRECT* r) => SetRect(r, 0, 0, 0, 0);
 
 	// MFC's WinForms hosting
-	internal static void* cgl(CWnd* w) => (void*)w->m_pCtrlSite;
+	internal static void* WndGetControlUnknown(CWnd* w) => (void*)w->m_pCtrlSite;
 
-	internal static CControlCreationInfo* cgy(CControlCreationInfo* info)
+	internal static CControlCreationInfo* ControlCreationInfoConstruct(CControlCreationInfo* info)
 	{
 		*info = default;
 		return info;
@@ -885,7 +885,7 @@ internal unsafe partial class Module1
 
 	/// <summary>CWinFormsControl::CreateManagedControl: the control, its site (events helper handle
 	/// at 240) at 80 of the host, and a window bound to the host.</summary>
-	internal static int bso(Microsoft.VisualC.MFC.iy* host, uint style, int nID, int parent)
+	internal static int WinFormsControlCreateManagedControl(Microsoft.VisualC.MFC.CWinFormsControl* host, uint style, int nID, int parent)
 	{
 		SelvoVan.AEConfigurationControls.MultiviewImageControl control = new SelvoVan.AEConfigurationControls.MultiviewImageControl();
 		Microsoft.VisualC.MFC.CWinFormsControlSite* site = (Microsoft.VisualC.MFC.CWinFormsControlSite*)@new((uint)sizeof(Microsoft.VisualC.MFC.CWinFormsControlSite));
@@ -900,11 +900,11 @@ internal unsafe partial class Module1
 
 	/// <summary>The control site's event sinks: the program registers no delegate map, so there is
 	/// nothing to forward to.</summary>
-	internal static void ccl(Microsoft.VisualC.MFC.CWinFormsControlSite* site)
+	internal static void ControlSiteHandleEvent(Microsoft.VisualC.MFC.CWinFormsControlSite* site)
 	{
 	}
 
-	internal static void cck(COleControlSite* site)
+	internal static void OleControlSiteHandleEvent(COleControlSite* site)
 	{
 	}
 
@@ -1105,33 +1105,33 @@ internal unsafe partial class Module1
 internal unsafe partial class Module1
 {
 	/// <summary>CTabCtrl::InsertItem: a TCITEMA (text at 12) sent as TCM_INSERTITEMA.</summary>
-	internal static int bba(CTabCtrl* b, uint nMask, int nItem, sbyte* lpszItem, int nImage, int lParam)
+	internal static int TabInsertItem(CTabCtrl* self, uint nMask, int nItem, sbyte* lpszItem, int nImage, int lParam)
 	{
 		int* item = (int*)@new(28u);
 		item[0] = (int)nMask;
 		item[3] = (int)lpszItem;
 		item[5] = nImage;
 		item[6] = lParam;
-		return SendMessageA(b->wnd._hWnd, 4871u, (uint)nItem, (int)item);
+		return SendMessageA(self->wnd._hWnd, 4871u, (uint)nItem, (int)item);
 	}
 
 	/// <summary>CListCtrl::SetItemState: an LVITEMA (state at 12, mask at 16) sent as LVM_SETITEMSTATE.</summary>
-	internal static int cgn(CListCtrl* b, int nItem, uint nState, uint nMask)
+	internal static int ListCtrlSetItemState(CListCtrl* self, int nItem, uint nState, uint nMask)
 	{
 		int* item = (int*)@new(40u);
 		item[3] = (int)nState;
 		item[4] = (int)nMask;
-		return SendMessageA(b->wnd._hWnd, 4139u, (uint)nItem, (int)item);
+		return SendMessageA(self->wnd._hWnd, 4139u, (uint)nItem, (int)item);
 	}
 
 	/// <summary>CListCtrl::InsertItem: an LVITEMA (index at 4, text at 20) sent as LVM_INSERTITEMA.</summary>
-	internal static int ListCtrlInsertItem(CListCtrl* b, int nItem, sbyte* text)
+	internal static int ListCtrlInsertItem(CListCtrl* self, int nItem, sbyte* text)
 	{
 		int* item = (int*)@new(40u);
 		item[0] = 1;
 		item[1] = nItem;
 		item[5] = (int)text;
-		return SendMessageA(b->wnd._hWnd, 4103u, 0u, (int)item);
+		return SendMessageA(self->wnd._hWnd, 4103u, 0u, (int)item);
 	}
 
 	/// <summary>CStatusBar::Create with nPanes empty panes.</summary>

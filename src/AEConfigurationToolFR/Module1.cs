@@ -37,7 +37,7 @@ namespace AEConfigurationToolFR
                 {
                     // Example: nCount 300000000 goes out as 268435455 elements, then 31564545.
                     uint chunk = remaining < MaxElementsPerChunk ? remaining : MaxElementsPerChunk;
-                    cde(ar, (void*)current, chunk * 8u);
+                    ArchiveWrite(ar, (void*)current, chunk * 8u);
                     remaining -= chunk;
                     current += chunk * 8u;
                 }
@@ -50,7 +50,7 @@ namespace AEConfigurationToolFR
                     uint byteCount = chunk * 8u;
                     // A short read means the archive ended early, so a partial buffer is never
                     // accepted in silence.
-                    if (cdd(ar, (void*)current, byteCount) != byteCount)
+                    if (ArchiveRead(ar, (void*)current, byteCount) != byteCount)
                     {
                         AfxThrowArchiveException(3, 0);
                         return;
@@ -111,7 +111,7 @@ namespace AEConfigurationToolFR
         /// </summary>
         internal static unsafe void ArchiveEnsureRead(CArchive* archive, void* lpBuf, uint nCount)
         {
-            if (cdd(archive, lpBuf, nCount) != nCount)
+            if (ArchiveRead(archive, lpBuf, nCount) != nCount)
             {
                 AfxThrowArchiveException(3, 0);
             }
@@ -144,7 +144,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe CMenu* MenuGetSubMenu(CMenu* menu, int nPos)
         {
-            return cay(GetSubMenu(*(int*)((byte*)menu + 4), nPos));
+            return MenuFromHandle(GetSubMenu(*(int*)((byte*)menu + 4), nPos));
         }
 
         internal static unsafe void ObjectDestruct(CObject* obj)
@@ -173,14 +173,14 @@ namespace AEConfigurationToolFR
 
         internal static unsafe AFX_MSGMAP* CalibrationImageDisplayGetMessageMap(CCalibrationImageDisplay* display)
         {
-            return bmi();
+            return CalibrationImageDisplayGetThisMessageMap();
         }
 
         internal static unsafe void CalibrationImageDisplayOnSetCursor(CCalibrationImageDisplay* display, uint nFlags, CPoint point)
         {
             // The display's window handle is at offset 32. Its parent is expected to be the
             // calibration dialog, so picking state is read from there.
-            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)cfu(GetParent(*(int*)((byte*)display + 32)));
+            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)WndFromHandle(GetParent(*(int*)((byte*)display + 32)));
             if (dialog != null)
             {
                 if (MultiviewCalibrationIsPointPickingActive(dialog))
@@ -190,7 +190,7 @@ namespace AEConfigurationToolFR
                 }
             }
             // Default handling runs after the cursor is set, whether or not picking is active.
-            cae((CWnd*)display);
+            WndDefault((CWnd*)display);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace AEConfigurationToolFR
         /// </summary>
         internal static unsafe bool CalibrationImageDisplayIsPointPickingActive(CCalibrationImageDisplay* display)
         {
-            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)cfu(GetParent(*(int*)((byte*)display + 32)));
+            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)WndFromHandle(GetParent(*(int*)((byte*)display + 32)));
             if (dialog != null)
             {
                 return MultiviewCalibrationIsPointPickingActive(dialog);
@@ -216,7 +216,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe bool CalibrationImageDisplayIsPointEditingActive(CCalibrationImageDisplay* display)
         {
-            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)cfu(GetParent(*(int*)((byte*)display + 32)));
+            CDlgMultiviewCalibration* dialog = (CDlgMultiviewCalibration*)WndFromHandle(GetParent(*(int*)((byte*)display + 32)));
             if (dialog != null)
             {
                 return MultiviewCalibrationIsPointEditingActive(dialog);
@@ -243,20 +243,20 @@ namespace AEConfigurationToolFR
         }
 
         [DebuggerStepThrough]
-        internal static unsafe il* PointListRootConstruct(il* root)
+        internal static unsafe PointListRoot* PointListRootConstruct(PointListRoot* root)
         {
             *(int*)root = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
             return root;
         }
 
-        internal static unsafe il* PointListRootConstruct(il* root, List<Point> points)
+        internal static unsafe PointListRoot* PointListRootConstruct(PointListRoot* root, List<Point> points)
         {
             *(int*)root = (int)GCHandle.ToIntPtr(GCHandle.Alloc(points));
             return root;
         }
 
         [DebuggerStepThrough]
-        internal static unsafe void PointListRootDestruct(il* root)
+        internal static unsafe void PointListRootDestruct(PointListRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             handle.Free();
@@ -264,7 +264,7 @@ namespace AEConfigurationToolFR
         }
 
         [DebuggerStepThrough]
-        internal static unsafe il* PointListRootAssign(il* root, List<Point> points)
+        internal static unsafe PointListRoot* PointListRootAssign(PointListRoot* root, List<Point> points)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             handle.Target = points;
@@ -274,7 +274,7 @@ namespace AEConfigurationToolFR
         /// <summary>
         /// Shares the other root's list object. No copy of the list is made.
         /// </summary>
-        internal static unsafe il* PointListRootAssign(il* root, il* other)
+        internal static unsafe PointListRoot* PointListRootAssign(PointListRoot* root, PointListRoot* other)
         {
             GCHandle otherHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)other));
             List<Point> points = (List<Point>)otherHandle.Target;
@@ -283,7 +283,7 @@ namespace AEConfigurationToolFR
             return root;
         }
 
-        internal static unsafe List<Point> PointListRootGet(il* root)
+        internal static unsafe List<Point> PointListRootGet(PointListRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             return (List<Point>)handle.Target;
@@ -292,7 +292,7 @@ namespace AEConfigurationToolFR
         /// <summary>
         /// Same lookup as PointListRootGet.
         /// </summary>
-        internal static unsafe List<Point> PointListRootDereference(il* root)
+        internal static unsafe List<Point> PointListRootDereference(PointListRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             return (List<Point>)handle.Target;
@@ -305,7 +305,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe CWnd* WndGetParent(CWnd* wnd)
         {
-            return cfu(GetParent(*(int*)((byte*)wnd + 32)));
+            return WndFromHandle(GetParent(*(int*)((byte*)wnd + 32)));
         }
 
         internal static unsafe void RectSetRect(CRect* rect, int x1, int y1, int x2, int y2)
@@ -351,7 +351,7 @@ namespace AEConfigurationToolFR
             {
                 bitmapHandle = (void*)*(int*)((byte*)pBitmap + 4);
             }
-            return (CBitmap*)cfw(*(int*)((byte*)dc + 4), bitmapHandle);
+            return (CBitmap*)DcSelectObject(*(int*)((byte*)dc + 4), bitmapHandle);
         }
 
         internal static unsafe int DcCreateCompatibleDC(CDC* dc, CDC* pDC)
@@ -365,17 +365,17 @@ namespace AEConfigurationToolFR
             {
                 sourceHdc = (HDC__*)*(int*)((byte*)pDC + 4);
             }
-            return cfx(dc, CreateCompatibleDC(sourceHdc));
+            return DcAttach(dc, CreateCompatibleDC(sourceHdc));
         }
 
         internal static unsafe void WndOnLButtonDown(CWnd* wnd, uint nFlags, CPoint point)
         {
-            cae(wnd);
+            WndDefault(wnd);
         }
 
         internal static unsafe void WndOnLButtonUp(CWnd* wnd, uint nFlags, CPoint point)
         {
-            cae(wnd);
+            WndDefault(wnd);
         }
 
         internal static unsafe void WndInvalidateRect(CWnd* wnd, tagRECT* lpRect, int bErase)
@@ -385,7 +385,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe void WndOnRButtonDown(CWnd* wnd, uint nFlags, CPoint point)
         {
-            cae(wnd);
+            WndDefault(wnd);
         }
 
         internal static unsafe CRect* RectConstruct(CRect* rect, int l, int t, int r, int b)
@@ -441,7 +441,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe Microsoft.VisualC.MFC.CControlCreationInfoEx* CreationInfoExConstruct(Microsoft.VisualC.MFC.CControlCreationInfoEx* info)
         {
-            cgy((CControlCreationInfo*)info);
+            ControlCreationInfoConstruct((CControlCreationInfo*)info);
             *(int*)((byte*)info + 4) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
             return info;
         }
@@ -456,9 +456,9 @@ namespace AEConfigurationToolFR
             *(int*)((byte*)info + 4) = 0;
         }
 
-        internal static unsafe void WinFormsControlDestruct(Microsoft.VisualC.MFC.iy* control)
+        internal static unsafe void WinFormsControlDestruct(Microsoft.VisualC.MFC.CWinFormsControl* control)
         {
-            ccj((CWnd*)control);
+            WndDestruct((CWnd*)control);
         }
 
         /// <summary>
@@ -472,8 +472,8 @@ namespace AEConfigurationToolFR
             DDX_Control(pDX, 11001, (CWnd*)((byte*)dialog + 284));
             DDX_Control(pDX, 1448, (CWnd*)((byte*)dialog + 368));
             DDX_Control(pDX, 1447, (CWnd*)((byte*)dialog + 608));
-            Microsoft.VisualC.MFC.iy* imageControl = (Microsoft.VisualC.MFC.iy*)((byte*)dialog + 116);
-            if (*(int*)((byte*)imageControl + 32) == 0 && cgl((CWnd*)imageControl) == null && bso(imageControl, 0u, 2021, *(int*)((byte*)pDX + 4)) == 0)
+            Microsoft.VisualC.MFC.CWinFormsControl* imageControl = (Microsoft.VisualC.MFC.CWinFormsControl*)((byte*)dialog + 116);
+            if (*(int*)((byte*)imageControl + 32) == 0 && WndGetControlUnknown((CWnd*)imageControl) == null && WinFormsControlCreateManagedControl(imageControl, 0u, 2021, *(int*)((byte*)pDX + 4)) == 0)
             {
                 AfxThrowNotSupportedException();
             }
@@ -481,7 +481,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe AFX_MSGMAP* MultiviewCalibrationGetMessageMap(CDlgMultiviewCalibration* dialog)
         {
-            return bpc();
+            return MultiviewCalibrationGetThisMessageMap();
         }
 
         /// <summary>
@@ -492,25 +492,25 @@ namespace AEConfigurationToolFR
         internal static unsafe void MultiviewCalibrationUpdateCalibrationPoints(CDlgMultiviewCalibration* dialog)
         {
             byte* fields = (byte*)dialog;
-            int leftIndex = cgo((CCalibrationDisplayBase*)(fields + 608));
-            int rightIndex = cgo((CCalibrationDisplayBase*)(fields + 368));
+            int leftIndex = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608));
+            int rightIndex = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368));
             if (leftIndex >= 0 && rightIndex >= 0)
             {
                 GCHandle dataHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)(fields + 884)));
                 CalibrationData data = (CalibrationData)dataHandle.Target;
                 CalibrationImageDisplaySetCalibrationPoints((CCalibrationImageDisplay*)(fields + 608), data.GetCalibrationPoints(leftIndex, leftIndex, rightIndex));
                 CalibrationImageDisplaySetCalibrationPoints((CCalibrationImageDisplay*)(fields + 368), data.GetCalibrationPoints(rightIndex, leftIndex, rightIndex));
-                if (can((CWnd*)dialog, 1435) != null)
+                if (WndGetDlgItem((CWnd*)dialog, 1435) != null)
                 {
                     // While picking is active the button is disabled. When picking stops it is
                     // enabled again.
                     if (fields[896] == 0)
                     {
-                        cgu(can((CWnd*)dialog, 1435), 1);
+                        WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1435), 1);
                     }
                     else
                     {
-                        cgu(can((CWnd*)dialog, 1435), 0);
+                        WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1435), 0);
                     }
                 }
                 // Flag 912 is set while a list change is being handled. This stops re-selecting
@@ -521,13 +521,13 @@ namespace AEConfigurationToolFR
                     if (selectedItem >= 0 && fields[896] == 0)
                     {
                         // Sets state 2 (LVIS_SELECTED) under mask 2 on the remembered item.
-                        cgn((CListCtrl*)(fields + 284), selectedItem, 2u, 2u);
+                        ListCtrlSetItemState((CListCtrl*)(fields + 284), selectedItem, 2u, 2u);
                     }
                 }
             }
-            else if (can((CWnd*)dialog, 1435) != null && fields[896] == 0)
+            else if (WndGetDlgItem((CWnd*)dialog, 1435) != null && fields[896] == 0)
             {
-                cgu(can((CWnd*)dialog, 1435), 0);
+                WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1435), 0);
             }
         }
 
@@ -551,13 +551,13 @@ namespace AEConfigurationToolFR
                 rightControl = ControlSiteGetControl(site);
             }
             int rightIndex = ((MultiviewImageControl)rightControl).RightImageIndex;
-            bph(dialog, leftIndex, rightIndex);
-            bpz(dialog);
+            MultiviewCalibrationSetImagePair(dialog, leftIndex, rightIndex);
+            MultiviewCalibrationFillPointList(dialog);
             *(int*)((byte*)dialog + 908) = leftIndex;
             *(int*)((byte*)dialog + 904) = rightIndex;
             if (leftIndex != -1 && rightIndex != -1)
             {
-                cgu(can((CWnd*)dialog, 1435), 1);
+                WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1435), 1);
             }
             return 1;
         }
@@ -571,10 +571,10 @@ namespace AEConfigurationToolFR
             {
                 // 409 is CB_GETITEMDATA. The item data is what identifies the camera map.
                 CameraMap cameraMap = CameraMap.GetCameraMap(SendMessageA(*(int*)((byte*)dialog + 232), 409u, (uint)selectedIndex, 0));
-                bpj(dialog, cameraMap);
+                MultiviewCalibrationSetCameraMap(dialog, cameraMap);
                 // 390 is CB_SETCURSEL. It keeps the selection after the map is applied.
                 SendMessageA(*(int*)((byte*)dialog + 232), 390u, (uint)selectedIndex, 0);
-                cbf((CWnd*)((byte*)dialog + 200));
+                WndSetFocus((CWnd*)((byte*)dialog + 200));
             }
         }
 
@@ -598,8 +598,8 @@ namespace AEConfigurationToolFR
             if (fields[896] == 0 && fields[897] == 0)
             {
                 KillTimer(*(int*)(fields + 32), (uint)(*(int*)(fields + 856)));
-                bmo((CCalibrationImageDisplay*)(fields + 608), (uint)(*(int*)(fields + 864)));
-                bmo((CCalibrationImageDisplay*)(fields + 368), (uint)(*(int*)(fields + 864)));
+                CalibrationImageDisplayChangeHighlightColor((CCalibrationImageDisplay*)(fields + 608), (uint)(*(int*)(fields + 864)));
+                CalibrationImageDisplayChangeHighlightColor((CCalibrationImageDisplay*)(fields + 368), (uint)(*(int*)(fields + 864)));
             }
             else
             {
@@ -616,8 +616,8 @@ namespace AEConfigurationToolFR
                     nextColor = selectedColor;
                 }
                 *(int*)(fields + 860) = (int)nextColor;
-                bmo((CCalibrationImageDisplay*)(fields + 608), nextColor);
-                bmo((CCalibrationImageDisplay*)(fields + 368), (uint)(*(int*)(fields + 860)));
+                CalibrationImageDisplayChangeHighlightColor((CCalibrationImageDisplay*)(fields + 608), nextColor);
+                CalibrationImageDisplayChangeHighlightColor((CCalibrationImageDisplay*)(fields + 368), (uint)(*(int*)(fields + 860)));
             }
         }
 
@@ -629,7 +629,7 @@ namespace AEConfigurationToolFR
         {
             GCHandle dataHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)((byte*)dialog + 884)));
             CalibrationData data = (CalibrationData)dataHandle.Target;
-            int pointCount = data.GetCalibrationPointCount(cgo((CCalibrationDisplayBase*)((byte*)dialog + 608)), cgo((CCalibrationDisplayBase*)((byte*)dialog + 368)));
+            int pointCount = data.GetCalibrationPointCount(CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dialog + 608)), CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dialog + 368)));
             return (uint)(pointCount - 1) > 4u;
         }
 
@@ -652,11 +652,11 @@ namespace AEConfigurationToolFR
         internal static unsafe void MultiviewCalibrationReset(CDlgMultiviewCalibration* dialog)
         {
             *((byte*)dialog + 852) = 0;
-            bmv((CCalibrationImageDisplay*)((byte*)dialog + 608));
-            bmv((CCalibrationImageDisplay*)((byte*)dialog + 368));
+            CalibrationImageDisplayClear((CCalibrationImageDisplay*)((byte*)dialog + 608));
+            CalibrationImageDisplayClear((CCalibrationImageDisplay*)((byte*)dialog + 368));
             MultiviewCalibrationUpdateCalibrationPoints(dialog);
-            bqh(dialog);
-            bpz(dialog);
+            MultiviewCalibrationUpdateButtons(dialog);
+            MultiviewCalibrationFillPointList(dialog);
             Microsoft.VisualC.MFC.CWinFormsControlSite* site = (Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)dialog + 196);
             Control imageControl = null;
             if (site != null)
@@ -684,9 +684,9 @@ namespace AEConfigurationToolFR
         /// </summary>
         internal static unsafe void MultiviewCalibrationSaveAndNotify(CDlgMultiviewCalibration* dialog)
         {
-            if (bqk(dialog, true) && bgr(*(int*)((byte*)dialog + 848)) != 0)
+            if (MultiviewCalibrationStoreData(dialog, true) && AppSaveConfig(*(int*)((byte*)dialog + 848)) != 0)
             {
-                bft(*(int*)((byte*)dialog + 848));
+                AppStartAlerting(*(int*)((byte*)dialog + 848));
             }
         }
 
@@ -698,12 +698,12 @@ namespace AEConfigurationToolFR
         {
             if ((int)message == *(int*)((byte*)dialog + 872))
             {
-                bpe(dialog, (int)wParam);
+                MultiviewCalibrationOnValueChanged(dialog, (int)wParam);
                 return 1;
             }
             if ((int)message == *(int*)((byte*)dialog + 880))
             {
-                bqy(dialog, (int)wParam);
+                MultiviewCalibrationSelectGroup(dialog, (int)wParam);
                 return 1;
             }
             if ((int)message == *(int*)((byte*)dialog + 876))
@@ -711,29 +711,29 @@ namespace AEConfigurationToolFR
                 MultiviewCalibrationOnImageSelectionChanged(dialog, wParam, lParam);
                 return 1;
             }
-            return cgm((CWnd*)dialog, message, wParam, lParam, pResult);
+            return WndOnWndMsg((CWnd*)dialog, message, wParam, lParam, pResult);
         }
 
         internal static unsafe void MultiviewCalibrationOnShowWindow(CDlgMultiviewCalibration* dialog, int bShow, uint nStatus)
         {
-            cae((CWnd*)dialog);
+            WndDefault((CWnd*)dialog);
             // Reloading only happens when the window is shown, not when it is hidden.
             if (bShow != 0)
             {
-                bqs(dialog);
-                bqm(dialog);
+                MultiviewCalibrationShowChannels(dialog);
+                MultiviewCalibrationReload(dialog);
             }
         }
 
         internal static unsafe void MultiviewCalibrationOnGroupSelected(CDlgMultiviewCalibration* dialog, int iGroupId)
         {
-            bqy(dialog, iGroupId);
+            MultiviewCalibrationSelectGroup(dialog, iGroupId);
         }
 
         internal static unsafe void MultiviewCalibrationRefresh(CDlgMultiviewCalibration* dialog)
         {
-            bqa(dialog);
-            bqh(dialog);
+            MultiviewCalibrationFillCameraMaps(dialog);
+            MultiviewCalibrationUpdateButtons(dialog);
         }
 
         /// <summary>
@@ -755,8 +755,8 @@ namespace AEConfigurationToolFR
             else
             {
                 *(int*)(fields + 900) = -1;
-                bmu((CCalibrationImageDisplay*)(fields + 608), -1);
-                bmu((CCalibrationImageDisplay*)(fields + 368), -1);
+                CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 608), -1);
+                CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 368), -1);
                 fields[897] = 0;
                 MultiviewCalibrationUpdateCalibrationPoints(dialog);
             }
@@ -777,44 +777,44 @@ namespace AEConfigurationToolFR
                 *(int*)(fields + 860) = color;
                 *(int*)(fields + 864) = color;
                 CCalibrationImageDisplay* leftDisplay = (CCalibrationImageDisplay*)(fields + 608);
-                bmu(leftDisplay, iSelectedIndex);
+                CalibrationImageDisplaySetHighlightIndex(leftDisplay, iSelectedIndex);
                 CCalibrationImageDisplay* rightDisplay = (CCalibrationImageDisplay*)(fields + 368);
-                bmu(rightDisplay, iSelectedIndex);
+                CalibrationImageDisplaySetHighlightIndex(rightDisplay, iSelectedIndex);
                 CalibrationImageDisplaySetHighlightColor(leftDisplay, (uint)(*(int*)(fields + 864)));
                 CalibrationImageDisplaySetHighlightColor(rightDisplay, (uint)(*(int*)(fields + 864)));
-                cbf((CWnd*)(fields + 284));
+                WndSetFocus((CWnd*)(fields + 284));
             }
             else
             {
-                bmu((CCalibrationImageDisplay*)(fields + 608), -1);
-                bmu((CCalibrationImageDisplay*)(fields + 368), -1);
+                CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 608), -1);
+                CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 368), -1);
                 fields[897] = 0;
             }
             // Runs on both paths, so the displays and the button always reflect the new selection.
             MultiviewCalibrationUpdateCalibrationPoints(dialog);
         }
 
-        internal static unsafe Microsoft.VisualC.MFC.CWinFormsEventsHelper EventsHelperRootGet(cc* root)
+        internal static unsafe Microsoft.VisualC.MFC.CWinFormsEventsHelper EventsHelperRootGet(EventsHelperRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             return (Microsoft.VisualC.MFC.CWinFormsEventsHelper)handle.Target;
         }
 
-        internal static unsafe Microsoft.VisualC.MFC.CWinFormsEventsHelper EventsHelperRootDereference(cc* root)
+        internal static unsafe Microsoft.VisualC.MFC.CWinFormsEventsHelper EventsHelperRootDereference(EventsHelperRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             return (Microsoft.VisualC.MFC.CWinFormsEventsHelper)handle.Target;
         }
 
         [DebuggerStepThrough]
-        internal static unsafe iz* CalibrationDataRootConstruct(iz* root)
+        internal static unsafe CalibrationDataRoot* CalibrationDataRootConstruct(CalibrationDataRoot* root)
         {
             *(int*)root = (int)GCHandle.ToIntPtr(GCHandle.Alloc(null));
             return root;
         }
 
         [DebuggerStepThrough]
-        internal static unsafe void CalibrationDataRootDestruct(iz* root)
+        internal static unsafe void CalibrationDataRootDestruct(CalibrationDataRoot* root)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             handle.Free();
@@ -822,7 +822,7 @@ namespace AEConfigurationToolFR
         }
 
         [DebuggerStepThrough]
-        internal static unsafe iz* CalibrationDataRootAssign(iz* root, CalibrationData data)
+        internal static unsafe CalibrationDataRoot* CalibrationDataRootAssign(CalibrationDataRoot* root, CalibrationData data)
         {
             GCHandle handle = GCHandle.FromIntPtr(new IntPtr(*(int*)root));
             handle.Target = data;
@@ -832,7 +832,7 @@ namespace AEConfigurationToolFR
         /// <summary>
         /// Shares the other root's data object. Both roots then refer to the same instance.
         /// </summary>
-        internal static unsafe iz* CalibrationDataRootAssign(iz* root, iz* other)
+        internal static unsafe CalibrationDataRoot* CalibrationDataRootAssign(CalibrationDataRoot* root, CalibrationDataRoot* other)
         {
             GCHandle otherHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)other));
             CalibrationData data = (CalibrationData)otherHandle.Target;

@@ -32,7 +32,7 @@ namespace AEConfigurationToolFR
             *(int*)(fields + 872) = (int)RegisterWindowMessageA(NativeString("AEConfigurationControls.ValueChanged"));
             *(int*)(fields + 876) = (int)RegisterWindowMessageA(NativeString("AEConfigurationControls.ImageSelectionChanged"));
             *(int*)(fields + 880) = (int)RegisterWindowMessageA(NativeString("AEConfigurationControls.GroupSelected"));
-            CalibrationDataRootAssign(CalibrationDataRootConstruct((iz*)(fields + 884)), new CalibrationData());
+            CalibrationDataRootAssign(CalibrationDataRootConstruct((CalibrationDataRoot*)(fields + 884)), new CalibrationData());
             *(int*)(fields + 848) = (int)app;
             *(int*)(fields + 900) = -1;
             *(int*)(fields + 904) = -1;
@@ -52,9 +52,9 @@ namespace AEConfigurationToolFR
                 s_displayClassTable = NewClassTable((delegate*<CCalibrationImageDisplay*, AFX_MSGMAP*>)&CalibrationImageDisplayGetMessageMap, null, null, null, null);
             }
             *(int*)display = s_displayClassTable;
-            PointListRootConstruct((il*)((byte*)display + 232), new List<Point>());
+            PointListRootConstruct((PointListRoot*)((byte*)display + 232), new List<Point>());
             *(float*)((byte*)display + 228) = 0.5f;
-            bmv(display);
+            CalibrationImageDisplayClear(display);
             return display;
         }
 
@@ -68,11 +68,11 @@ namespace AEConfigurationToolFR
             MultiviewImageControl imageControl = (MultiviewImageControl)ControlSiteGetControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)dialog + 196));
             imageControl.SelectionChanged += (sender, e) => SendMessageA(hWnd, message, 0u, 0);
             MultiviewCalibrationRefresh(dialog);
-            bqs(dialog);
+            MultiviewCalibrationShowChannels(dialog);
             return 1;
         }
 
-        internal static unsafe AFX_MSGMAP* bpc()
+        internal static unsafe AFX_MSGMAP* MultiviewCalibrationGetThisMessageMap()
         {
             if (s_calibrationMessageMap == null)
             {
@@ -84,12 +84,12 @@ namespace AEConfigurationToolFR
                     Entry(273u, 1u, 1462u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationOnCameraMapSelected),
                     Entry(273u, 0u, 1435u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationStartPointPicking),
                     Entry(273u, 0u, 1436u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationSaveAndNotify),
-                    Entry(273u, 0u, 1437u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&bqm));
+                    Entry(273u, 0u, 1437u, AfxSig.vv, (delegate*<CDlgMultiviewCalibration*, void>)&MultiviewCalibrationReload));
             }
             return s_calibrationMessageMap;
         }
 
-        internal static unsafe AFX_MSGMAP* bmi()
+        internal static unsafe AFX_MSGMAP* CalibrationImageDisplayGetThisMessageMap()
         {
             if (s_displayMessageMap == null)
             {
@@ -110,12 +110,12 @@ namespace AEConfigurationToolFR
             PointConstruct((CPoint*)CalibrationImageDisplayGetCalibrationPoint((CCalibrationImageDisplay*)(fields + 608)), -1, -1);
             PointConstruct((CPoint*)CalibrationImageDisplayGetCalibrationPoint((CCalibrationImageDisplay*)(fields + 368)), -1, -1);
             GCHandle dataHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)(fields + 884)));
-            int color = CalibrationColor.GetColorFromIndex(((CalibrationData)dataHandle.Target).GetCalibrationPointCount(cgo((CCalibrationDisplayBase*)(fields + 608)), cgo((CCalibrationDisplayBase*)(fields + 368))));
+            int color = CalibrationColor.GetColorFromIndex(((CalibrationData)dataHandle.Target).GetCalibrationPointCount(CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608)), CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368))));
             *(int*)(fields + 860) = color;
             *(int*)(fields + 864) = color;
             *(int*)(fields + 856) = (int)SetTimer(*(int*)(fields + 32), 0u, 250u, 0);
             MultiviewCalibrationUpdateCalibrationPoints(dialog);
-            bqh(dialog);
+            MultiviewCalibrationUpdateButtons(dialog);
         }
 
         /// <summary>While picking, a click places the display's point (at 208); once both displays
@@ -134,12 +134,12 @@ namespace AEConfigurationToolFR
                     CalibrationPointScaleDown(left, *(float*)(fields + 608 + 228));
                     CalibrationPointScaleDown(right, *(float*)(fields + 368 + 228));
                     GCHandle dataHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)(fields + 884)));
-                    ((CalibrationData)dataHandle.Target).AddCalibrationPointPair(cgo((CCalibrationDisplayBase*)(fields + 608)), cgo((CCalibrationDisplayBase*)(fields + 368)), new Point(left->x, left->y), new Point(right->x, right->y));
+                    ((CalibrationData)dataHandle.Target).AddCalibrationPointPair(CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608)), CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368)), new Point(left->x, left->y), new Point(right->x, right->y));
                     fields[852] = 1;
                     fields[896] = 0;
-                    bpz(dialog);
+                    MultiviewCalibrationFillPointList(dialog);
                     MultiviewCalibrationUpdateCalibrationPoints(dialog);
-                    bqh(dialog);
+                    MultiviewCalibrationUpdateButtons(dialog);
                 }
             }
             WndOnLButtonDown((CWnd*)display, nFlags, point);
@@ -149,20 +149,20 @@ namespace AEConfigurationToolFR
         internal static unsafe void CalibrationImageDisplayOnPaint(CCalibrationImageDisplay* display)
         {
             byte* fields = (byte*)display;
-            List<Point> points = PointListRootGet((il*)(fields + 232));
+            List<Point> points = PointListRootGet((PointListRoot*)(fields + 232));
             List<string> shown = new List<string>();
             for (int i = 0; points != null && i < points.Count; i++)
             {
                 string text = "(" + points[i].X + "," + points[i].Y + ")";
                 shown.Add(i == *(int*)(fields + 220) ? "[" + text + " #" + ((uint)*(int*)(fields + 224)).ToString("x6") + "]" : text);
             }
-            string picture = cgo((CCalibrationDisplayBase*)display) < 0 ? "no image" : "image " + cgo((CCalibrationDisplayBase*)display) + ": " + string.Join(" ", shown);
+            string picture = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)display) < 0 ? "no image" : "image " + CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)display) + ": " + string.Join(" ", shown);
             SetWindowTextA(*(int*)(fields + 32), NativeString(picture));
         }
 
         /// <summary>The displays get their images (608 left, 368 right); picking and the point
         /// selection end, and the points and buttons are updated.</summary>
-        internal static unsafe void bph(CDlgMultiviewCalibration* dialog, int left, int right)
+        internal static unsafe void MultiviewCalibrationSetImagePair(CDlgMultiviewCalibration* dialog, int left, int right)
         {
             byte* fields = (byte*)dialog;
             *(int*)(fields + 608 + 216) = left;
@@ -170,25 +170,25 @@ namespace AEConfigurationToolFR
             *(int*)(fields + 900) = -1;
             fields[896] = 0;
             fields[897] = 0;
-            bmu((CCalibrationImageDisplay*)(fields + 608), -1);
-            bmu((CCalibrationImageDisplay*)(fields + 368), -1);
+            CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 608), -1);
+            CalibrationImageDisplaySetHighlightIndex((CCalibrationImageDisplay*)(fields + 368), -1);
             MultiviewCalibrationUpdateCalibrationPoints(dialog);
-            bqh(dialog);
+            MultiviewCalibrationUpdateButtons(dialog);
         }
 
-        internal static unsafe int cgo(CCalibrationDisplayBase* display)
+        internal static unsafe int CalibrationDisplayGetImageIndex(CCalibrationDisplayBase* display)
         {
             return *(int*)((byte*)display + 216);
         }
 
         /// <summary>Refills the point list 11001 with the current pair's point pairs.</summary>
-        internal static unsafe void bpz(CDlgMultiviewCalibration* dialog)
+        internal static unsafe void MultiviewCalibrationFillPointList(CDlgMultiviewCalibration* dialog)
         {
             byte* fields = (byte*)dialog;
             // 4105 is LVM_DELETEALLITEMS.
             SendMessageA(*(int*)(fields + 316), 4105u, 0u, 0);
-            int left = cgo((CCalibrationDisplayBase*)(fields + 608));
-            int right = cgo((CCalibrationDisplayBase*)(fields + 368));
+            int left = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608));
+            int right = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368));
             GCHandle dataHandle = GCHandle.FromIntPtr(new IntPtr(*(int*)(fields + 884)));
             CalibrationData data = (CalibrationData)dataHandle.Target;
             List<Point> leftPoints = data.GetCalibrationPoints(left, left, right);
@@ -202,19 +202,19 @@ namespace AEConfigurationToolFR
 
         /// <summary>Adding a point needs a chosen pair and no picking under way; Save and Reset wait
         /// for picking to end.</summary>
-        internal static unsafe void bqh(CDlgMultiviewCalibration* dialog)
+        internal static unsafe void MultiviewCalibrationUpdateButtons(CDlgMultiviewCalibration* dialog)
         {
             byte* fields = (byte*)dialog;
             bool picking = MultiviewCalibrationIsPointPickingActive(dialog);
-            bool pair = cgo((CCalibrationDisplayBase*)(fields + 608)) >= 0 && cgo((CCalibrationDisplayBase*)(fields + 368)) >= 0;
-            cgu(can((CWnd*)dialog, 1435), pair && !picking ? 1 : 0);
-            cgu(can((CWnd*)dialog, 1436), picking ? 0 : 1);
-            cgu(can((CWnd*)dialog, 1437), picking ? 0 : 1);
+            bool pair = CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608)) >= 0 && CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368)) >= 0;
+            WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1435), pair && !picking ? 1 : 0);
+            WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1436), picking ? 0 : 1);
+            WndEnableWindow(WndGetDlgItem((CWnd*)dialog, 1437), picking ? 0 : 1);
         }
 
         /// <summary>Fills the camera map list 1462: one map per camera count from 2 to the config's
         /// valid channels, the item data being the count; the largest is selected.</summary>
-        internal static unsafe void bqa(CDlgMultiviewCalibration* dialog)
+        internal static unsafe void MultiviewCalibrationFillCameraMaps(CDlgMultiviewCalibration* dialog)
         {
             int list = *(int*)((byte*)dialog + 232);
             int channels = ae_config_get_num_valid_channels(((CActiveAlertApp*)*(int*)((byte*)dialog + 848))->m_config);
@@ -229,7 +229,7 @@ namespace AEConfigurationToolFR
         }
 
         /// <summary>The image control shows the config's valid channels.</summary>
-        internal static unsafe void bqs(CDlgMultiviewCalibration* dialog)
+        internal static unsafe void MultiviewCalibrationShowChannels(CDlgMultiviewCalibration* dialog)
         {
             int channels = ae_config_get_num_valid_channels(((CActiveAlertApp*)*(int*)((byte*)dialog + 848))->m_config);
             ((MultiviewImageControl)ControlSiteGetControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)dialog + 196))).CameraMap = CameraMap.GetCameraMap(channels);
@@ -237,7 +237,7 @@ namespace AEConfigurationToolFR
 
         /// <summary>Reloads CalibrationData from the config, ends picking and the point selection,
         /// and resets the page (also the Reset button: unsaved pairs are dropped).</summary>
-        internal static unsafe void bqm(CDlgMultiviewCalibration* dialog)
+        internal static unsafe void MultiviewCalibrationReload(CDlgMultiviewCalibration* dialog)
         {
             _ae_config* config = ((CActiveAlertApp*)*(int*)((byte*)dialog + 848))->m_config;
             CalibrationData data = new CalibrationData();
@@ -247,8 +247,8 @@ namespace AEConfigurationToolFR
                 ae_config_get_calibration_point(config, i, point);
                 data.AddCalibrationPointPair(point->left, point->right, new Point(point->leftX, point->leftY), new Point(point->rightX, point->rightY));
             }
-            CalibrationDataRootAssign((iz*)((byte*)dialog + 884), data);
-            bph(dialog, -1, -1);
+            CalibrationDataRootAssign((CalibrationDataRoot*)((byte*)dialog + 884), data);
+            MultiviewCalibrationSetImagePair(dialog, -1, -1);
             MultiviewCalibrationReset(dialog);
         }
 
@@ -257,7 +257,7 @@ namespace AEConfigurationToolFR
         /// a message box when prompting, while picking is unfinished or the chosen pair has a point
         /// count out of range.
         /// </summary>
-        internal static new unsafe bool bqk(CDlgMultiviewCalibration* dialog, bool prompt)
+        internal static new unsafe bool MultiviewCalibrationStoreData(CDlgMultiviewCalibration* dialog, bool prompt)
         {
             byte* fields = (byte*)dialog;
             AE_GuiMessage refusal;
@@ -265,7 +265,7 @@ namespace AEConfigurationToolFR
             {
                 refusal = AE_GuiMessage.AE_GUI_MSG_CALIBRATION_PICKING;
             }
-            else if (cgo((CCalibrationDisplayBase*)(fields + 608)) >= 0 && cgo((CCalibrationDisplayBase*)(fields + 368)) >= 0 && MultiviewCalibrationIsPointCountOutOfRange(dialog))
+            else if (CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 608)) >= 0 && CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)(fields + 368)) >= 0 && MultiviewCalibrationIsPointCountOutOfRange(dialog))
             {
                 refusal = AE_GuiMessage.AE_GUI_MSG_CALIBRATION_POINT_COUNT;
             }
@@ -301,41 +301,41 @@ namespace AEConfigurationToolFR
 
         /// <summary>The image control shows the chosen camera map; its selection and the displays'
         /// images start again.</summary>
-        internal static unsafe void bpj(CDlgMultiviewCalibration* dialog, CameraMap cameraMap)
+        internal static unsafe void MultiviewCalibrationSetCameraMap(CDlgMultiviewCalibration* dialog, CameraMap cameraMap)
         {
             ((MultiviewImageControl)ControlSiteGetControl((Microsoft.VisualC.MFC.CWinFormsControlSite*)*(int*)((byte*)dialog + 196))).CameraMap = cameraMap;
-            bph(dialog, -1, -1);
-            bpz(dialog);
+            MultiviewCalibrationSetImagePair(dialog, -1, -1);
+            MultiviewCalibrationFillPointList(dialog);
         }
 
         // The registered messages at 872 and 880 have no sender in the program.
-        internal static unsafe void bpe(CDlgMultiviewCalibration* dialog, int value)
+        internal static unsafe void MultiviewCalibrationOnValueChanged(CDlgMultiviewCalibration* dialog, int value)
         {
         }
 
-        internal static unsafe void bqy(CDlgMultiviewCalibration* dialog, int iGroupId)
+        internal static unsafe void MultiviewCalibrationSelectGroup(CDlgMultiviewCalibration* dialog, int iGroupId)
         {
         }
 
-        internal static unsafe void bmu(CCalibrationImageDisplay* display, int index)
+        internal static unsafe void CalibrationImageDisplaySetHighlightIndex(CCalibrationImageDisplay* display, int index)
         {
             *(int*)((byte*)display + 220) = index;
             WndInvalidate((CWnd*)display, 1);
         }
 
-        internal static unsafe void bmo(CCalibrationImageDisplay* display, uint color)
+        internal static unsafe void CalibrationImageDisplayChangeHighlightColor(CCalibrationImageDisplay* display, uint color)
         {
             CalibrationImageDisplaySetHighlightColor(display, color);
             WndInvalidate((CWnd*)display, 1);
         }
 
         /// <summary>Clears the display's image index, points, highlight and picked point.</summary>
-        internal static unsafe void bmv(CCalibrationImageDisplay* display)
+        internal static unsafe void CalibrationImageDisplayClear(CCalibrationImageDisplay* display)
         {
             *(int*)((byte*)display + 216) = -1;
             *(int*)((byte*)display + 220) = -1;
             PointConstruct((CPoint*)CalibrationImageDisplayGetCalibrationPoint(display), -1, -1);
-            PointListRootAssign((il*)((byte*)display + 232), new List<Point>());
+            PointListRootAssign((PointListRoot*)((byte*)display + 232), new List<Point>());
             WndInvalidate((CWnd*)display, 1);
         }
     }
@@ -345,10 +345,10 @@ namespace AEConfigurationToolFR
 internal unsafe partial class Module1
 {
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool bqk(CDlgMultiviewCalibration* dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => AEConfigurationToolFR.Module1.bqk(dialog, prompt);
+    internal static bool MultiviewCalibrationStoreData(CDlgMultiviewCalibration* dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => AEConfigurationToolFR.Module1.MultiviewCalibrationStoreData(dialog, prompt);
 
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool bqk(uint dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => bqk((CDlgMultiviewCalibration*)dialog, prompt);
+    internal static bool MultiviewCalibrationStoreData(uint dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => MultiviewCalibrationStoreData((CDlgMultiviewCalibration*)dialog, prompt);
 
-    internal static void bqm(uint dialog) => AEConfigurationToolFR.Module1.bqm((CDlgMultiviewCalibration*)dialog);
+    internal static void MultiviewCalibrationReload(uint dialog) => AEConfigurationToolFR.Module1.MultiviewCalibrationReload((CDlgMultiviewCalibration*)dialog);
 }

@@ -21,7 +21,7 @@ public unsafe class CalibrationTests
 		Assert.Contains("cursor: cross", screen);
 		Assert.Contains("list 11001: 1: (100,80) - (120,90) | 2: (80,120) - (200,240)", screen);
 		Assert.Contains("leftX=\"80\" leftY=\"120\" rightX=\"200\" rightY=\"240\"", File.ReadAllText(file));
-		Assert.False(Module1.bhv((uint)app));
+		Assert.False(Module1.AppHasChanges((uint)app));
 	}
 
 	[Fact]
@@ -34,7 +34,7 @@ public unsafe class CalibrationTests
 		Assert.Contains("static 1448: image 1: [(120,90) #ffffff]", screen);
 		Assert.Single(screen.Split('\n'), l => l.StartsWith("list 11001: [1"));
 		Assert.Equal(0, ((byte*)dlg)[912]);
-		Module1.cgn(&dlg->m_pointList, 0, 0u, 2u);
+		Module1.ListCtrlSetItemState(&dlg->m_pointList, 0, 0u, 2u);
 		Assert.Equal(-1, Program.At(dlg, 900));
 		Program.Run(app, "wait 300\n");
 		Assert.Equal("static 1447: image 0: (100,80)", Program.Last("static 1447"));
@@ -47,13 +47,13 @@ public unsafe class CalibrationTests
 		CActiveAlertApp* app = Program.Start(Program.Config());
 		CDlgMultiviewCalibration* dlg = app->m_multiviewCalibrationDlg;
 		Program.Run(app, "select 1004 2\npick 2021 400 10\nrpick 2021 10 10\n");
-		Assert.False(Module1.bqk(dlg, false));
+		Assert.False(Module1.MultiviewCalibrationStoreData(dlg, false));
 		Assert.Equal(3, Program.At(Program.Dlg(app), 292));
 		Program.Run(app, "click 1437\n");
-		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 608)));
-		Assert.True(Module1.bqk(dlg, false));
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dlg + 608)));
+		Assert.True(Module1.MultiviewCalibrationStoreData(dlg, false));
 		Program.Run(app, Pair + "select 1462 0\n");
-		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 368)));
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dlg + 368)));
 	}
 
 	[Fact]
@@ -83,9 +83,9 @@ public unsafe class CalibrationTests
 		Program.Run(app, Pair + "click 1435\nmenu 32775\npick 1447 40 60\npick 1448 100 120\nclick 1436\n");
 		Assert.DoesNotContain("\"-1\"", File.ReadAllText(file));
 		Program.Run(app, "pick 2021 10 10\nrpick 2021 10 10\n");
-		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 608)));
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dlg + 608)));
 		Program.Run(app, "pick 2021 10 10\n");
-		Assert.Equal(-1, AEConfigurationToolFR.Module1.cgo((CCalibrationDisplayBase*)((byte*)dlg + 368)));
+		Assert.Equal(-1, AEConfigurationToolFR.Module1.CalibrationDisplayGetImageIndex((CCalibrationDisplayBase*)((byte*)dlg + 368)));
 	}
 
 	[Fact]

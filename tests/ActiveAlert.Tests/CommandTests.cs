@@ -7,7 +7,7 @@ public unsafe class CommandTests
 	{
 		app->m_selectedChannel = 1;
 		app->m_selectedZone = 7;
-		Assert.True(Module1.bid(app));
+		Assert.True(Module1.AppSetActiveZone(app));
 		return Program.Screen.ToString();
 	}
 
@@ -20,9 +20,9 @@ public unsafe class CommandTests
 		Changed(app);
 		string screen = Program.Run(app, "menu 32778\nno\n");
 		Assert.Contains("message: Discard the changes to the configuration? [yes/no]", screen);
-		Assert.True(Module1.bhv((uint)app));
+		Assert.True(Module1.AppHasChanges((uint)app));
 		Program.Run(app, "menu 32778\nyes\n");
-		Assert.False(Module1.bhv((uint)app));
+		Assert.False(Module1.AppHasChanges((uint)app));
 	}
 
 	[Fact]
@@ -34,7 +34,7 @@ public unsafe class CommandTests
 		Assert.Equal(1, ((byte*)dlg)[384]);
 		Changed(app);
 		Program.Run(app, "menu 32775\nmenu 32779\nmenu 32774\n");
-		Assert.False(Module1.bhv((uint)app));
+		Assert.False(Module1.AppHasChanges((uint)app));
 		Assert.Equal(0, ((byte*)dlg)[384]);
 		Assert.Equal(0, app->m_activeAlertRunning);
 	}

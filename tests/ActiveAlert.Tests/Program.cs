@@ -21,7 +21,7 @@ internal static unsafe class Program
 	{
 		Screen = new StringWriter();
 		Console.SetOut(Screen);
-		CActiveAlertApp* app = (CActiveAlertApp*)Module1.bea()->m_pfnCreateObject();
+		CActiveAlertApp* app = (CActiveAlertApp*)Module1.GetActiveAlertAppRuntimeClass()->m_pfnCreateObject();
 		Assert.True(Module1.AppInitInstance(app, config));
 		return app;
 	}

@@ -18,22 +18,22 @@ public unsafe class RuntimeTests
 	public void TamperMapsStoreAndLoadBack()
 	{
 		CTamperEnabledMaps* maps = (CTamperEnabledMaps*)Module1.@new((uint)sizeof(CTamperEnabledMaps));
-		Module1.bkb(maps, 3, -1);
+		Module1.TamperEnabledMapsSetSize(maps, 3, -1);
 		for (int i = 0; i < 3; i++)
 		{
-			*Module1.bkc(maps, i) = new CTamperEnabledMap { m_nChannel = i + 1, m_nMask = 10 * i };
+			*Module1.TamperEnabledMapsGetAt(maps, i) = new CTamperEnabledMap { m_nChannel = i + 1, m_nMask = 10 * i };
 		}
 		MemoryStream stream = new MemoryStream();
-		Module1.bkf(maps, Archive(stream, 0));
+		Module1.TamperEnabledMapsSerialize(maps, Archive(stream, 0));
 		Assert.Equal(2 + 3 * 8, stream.Length);
 		CTamperEnabledMaps* loaded = (CTamperEnabledMaps*)Module1.@new((uint)sizeof(CTamperEnabledMaps));
 		stream.Position = 0;
-		Module1.bkf(loaded, Archive(stream, 1));
-		Assert.Equal(3, Module1.bka(loaded));
-		Assert.Equal(3, Module1.bko(loaded, 2)->m_nChannel);
-		Assert.Equal(20, Module1.bkd(loaded, 2)->m_nMask);
-		Assert.Throws<CInvalidArgException>(() => Module1.bkc(loaded, 3));
-		Assert.Throws<CInvalidArgException>(() => Module1.bko(loaded, -1));
+		Module1.TamperEnabledMapsSerialize(loaded, Archive(stream, 1));
+		Assert.Equal(3, Module1.TamperEnabledMapsGetSize(loaded));
+		Assert.Equal(3, Module1.TamperEnabledMapsIndex(loaded, 2)->m_nChannel);
+		Assert.Equal(20, Module1.TamperEnabledMapsElementAt(loaded, 2)->m_nMask);
+		Assert.Throws<CInvalidArgException>(() => Module1.TamperEnabledMapsGetAt(loaded, 3));
+		Assert.Throws<CInvalidArgException>(() => Module1.TamperEnabledMapsIndex(loaded, -1));
 	}
 
 	[Fact]
@@ -41,7 +41,7 @@ public unsafe class RuntimeTests
 	{
 		MemoryStream stream = new MemoryStream(new byte[] { 2, 0, 1, 0, 0, 0, 2, 0, 0, 0, 3 });
 		CTamperEnabledMaps* maps = (CTamperEnabledMaps*)Module1.@new((uint)sizeof(CTamperEnabledMaps));
-		Assert.Equal(3, Assert.Throws<CArchiveException>(() => Module1.bkf(maps, Archive(stream, 1))).m_cause);
+		Assert.Equal(3, Assert.Throws<CArchiveException>(() => Module1.TamperEnabledMapsSerialize(maps, Archive(stream, 1))).m_cause);
 	}
 
 	[Fact]

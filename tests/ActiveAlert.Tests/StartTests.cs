@@ -27,11 +27,11 @@ public unsafe class StartTests
 		Assert.Equal((int)app, Program.At(Program.Dlg(app), 208));
 		Program.Run(app, "");
 		Assert.Equal(1, Program.Dlg(app)->m_dialog.m_bEnded);
-		Module1.bhf(app);
+		Module1.AppExitInstance(app);
 		Assert.Equal(0, app->m_activeAlertRunning);
 		Assert.Equal(0, app->m_mainWindow);
 		Assert.True(app->m_activeAlert == null);
-		Module1.bet(app);
+		Module1.AppFinish(app);
 		Assert.True(app->m_config == null);
 	}
 }

@@ -7,10 +7,10 @@ public unsafe class StatusTests
 	public void StatusTextDirectOrPostedAndErrorTextShown()
 	{
 		CActiveAlertApp* app = Program.Start(Program.Config());
-		Module1.bha(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("now"), true);
+		Module1.AppShowStatusText(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("now"), true);
 		Assert.Equal("status 1: now", Program.Last("status"));
-		Module1.bha(app, CStatusBarEx.enumPane.PANE_MESSAGE, Module1.NativeString("later"), false);
-		Module1.bgz(app, Module1.NativeString("failed"));
+		Module1.AppShowStatusText(app, CStatusBarEx.enumPane.PANE_MESSAGE, Module1.NativeString("later"), false);
+		Module1.AppShowErrorText(app, Module1.NativeString("failed"));
 		Assert.Equal("status 1: now", Program.Last("status"));
 		string screen = Program.Run(app, "");
 		Assert.Contains("status 0: later", screen);
@@ -22,9 +22,9 @@ public unsafe class StatusTests
 	{
 		CActiveAlertApp* app = Program.Start(Program.Config());
 		app->m_activeAlertRunning = 0;
-		Module1.bha(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("now"), true);
-		Module1.bha(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("later"), false);
-		Module1.bgz(app, Module1.NativeString("failed"));
+		Module1.AppShowStatusText(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("now"), true);
+		Module1.AppShowStatusText(app, CStatusBarEx.enumPane.PANE_FILE, Module1.NativeString("later"), false);
+		Module1.AppShowErrorText(app, Module1.NativeString("failed"));
 		string screen = Program.Run(app, "");
 		Assert.DoesNotContain("status", screen);
 		Assert.DoesNotContain("message", screen);
@@ -41,13 +41,13 @@ public unsafe class StatusTests
 	public void SizeIsPostedOncePerNewSizeAndAgainAfterReset()
 	{
 		CActiveAlertApp* app = Program.Start(Program.Config());
-		Module1.bga(app, 300, 200);
-		Module1.bga(app, 300, 200);
+		Module1.AppSetWindowSize(app, 300, 200);
+		Module1.AppSetWindowSize(app, 300, 200);
 		string screen = Program.Run(app, "");
 		Assert.Single(screen.Split('\n'), l => l.StartsWith("size "));
 		Assert.Contains(": 300 x 200", screen);
-		Module1.bfy(app);
-		Module1.bga(app, 300, 200);
+		Module1.AppResetWindowSize(app);
+		Module1.AppSetWindowSize(app, 300, 200);
 		Assert.Contains(": 300 x 200", Program.Run(app, ""));
 	}
 }

@@ -45,14 +45,14 @@ public unsafe class TabTests
 		CActiveAlertDlg* dlg = Program.Dlg(app);
 		app->m_hiddenConfigMask = 1;
 		app->m_hiddenExtMask = 0;
-		Module1.caq(app);
+		Module1.AppUpdateTabs(app);
 		Assert.Contains("tab 1004: [System Setup] | Extra | Multiview Calibration", Program.Screen.ToString());
 		Assert.Equal(1, Program.At(dlg, 292));
 		Program.Run(app, "select 1004 2\n");
 		Assert.Equal(3, Program.At(dlg, 292));
 		Assert.Equal(2, Module1.DlgGetVisibleTabIndex(dlg));
 		app->m_hiddenExtMask = 1;
-		Module1.caq(app);
+		Module1.AppUpdateTabs(app);
 		Assert.Equal(1, Module1.DlgGetVisibleTabIndex(dlg));
 
 		app = Program.Start(Program.Config("<ActiveAlertConfig><Channel id=\"1\"/><Channel id=\"2\" valid=\"0\"/></ActiveAlertConfig>"));
