@@ -370,17 +370,7 @@ internal partial class Module1
 
     internal static unsafe void DlgToggleOption(CActiveAlertDlg* self)
     {
-        uint toggled;
-        if (*(bool*)((nint)self + 384) != false)
-        {
-            toggled = 0u;
-        }
-        else
-        {
-            toggled = 1u;
-        }
-
-        *(sbyte*)((nint)self + 384) = (sbyte)toggled;
+        *(bool*)((nint)self + 384) = !*(bool*)((nint)self + 384);
     }
 
     internal static unsafe void DlgSetFileName(CActiveAlertDlg* self, CString* @file)
@@ -441,7 +431,7 @@ internal partial class Module1
 
         // If the allocation returned null, a zero lParam is posted and the receiver rejects it
         // with -1.
-        PostMessageA(*(int*)((nint)self + 32), 32769u, (uint)(int)pane, (int)text);
+        PostMessageA(*(int*)((nint)self + 32), 32769u, (uint)pane, (int)text);
     }
 
     /// <summary>

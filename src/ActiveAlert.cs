@@ -241,10 +241,9 @@ internal unsafe partial class Module1
 	/// <summary>The system config changed: the system setup page reloads.</summary>
 	internal static void AppOnSystemConfigChanged(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_systemSetupDlg;
-		if (num != 0)
+		if (self->m_systemSetupDlg != null)
 		{
-			SystemSetupReload(num);
+			SystemSetupReload(self->m_systemSetupDlg);
 		}
 	}
 
@@ -258,18 +257,17 @@ internal unsafe partial class Module1
 	}
 
 	// The alert view
-	internal static void AlertViewSetLock(uint self, [MarshalAs(UnmanagedType.U1)] bool @lock)
+	internal static void AlertViewSetLock(CActiveAlertView* self, [MarshalAs(UnmanagedType.U1)] bool @lock)
 	{
-		((CActiveAlertView*)self)->m_locked = @lock ? 1 : 0;
+		self->m_locked = @lock ? 1 : 0;
 	}
 
 	/// <summary>Clears the per-channel zone counts.</summary>
-	internal static void AlertViewClearZones(uint self, [MarshalAs(UnmanagedType.U1)] bool redraw)
+	internal static void AlertViewClearZones(CActiveAlertView* self, [MarshalAs(UnmanagedType.U1)] bool redraw)
 	{
-		CActiveAlertView* view = (CActiveAlertView*)self;
 		for (int i = 0; i < 32; i++)
 		{
-			view->m_maxZone[i] = 0;
+			self->m_maxZone[i] = 0;
 		}
 		if (redraw)
 		{
@@ -278,7 +276,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Repaints the view; there is no screen to paint here.</summary>
-	internal static void AlertViewRedraw(uint self, [MarshalAs(UnmanagedType.U1)] bool redraw)
+	internal static void AlertViewRedraw(CActiveAlertView* self, [MarshalAs(UnmanagedType.U1)] bool redraw)
 	{
 	}
 
@@ -291,7 +289,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>The channel's current frame from the camera, null without one.</summary>
-	internal static AE_Image* AlertViewGetFrame(uint self, int idx)
+	internal static AE_Image* AlertViewGetFrame(CActiveAlertView* self, int idx)
 	{
 		return ae_camera_get_frame(((CActiveAlertApp*)AfxGetApp())->m_config, idx);
 	}

@@ -137,12 +137,12 @@ internal unsafe partial class Module1
 
 	internal static void DlgSetSize(int self, int width, int height) => DlgSetSize((CActiveAlertDlg*)self, width, height);
 
-	internal static void DlgResetSize(uint self) => DlgResetSize((CActiveAlertDlg*)self);
+	internal static void DlgResetSize(int self) => DlgResetSize((CActiveAlertDlg*)self);
 
-	internal static void DlgPostStatusText(uint self, CStatusBarEx.enumPane pane, sbyte* msg) => DlgPostStatusText((CActiveAlertDlg*)self, pane, msg);
+	internal static void DlgPostStatusText(int self, CStatusBarEx.enumPane pane, sbyte* msg) => DlgPostStatusText((CActiveAlertDlg*)self, pane, msg);
 
 	/// <summary>Sets the pane's text now, from this thread.</summary>
-	internal static void DlgSetStatusText(uint self, CStatusBarEx.enumPane pane, sbyte* msg)
+	internal static void DlgSetStatusText(int self, CStatusBarEx.enumPane pane, sbyte* msg)
 	{
 		CString* text = StringConstruct((CString*)@new(4u), msg);
 		StatusBarExSetPaneText((CStatusBarEx*)((nint)self + 424), pane, (int)text);
@@ -151,7 +151,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Posts command 1171 with a heap copy of the text, which DlgOnCommand shows and frees.</summary>
-	internal static void DlgPostErrorText(uint self, sbyte* msg)
+	internal static void DlgPostErrorText(int self, sbyte* msg)
 	{
 		CString* text = StringConstruct((CString*)@new(4u), msg);
 		PostMessageA(*(int*)((nint)self + 32), 273u, 1171u, (int)text);

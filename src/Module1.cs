@@ -37,8 +37,8 @@ internal unsafe partial class Module1
 
 	internal static HICON__* WinAppLoadIcon(CWinApp* self, uint nIDResource)
 	{
-		ushort num = (ushort)nIDResource;
-		return LoadIconA(AfxFindResourceHandle(num, 14), num);
+		ushort id = (ushort)nIDResource;
+		return LoadIconA(AfxFindResourceHandle(id, 14), id);
 	}
 
 	internal static void WndDoDataExchange(CWnd* self, CDataExchange* pDX)
@@ -187,25 +187,7 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool AppIsViewCreatedWithLockedConfig(CActiveAlertApp* self)
 	{
-		bool num;
-		if (self->m_loadConfigUsed != 0 && self->m_configLocked != 0)
-		{
-			num = true;
-		}
-		else
-		{
-			num = false;
-		}
-		bool result;
-		if (num && self->m_viewCreated != 0)
-		{
-			result = true;
-		}
-		else
-		{
-			result = false;
-		}
-		return result;
+		return self->m_loadConfigUsed != 0 && self->m_configLocked != 0 && self->m_viewCreated != 0;
 	}
 
 	internal static uint AppGetViewThreadID(CActiveAlertApp* self)
@@ -286,11 +268,11 @@ internal unsafe partial class Module1
 	[SpecialName]
 	internal static _bstr_t* BstrCopyConstruct(_bstr_t* self, _bstr_t* s)
 	{
-		uint num = (uint)s->m_Data;
-		self->m_Data = (_bstr_t.Data_t*)num;
-		if (num != 0)
+		_bstr_t.Data_t* data = s->m_Data;
+		self->m_Data = data;
+		if (data != null)
 		{
-			InterlockedIncrement((int*)((byte*)num + 8));
+			InterlockedIncrement((int*)((byte*)data + 8));
 		}
 		return self;
 	}
@@ -323,10 +305,10 @@ internal unsafe partial class Module1
 	internal static _variant_t* VariantCopyConstruct(_variant_t* self, _variant_t* varSrc)
 	{
 		VariantInit((tagVARIANT*)self);
-		int num = (int)VariantCopy((tagVARIANT*)self, (tagVARIANT*)varSrc);
-		if (num < 0)
+		int hr = VariantCopy((tagVARIANT*)self, (tagVARIANT*)varSrc);
+		if (hr < 0)
 		{
-			_com_issue_error(num);
+			_com_issue_error(hr);
 		}
 		return self;
 	}
@@ -337,30 +319,30 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static CObject* CreateActiveAlertApp()
 	{
-		CActiveAlertApp* ptr = (CActiveAlertApp*)@new(752u);
-		bool flag = false;
-		CActiveAlertApp* result;
+		CActiveAlertApp* memory = (CActiveAlertApp*)@new(752u);
+		bool constructed = false;
+		CActiveAlertApp* app;
 		try
 		{
-			if (ptr != null)
+			if (memory != null)
 			{
-				result = AppConstruct(ptr);
-				flag = true;
+				app = AppConstruct(memory);
+				constructed = true;
 			}
 			else
 			{
-				result = null;
-				flag = true;
+				app = null;
+				constructed = true;
 			}
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				___CxxCallUnwindDelDtor(&ObjectDelete, ptr);
+				___CxxCallUnwindDelDtor(&ObjectDelete, memory);
 			}
 		}
-		return (CObject*)result;
+		return (CObject*)app;
 	}
 
 	internal static CRuntimeClass* GetActiveAlertAppRuntimeClass()
@@ -445,16 +427,16 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void AppParseDatabaseConfig(CActiveAlertApp* self, sbyte* configStr)
 	{
-		sbyte* ptr = configStr;
+		sbyte* end = configStr;
 		if (0 != *configStr)
 		{
 			do
 			{
-				ptr++;
+				end++;
 			}
-			while (0 != *ptr);
+			while (0 != *end);
 		}
-		uint length = (uint)(int)((byte*)ptr - (byte*)configStr);
+		uint length = (uint)(end - configStr);
 		if (ae_xml_parse_database_properties(configStr, (int)length, self->m_configTmp, null, null, null) != 0)
 		{
 			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_DB_CONFIG, 0), 0u, 0u);
@@ -467,16 +449,16 @@ internal unsafe partial class Module1
 	/// </summary>
 	internal static void AppParseFusionAdminInfo(CActiveAlertApp* self, sbyte* configStr)
 	{
-		sbyte* ptr = configStr;
+		sbyte* end = configStr;
 		if (0 != *configStr)
 		{
 			do
 			{
-				ptr++;
+				end++;
 			}
-			while (0 != *ptr);
+			while (0 != *end);
 		}
-		uint length = (uint)(int)((byte*)ptr - (byte*)configStr);
+		uint length = (uint)(end - configStr);
 		if (ae_xml_parse_fusion_admin_info(configStr, (int)length, self->m_configTmp, null, null) != 0)
 		{
 			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_FUSION_ADMIN, 0), 0u, 0u);
@@ -521,28 +503,25 @@ internal unsafe partial class Module1
 
 	internal static void AppReloadMultiviewCalibration(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_multiviewCalibrationDlg;
-		if (num != 0)
+		if (self->m_multiviewCalibrationDlg != null)
 		{
-			MultiviewCalibrationReload(num);
+			MultiviewCalibrationReload(self->m_multiviewCalibrationDlg);
 		}
 	}
 
 	internal static void AppLockAlertView(CActiveAlertApp* self, [MarshalAs(UnmanagedType.U1)] bool @lock)
 	{
-		uint num = (uint)self->m_activeAlert;
-		if (num != 0)
+		if (self->m_activeAlert != null)
 		{
-			AlertViewSetLock(num, @lock);
+			AlertViewSetLock(self->m_activeAlert, @lock);
 		}
 	}
 
 	internal static void AppResetWindowSize(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_mainWindow;
-		if (num != 0)
+		if (self->m_mainWindow != 0)
 		{
-			DlgResetSize(num);
+			DlgResetSize(self->m_mainWindow);
 		}
 		self->m_stitchMaximized = 0;
 		self->m_activeCalMaximized = 0;
@@ -574,7 +553,7 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool bgo(CActiveAlertApp* self)
 	{
-		return (self->m_appMode == 4) ? true : false;
+		return self->m_appMode == 4;
 	}
 
 	/// <summary>
@@ -585,28 +564,24 @@ internal unsafe partial class Module1
 	internal static void AppReset(CActiveAlertApp* self)
 	{
 		self->m_initFlag = 1;
-		uint num = (uint)self->m_mainWindow;
-		if (num != 0)
+		if (self->m_mainWindow != 0)
 		{
-			DlgResetSize(num);
+			DlgResetSize(self->m_mainWindow);
 		}
 		self->m_stitchMaximized = 0;
 		self->m_activeCalMaximized = 0;
-		uint num2 = (uint)self->m_activeAlert;
-		if (num2 != 0)
+		if (self->m_activeAlert != null)
 		{
-			AlertViewClearZones(num2, false);
+			AlertViewClearZones(self->m_activeAlert, false);
 		}
 		ae_config_reset(self->m_config);
-		uint num3 = (uint)self->m_activeCalDlg;
-		if (num3 != 0)
+		if (self->m_activeCalDlg != null)
 		{
-			ActiveCalReload(num3);
+			ActiveCalReload(self->m_activeCalDlg);
 		}
-		uint num4 = (uint)self->m_multiviewCalibrationDlg;
-		if (num4 != 0)
+		if (self->m_multiviewCalibrationDlg != null)
 		{
-			MultiviewCalibrationReload(num4);
+			MultiviewCalibrationReload(self->m_multiviewCalibrationDlg);
 		}
 	}
 
@@ -624,60 +599,55 @@ internal unsafe partial class Module1
 				ae_config_clear_change_flags(self->m_config);
 			}
 			MapClear(&self->m_multiviewBCMap);
-			uint num = (uint)self->m_videoSetupDlg;
-			if (num != 0)
+			if (self->m_videoSetupDlg != null)
 			{
-				VideoSetupReload(num, 1);
+				VideoSetupReload(self->m_videoSetupDlg, 1);
 			}
-			uint num2 = (uint)self->m_systemSetupDlg;
-			if (num2 != 0)
+			if (self->m_systemSetupDlg != null)
 			{
-				SystemSetupReload(num2);
+				SystemSetupReload(self->m_systemSetupDlg);
 			}
 			// The loop index is the channel position passed to AlertViewSetMaxZone. The channel id is used only
 			// for looking up zones. Positions that map to -1 are skipped, so AlertViewSetMaxZone is never called
 			// for them.
 			for (int i = 0; i < ae_config_get_num_channels(self->m_config); i++)
 			{
-				int prodIdx = ae_config_map_index_to_channelId(self->m_config, i);
-				if (prodIdx != -1)
+				int channelId = ae_config_map_index_to_channelId(self->m_config, i);
+				if (channelId != -1)
 				{
 					// Finds the highest zone id on this channel, with 0 as the floor. A channel
 					// with no zones, or with only null zones, reports 0. For example, zone ids 3,
 					// 7 and 5 report 7.
-					int num3 = 0;
-					int num5 = ae_config_get_num_zones(self->m_config, prodIdx);
+					int maxZone = 0;
+					int numZones = ae_config_get_num_zones(self->m_config, channelId);
 					int j = 0;
-					if (0 < num5)
+					if (0 < numZones)
 					{
 						do
 						{
-							_ae_Zone* zx = ae_config_get_at_zone(self->m_config, prodIdx, j);
-							if (zx != null && num3 < ae_zone_get_id(zx))
+							_ae_Zone* zone = ae_config_get_at_zone(self->m_config, channelId, j);
+							if (zone != null && maxZone < ae_zone_get_id(zone))
 							{
-								num3 = ae_zone_get_id(zx);
+								maxZone = ae_zone_get_id(zone);
 							}
 							j++;
 						}
-						while (j < num5);
+						while (j < numZones);
 					}
-					AlertViewSetMaxZone(self->m_activeAlert, i, num3);
+					AlertViewSetMaxZone(self->m_activeAlert, i, maxZone);
 				}
 			}
-			uint num6 = (uint)self->m_activeAlert;
-			if (num6 != 0)
+			if (self->m_activeAlert != null)
 			{
-				AlertViewRedraw(num6, false);
+				AlertViewRedraw(self->m_activeAlert, false);
 			}
-			uint num7 = (uint)self->m_activeCalDlg;
-			if (num7 != 0)
+			if (self->m_activeCalDlg != null)
 			{
-				ActiveCalReload(num7);
+				ActiveCalReload(self->m_activeCalDlg);
 			}
-			uint num8 = (uint)self->m_multiviewCalibrationDlg;
-			if (num8 != 0)
+			if (self->m_multiviewCalibrationDlg != null)
 			{
-				MultiviewCalibrationReload(num8);
+				MultiviewCalibrationReload(self->m_multiviewCalibrationDlg);
 			}
 			return 1;
 		}
@@ -698,35 +668,24 @@ internal unsafe partial class Module1
 		self->m_cmdLineCommand = 2;
 		self->m_numValidChannels = ae_config_get_num_valid_channels(self->m_config);
 		self->m_numSelectedChannels = ae_config_get_num_selected_channels(self->m_config);
-		int result;
-		if (AppRunCmdLineCommand(self))
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return result;
+		return AppRunCmdLineCommand(self) ? 1 : 0;
 	}
 
 	internal static int AppApplyVideoSetup(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_videoSetupDlg;
-		if (num == 0)
+		if (self->m_videoSetupDlg == null)
 		{
 			return 0;
 		}
-		VideoSetupApply(num);
+		VideoSetupApply(self->m_videoSetupDlg);
 		return 1;
 	}
 
 	internal static AE_Image* AppGetCameraFrame(CActiveAlertApp* self, int cameraIdx)
 	{
-		uint num = (uint)self->m_activeAlert;
-		if (num != 0)
+		if (self->m_activeAlert != null)
 		{
-			return AlertViewGetFrame(num, cameraIdx);
+			return AlertViewGetFrame(self->m_activeAlert, cameraIdx);
 		}
 		return null;
 	}
@@ -735,10 +694,9 @@ internal unsafe partial class Module1
 	{
 		if (self->m_activeAlertRunning != 0)
 		{
-			uint num = (uint)self->m_mainWindow;
-			if (num != 0)
+			if (self->m_mainWindow != 0)
 			{
-				DlgPostErrorText(num, mbcsMsg);
+				DlgPostErrorText(self->m_mainWindow, mbcsMsg);
 			}
 		}
 	}
@@ -751,16 +709,15 @@ internal unsafe partial class Module1
 	{
 		if (self->m_activeAlertRunning != 0)
 		{
-			uint num = (uint)self->m_mainWindow;
-			if (num != 0)
+			if (self->m_mainWindow != 0)
 			{
 				if (direct)
 				{
-					DlgSetStatusText(num, pane, msg);
+					DlgSetStatusText(self->m_mainWindow, pane, msg);
 				}
 				else
 				{
-					DlgPostStatusText(num, pane, msg);
+					DlgPostStatusText(self->m_mainWindow, pane, msg);
 				}
 			}
 		}
@@ -804,10 +761,9 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool AppStoreMultiviewCalibration(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_multiviewCalibrationDlg;
-		if (num != 0)
+		if (self->m_multiviewCalibrationDlg != null)
 		{
-			return MultiviewCalibrationStoreData(num, true);
+			return MultiviewCalibrationStoreData(self->m_multiviewCalibrationDlg, true);
 		}
 		return true;
 	}
@@ -835,20 +791,18 @@ internal unsafe partial class Module1
 
 	internal static int AppGetNumChannelsOfProduct(CActiveAlertApp* self, int productType)
 	{
-		uint num = (uint)self->m_videoSetupDlg;
-		if (num != 0)
+		if (self->m_videoSetupDlg != null)
 		{
-			return VideoSetupGetNumChannelsOfProduct(num, productType);
+			return VideoSetupGetNumChannelsOfProduct(self->m_videoSetupDlg, productType);
 		}
 		return 0;
 	}
 
 	internal static int AppGetDefaultProductType(CActiveAlertApp* self)
 	{
-		uint num = (uint)self->m_config;
-		if (num != 0)
+		if (self->m_config != null)
 		{
-			return ae_config_get_default_product_type(num);
+			return ae_config_get_default_product_type(self->m_config);
 		}
 		return 0;
 	}
@@ -877,7 +831,7 @@ internal unsafe partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool StringEquals(CString* str1, sbyte* psz2)
 	{
-		return (StringCompare(str1, psz2) == 0) ? true : false;
+		return StringCompare(str1, psz2) == 0;
 	}
 
 	internal static Allocator* AllocatorConstruct(Allocator* self)
@@ -955,7 +909,7 @@ internal unsafe partial class Module1
 		{
 			_invalid_parameter_noinfo();
 		}
-		return (self->_Ptr == _Right->_Ptr) ? true : false;
+		return self->_Ptr == _Right->_Ptr;
 	}
 
 	internal static TreeVal._Node* MapIteratorNode(BCMap.const_iterator* self)
@@ -1110,8 +1064,7 @@ internal unsafe partial class Module1
 		}
 		else
 		{
-			uint num = ArchiveReadCount(ar);
-			TamperEnabledMapsSetSize(self, (int)num, -1);
+			TamperEnabledMapsSetSize(self, (int)ArchiveReadCount(ar), -1);
 		}
 		AEConfigurationToolFR.Module1.SerializeTamperEnabledMapElements(ar, self->m_pMap, self->m_nNumMaps);
 	}

@@ -43,11 +43,10 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Reloads the channel list from the config; nothing is left to save.</summary>
-	internal static void VideoSetupReload(uint self, int reload)
+	internal static void VideoSetupReload(CVideoSetupDlg* self, int reload)
 	{
-		CVideoSetupDlg* page = (CVideoSetupDlg*)self;
 		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
-		CListCtrl* list = (CListCtrl*)((nint)page + 132);
+		CListCtrl* list = (CListCtrl*)((nint)self + 132);
 		// 4105 is LVM_DELETEALLITEMS.
 		SendMessageA(list->wnd._hWnd, 4105u, 0u, 0);
 		for (int i = 0; i < ae_config_get_num_channels(config); i++)
@@ -56,18 +55,18 @@ internal unsafe partial class Module1
 			string row = channelId == -1 ? "(no channel)" : "Channel " + channelId + ", product " + ae_config_get_channel_product_type(config, i);
 			ListCtrlInsertItem(list, i, NativeString(row));
 		}
-		page->m_needToSave = 0;
+		self->m_needToSave = 0;
 	}
 
 	/// <summary>Applies the page: the list holds no edits apart from the config, so nothing is
 	/// left to save.</summary>
-	internal static void VideoSetupApply(uint self)
+	internal static void VideoSetupApply(CVideoSetupDlg* self)
 	{
-		((CVideoSetupDlg*)self)->m_needToSave = 0;
+		self->m_needToSave = 0;
 	}
 
 	/// <summary>The number of valid channels of the config that have that product type.</summary>
-	internal static int VideoSetupGetNumChannelsOfProduct(uint self, int productType)
+	internal static int VideoSetupGetNumChannelsOfProduct(CVideoSetupDlg* self, int productType)
 	{
 		_ae_config* config = ((CActiveAlertApp*)AfxGetApp())->m_config;
 		int count = 0;
@@ -94,7 +93,7 @@ internal unsafe partial class Module1
 		{
 			return false;
 		}
-		VideoSetupReload((uint)self, 1);
+		VideoSetupReload(self, 1);
 		return true;
 	}
 
@@ -110,14 +109,13 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Reloads the property list from the working system config.</summary>
-	internal static void SystemSetupReload(uint self)
+	internal static void SystemSetupReload(CSystemSetupDlg* self)
 	{
-		CSystemSetupDlg* page = (CSystemSetupDlg*)self;
 		_ae_system_config* config = ((CActiveAlertApp*)AfxGetApp())->m_configTmp;
-		CListCtrl* list = (CListCtrl*)((nint)page + 120);
+		CListCtrl* list = (CListCtrl*)((nint)self + 120);
 		SendMessageA(list->wnd._hWnd, 4105u, 0u, 0);
-		page->m_numProperties = ae_system_config_get_num_properties(config);
-		for (int i = 0; i < page->m_numProperties; i++)
+		self->m_numProperties = ae_system_config_get_num_properties(config);
+		for (int i = 0; i < self->m_numProperties; i++)
 		{
 			string row = ManagedString(ae_system_config_get_property_name(config, i)) + " = " + ManagedString(ae_system_config_get_property_value(config, i));
 			ListCtrlInsertItem(list, i, NativeString(row));
@@ -132,7 +130,7 @@ internal unsafe partial class Module1
 
 	/// <summary>Reloads the active calibration dialog; the program creates none, so
 	/// m_activeCalDlg stays null and this is never reached.</summary>
-	internal static void ActiveCalReload(uint self)
+	internal static void ActiveCalReload(CActiveCalDlg* self)
 	{
 	}
 }

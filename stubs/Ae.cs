@@ -314,7 +314,7 @@ internal unsafe partial class Module1
 
 	internal static int ae_config_get_num_selected_channels(_ae_config* config) => AeState(config).Channels.FindAll(c => c.Selected).Count;
 
-	internal static int ae_config_get_default_product_type(uint config) => AeState((_ae_config*)config).DefaultProductType;
+	internal static int ae_config_get_default_product_type(_ae_config* config) => AeState(config).DefaultProductType;
 
 	internal static int ae_config_get_num_zones(_ae_config* config, int channelId) => AeChannelById(config, channelId).Zones.Count;
 

@@ -237,7 +237,7 @@ namespace AEConfigurationToolFR
 
         /// <summary>Reloads CalibrationData from the config, ends picking and the point selection,
         /// and resets the page (also the Reset button: unsaved pairs are dropped).</summary>
-        internal static unsafe void MultiviewCalibrationReload(CDlgMultiviewCalibration* dialog)
+        internal static new unsafe void MultiviewCalibrationReload(CDlgMultiviewCalibration* dialog)
         {
             _ae_config* config = ((CActiveAlertApp*)*(int*)((byte*)dialog + 848))->m_config;
             CalibrationData data = new CalibrationData();
@@ -347,8 +347,5 @@ internal unsafe partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static bool MultiviewCalibrationStoreData(CDlgMultiviewCalibration* dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => AEConfigurationToolFR.Module1.MultiviewCalibrationStoreData(dialog, prompt);
 
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool MultiviewCalibrationStoreData(uint dialog, [MarshalAs(UnmanagedType.U1)] bool prompt) => MultiviewCalibrationStoreData((CDlgMultiviewCalibration*)dialog, prompt);
-
-    internal static void MultiviewCalibrationReload(uint dialog) => AEConfigurationToolFR.Module1.MultiviewCalibrationReload((CDlgMultiviewCalibration*)dialog);
+    internal static void MultiviewCalibrationReload(CDlgMultiviewCalibration* dialog) => AEConfigurationToolFR.Module1.MultiviewCalibrationReload(dialog);
 }
