@@ -98,26 +98,8 @@ internal unsafe partial class Module1
 		return 0;
 	}
 
-	/// <summary>strstr: the first occurrence of subStr in str, or null; an empty subStr matches at str.</summary>
-	internal static sbyte* chm(sbyte* str, sbyte* subStr)
-	{
-		for (sbyte* s = str; ; s++)
-		{
-			int i = 0;
-			while (subStr[i] != 0 && s[i] == subStr[i])
-			{
-				i++;
-			}
-			if (subStr[i] == 0)
-			{
-				return s;
-			}
-			if (*s == 0)
-			{
-				return null;
-			}
-		}
-	}
+	[DllImport("libc")]
+	internal static extern sbyte* strstr(sbyte* str, sbyte* subStr);
 
 	internal static void AfxThrowInvalidArgException() => throw new CInvalidArgException();
 	internal static void AfxThrowMemoryException() => throw new CMemoryException();

@@ -128,7 +128,7 @@ namespace AEConfigurationToolFR
 
         internal static unsafe sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
         {
-            return chm(_Str, _SubStr);
+            return global::Module1.strstr(_Str, _SubStr);
         }
 
         internal static unsafe int MenuInsertMenu(CMenu* menu, uint nPosition, uint nFlags, uint nIDNewItem, sbyte* lpszNewItem)
