@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using SelvoVan.AEConfigurationControls;
 using Xunit;
 
-/// <summary>Job 7: the multiview calibration page.</summary>
+/// <summary>The multiview calibration page.</summary>
 public unsafe class CalibrationTests
 {
 	private const string Pair = "select 1004 2\npick 2021 10 10\nrpick 2021 400 10\n";

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 5: the main dialog's commands.</summary>
+/// <summary>The main dialog's commands.</summary>
 public unsafe class CommandTests
 {
 	private static string Changed(CActiveAlertApp* app)

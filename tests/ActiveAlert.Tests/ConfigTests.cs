@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Job 6: the config jobs.</summary>
+/// <summary>Reading, reloading and saving the config, and the requests on it.</summary>
 public unsafe class ConfigTests
 {
 	[Fact]

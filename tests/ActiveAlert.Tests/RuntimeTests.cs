@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using Xunit;
 using Calibration = AEConfigurationToolFR.Module1;
 
-/// <summary>Jobs 8 and 9: the tamper-enabled maps through a CArchive, the C runtime rules.</summary>
+/// <summary>The tamper-enabled maps through a CArchive, the C runtime rules.</summary>
 public unsafe class RuntimeTests
 {
 	private static CArchive* Archive(Stream stream, int mode)

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-/// <summary>Job 1: start and close.</summary>
+/// <summary>Start and close.</summary>
 public unsafe class StartTests
 {
 	[Fact]

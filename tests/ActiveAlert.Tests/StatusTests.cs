@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 3 and 4: status and error text, the window size.</summary>
+/// <summary>Status and error text, the window size.</summary>
 public unsafe class StatusTests
 {
 	[Fact]

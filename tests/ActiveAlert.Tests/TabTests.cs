@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 2: switching tabs, the vetoes and the visibility rules.</summary>
+/// <summary>Switching tabs, the vetoes and the visibility rules.</summary>
 public unsafe class TabTests
 {
 	[Fact]
