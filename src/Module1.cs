@@ -172,12 +172,12 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// True when prodIdx is a valid camera index, from 0 to mNumCameras - 1.
+	/// True when cameraIdx is a valid camera index, from 0 to mNumCameras - 1.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool ServerInfoIsCameraIndex(CHvaServerInfo* self, int prodIdx)
+	internal static bool ServerInfoIsCameraIndex(CHvaServerInfo* self, int cameraIdx)
 	{
-		if (prodIdx >= 0 && prodIdx < self->mNumCameras)
+		if (cameraIdx >= 0 && cameraIdx < self->mNumCameras)
 		{
 			return true;
 		}
@@ -439,7 +439,7 @@ internal unsafe partial class Module1
 		uint length = (uint)(end - configStr);
 		if (ae_xml_parse_database_properties(configStr, (int)length, self->m_configTmp, null, null, null) != 0)
 		{
-			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_DB_CONFIG, 0), 0u, 0u);
+			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_DB_CONFIG, AE_Bool.AE_FALSE), 0u, 0u);
 		}
 	}
 
@@ -461,7 +461,7 @@ internal unsafe partial class Module1
 		uint length = (uint)(end - configStr);
 		if (ae_xml_parse_fusion_admin_info(configStr, (int)length, self->m_configTmp, null, null) != 0)
 		{
-			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_FUSION_ADMIN, 0), 0u, 0u);
+			AfxMessageBox(ae_get_gui_message(AE_GuiMessage.AE_GUI_UNABLE_READ_XML_FUSION_ADMIN, AE_Bool.AE_FALSE), 0u, 0u);
 		}
 		else
 		{
