@@ -208,7 +208,7 @@ internal unsafe partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static bool AppReadConfigFromCmdLine(CActiveAlertApp* self)
+	internal static bool AppHasReadConfigFromCmdLine(CActiveAlertApp* self)
 	{
 		return self->m_readConfigCmdLine != 0;
 	}
