@@ -933,9 +933,6 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void AllocatorConstructValue(std.ListAllocator* self, CString* _Ptr, CString* _Val)
     {
-        CString* target;
-        void* place = _Ptr;
-        target = _Ptr;
         bool constructed = false;
         try
         {
@@ -950,7 +947,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)target, place);
+                delete(_Ptr, _Ptr);
             }
         }
     }
@@ -1008,9 +1005,6 @@ internal partial class Module1
 
     internal static unsafe void ConstructString(CString* _Ptr, CString* _Val)
     {
-        CString* target;
-        void* place = _Ptr;
-        target = _Ptr;
         bool constructed = false;
         try
         {
@@ -1025,7 +1019,7 @@ internal partial class Module1
         {
             if (!constructed)
             {
-                delete((void*)target, place);
+                delete(_Ptr, _Ptr);
             }
         }
     }
