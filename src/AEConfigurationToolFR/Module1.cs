@@ -126,7 +126,7 @@ namespace AEConfigurationToolFR
             return ~*(int*)((byte*)archive + 24) & 1;
         }
 
-        internal static unsafe sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
+        internal static new unsafe sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
         {
             return global::Module1.strstr(_Str, _SubStr);
         }
